@@ -1,0 +1,33 @@
+/*
+ * Stores only a companion id. Each getter looks up the companion and its guarded unit again in
+ * EidolonManager and UnitManager, so results follow the current game state.
+ */
+namespace Base
+{
+	public class DispatchEidolonDetailData
+	{
+		private int mEidolonId; 
+		
+		public DispatchEidolonDetailData()
+		{
+			
+		}
+		
+		public void RefreshData(int eidolonId)
+		{
+			mEidolonId = eidolonId;
+		}
+
+		public EidolonInfo GetEidolonInfo()
+		{
+			EidolonInfo info = EidolonManager.GetInstance().GetEidolonInfoMapByEidolonID(mEidolonId);
+			return info;
+		}
+		
+		public UnitInfo GetEidolonDispatchUnit()
+		{
+			string unitId = GetEidolonInfo().GetGuardBuildingId();
+			return UnitManager.GetInstance().GetUnitInfo(unitId);
+		}
+	}
+}

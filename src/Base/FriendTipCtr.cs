@@ -1,0 +1,81 @@
+/*
+ * Shows the friend-chat hint and replays its animation every six seconds while it is meant to be
+ * visible. Awake takes the first visibility from FriendChatDataManager; later changes arrive as
+ * "friend_chat_tip" events. The object deactivates itself when there is nothing to show, which
+ * also stops the loop, and OnEnable starts the loop again on reactivation.
+ */
+using System.Collections;
+using UnityEngine;
+
+namespace Base
+{
+    public class FriendTipCtr : MonoBehaviour
+    {
+        public GameObject mWeakTipPanel;
+
+        protected float mTime;
+
+        private bool isShow;
+
+        public void Awake()
+        {
+            isShow = FriendChatDataManager.GetInstance().BasePanelIsNeedRed();
+            EventNotificationCenter.GetInstance().AddListener<bool>("friend_chat_tip", FriendTip);
+            if (isShow && gameObject.activeInHierarchy)
+            {
+                StartCoroutine(InfoContentAnim());
+            }
+        }
+
+        void FriendTip(bool arg1)
+        {
+            // isShow is set before SetActive(true), so the OnEnable that activation triggers
+            // already sees the new value and starts the loop.
+            isShow = arg1;
+            if (arg1)
+            {
+                if (!gameObject.activeSelf)
+                    gameObject.SetActive(arg1);
+                if (!mWeakTipPanel.GetComponent<Animation>().isPlaying && gameObject.activeInHierarchy)
+                {
+                    StartCoroutine(InfoContentAnim());
+                }
+            }
+            else
+            {
+                gameObject.SetActive(arg1);
+            }
+        }
+
+        public void OnEnable()
+        {
+            BJDebug.Log("enable now");
+            if (isShow)
+            {
+                StartCoroutine(InfoContentAnim());
+            }
+            else
+            {
+                gameObject.SetActive(false);
+            }
+        }
+
+        public void OnDestroy()
+        {
+            EventNotificationCenter.GetInstance().RemoveListener<bool>("friend_chat_tip", FriendTip);
+        }
+
+        IEnumerator InfoContentAnim()
+        {
+            // Keeps a second loop from starting while the clip is already playing.
+            if (mWeakTipPanel.GetComponent<Animation>().isPlaying)
+                yield break;
+            while (true)
+            {
+                Animation anim = mWeakTipPanel.GetComponent<Animation>();
+                anim.Play();
+                yield return new WaitForSeconds(6.0f);
+            }
+        }
+    }
+}

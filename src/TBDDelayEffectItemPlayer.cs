@@ -1,0 +1,38 @@
+/*
+ * Holds an effect back until the caster's model reports a revive trigger, then plays it like a
+ * normal effect item.
+ */
+using System.Collections;
+using UnityEngine;
+
+public class TBDDelayEffectItemPlayer : TBDEffectItemPlayer {
+
+    protected float maxDelayTime = 5.0f;
+
+    public override IEnumerator ExecuteImpl(TBDSkillPlayer skillPlayer) {
+        float curDelayTime = 0;
+        float tmp = 0;
+        bool setPrevent = true;
+        bool flag;
+        while (true) {
+            flag = skillPlayer.GetCastAgent().GetModel().IsTriggerRevive(true);
+            if (flag) {
+                break;
+            }
+            // Once more than three real seconds have passed, ReviveShow is called a single time,
+            // and the loop keeps waiting for the trigger afterwards.
+            if (curDelayTime > 3.0f && setPrevent)
+            {
+                setPrevent = false;
+                skillPlayer.GetCastAgent().GetModel().ReviveShow();//预防不执行死亡代码
+            }
+            // Measured with realtimeSinceStartup, so the time scale does not stretch or shrink the
+            // wait.
+            tmp = Time.realtimeSinceStartup;
+            yield return new WaitForFixedUpdate();
+            curDelayTime += (Time.realtimeSinceStartup - tmp);
+        }
+        Debug.Log(" curDelayTime " + curDelayTime + "is flag " + flag);
+        yield return base.ExecuteImpl(skillPlayer);
+    }
+}
