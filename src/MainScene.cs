@@ -1,0 +1,40 @@
+/*
+ * The game's main screen. The panels named with SetOpenPanelAfterLoadScene are opened once the
+ * scene has loaded; a name the game has no panel for is logged and skipped.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MainScene : HTScene
+{
+	public const string SCENE_NAME = "MainScene";
+	List<string> openPanels_ = new List<string>();
+
+	public void Init()
+	{
+		Init(SCENE_NAME);
+	}
+
+	public void SetOpenPanelAfterLoadScene(List<string> panels)
+	{
+		openPanels_ = panels;
+	}
+
+	public override void OnPostLoad(HTScene lastScene)
+	{
+		foreach (string panel in openPanels_)
+		{
+			if (!OpenPanel(panel))
+				Debug.Log("MainScene: no panel named " + panel);
+		}
+	}
+
+	bool OpenPanel(string panel)
+	{
+		switch (panel)
+		{
+			default:
+				return false;
+		}
+	}
+}
