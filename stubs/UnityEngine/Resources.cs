@@ -26,8 +26,9 @@ namespace UnityEngine
 					s_Res = Environment.GetEnvironmentVariable("GAME_RES");
 					foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
 						for (DirectoryInfo d = new DirectoryInfo(start); s_Res == null && d != null; d = d.Parent)
-							if (Directory.Exists(Path.Combine(d.FullName, "res", "prefabs")))
+							if (Directory.Exists(Path.Combine(d.FullName, "res")))
 								s_Res = Path.Combine(d.FullName, "res");
+					s_Res = s_Res ?? Path.GetFullPath("res");
 				}
 				return s_Res;
 			}
@@ -69,7 +70,7 @@ namespace UnityEngine
 
 		static GameObject LoadPrefab(string path)
 		{
-			string file = Path.Combine(Application.streamingAssetsPath ?? "res", "prefabs", path + ".json");
+			string file = Path.Combine(Application.streamingAssetsPath, "prefabs", path + ".json");
 			FrameLoop.s_BuildingAsset++;
 			try
 			{
