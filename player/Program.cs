@@ -13,7 +13,9 @@ static class Program
 	static void Main()
 	{
 		new GameObject("GameManager").AddComponent<GameManager>();
-		FrameLoop.Frame();
+		// The game logs in first: the launch scene loads once the server has answered.
+		for (int i = 0; i < 50 && HTSceneManager.GetInstance().GetCurScene() == null; i++)
+			FrameLoop.Frame();
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{

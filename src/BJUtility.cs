@@ -25,4 +25,32 @@ public static class BJUtility
 		T c = go.GetComponent<T>();
 		return c != null ? c : go.AddComponent<T>();
 	}
+
+	/// <summary>The mini star row of a quality: one star for each.</summary>
+	public static string CreateQualityStarMini(int star)
+	{
+		return new string('★', Math.Max(0, star));
+	}
+
+	/// <summary>The UTC time of a unix time in milliseconds.</summary>
+	public static DateTime ToDataTime(long unixMs)
+	{
+		return DateTimeOffset.FromUnixTimeMilliseconds(unixMs).UtcDateTime;
+	}
+
+	public static void WriteJsonToFile(JsonValue json, string path)
+	{
+		Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
+		File.WriteAllText(path, json.ToString());
+	}
+
+	/// <summary>Moves the object (and with recursive its whole tree) to the named layer.</summary>
+	public static void ChangeLayer(GameObject go, string layer, bool recursive)
+	{
+		int l = LayerMask.NameToLayer(layer);
+		if (recursive)
+			NGUITools.SetLayer(go, l);
+		else
+			go.layer = l;
+	}
 }

@@ -1,10 +1,12 @@
 /*
- * The game's root behaviour, on the boot object that lives through every scene. It keeps the
- * server's clock and loads the scene named on the command line: "MainScene [panel…]".
+ * The game's root behaviour, on the boot object that lives through every scene. At start it logs
+ * in: the server's reply sets the clock and hands each manager its part of the player's data
+ * (README, "Data"); then it loads the scene named on the command line: "MainScene [panel…]".
  */
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Protocol;
 using UnityEngine;
 
 public class GameManager : MonoBehaviour
@@ -31,7 +33,21 @@ public class GameManager : MonoBehaviour
 
 	void Start()
 	{
+		SocketManager.GetInstance().Send(new SocketNetCommand(this, (short)NetType.CG_REQ_LOGIN, OnLogin, OnLoginFail));
+	}
+
+	void OnLogin(JsonValue json)
+	{
+		SetServerTime(json.Get(LoginReply.SERVER_TIME).GetLong());
+		PlayerInfo.GetInstance().Init(json.Get(LoginReply.PLAYER));
+		KnapsackManager.GetInstance().Init(json.Get(LoginReply.ITEMS));
+		ActivityDataManager.instance.Init(json.Get(LoginReply.ACTIVITY));
 		LoadLaunchScene();
+	}
+
+	void OnLoginFail(JsonValue json)
+	{
+		BJDebug.LogError("GameManager: login failed, sc " + NetUtility.GetStatusCode(json));
 	}
 
 	/// <summary>The server's clock in seconds.</summary>

@@ -28,4 +28,10 @@ public class GlobalConfig
 		string value;
 		return values_.TryGetValue(key, out value) ? value : null;
 	}
+
+	/// <summary>Eidolon ids are 70000–70999.</summary>
+	public bool IsEidolonById(int id)
+	{
+		return id >= 70000 && id <= 70999;
+	}
 }

@@ -98,7 +98,7 @@ namespace Base
             {
                 mPriceIcon.spriteName = costType_.ToString();
             }
-            mPriceNum.text = (mBuyItemNum * mItemBasePrice).ToString();
+            mPriceNum.text = (getCostCallback != null ? getCostCallback(mBuyItemNum) : mBuyItemNum * mItemBasePrice).ToString();
         }
 
         protected void OnClickConfirm(GameObject obj)

@@ -133,7 +133,7 @@ namespace Base
 		/// </summary>
 		public void RefreshData(FriendData data){
 			string nameTemp = data.name;
-			if (name != null && nameTemp != name) {
+			if (name == null || nameTemp != name) {
 				name = nameTemp;
 				state |= (int)CustomInfoDataState.Name;
 			}

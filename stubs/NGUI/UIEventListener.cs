@@ -1,16 +1,25 @@
-// Stand-in for NGUI's UIEventListener: the delegates a tap on the object runs (NGUI sends OnClick).
+// Stand-in for NGUI's UIEventListener: the delegates a tap or a drag on the object runs (NGUI sends OnClick
+// and OnDrag).
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
+	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
 	public VoidDelegate onClick;
+	public VectorDelegate onDrag;
 
 	void OnClick()
 	{
 		if (onClick != null)
 			onClick(gameObject);
+	}
+
+	void OnDrag(Vector2 delta)
+	{
+		if (onDrag != null)
+			onDrag(gameObject, delta);
 	}
 
 	public static UIEventListener Get(GameObject go)

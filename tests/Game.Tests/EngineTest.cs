@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -6,9 +7,11 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Each test starts as a new run of the game: an empty scene, time at zero, no singletons yet,
-/// no launch scene.</summary>
+/// no launch scene, and an empty folder of server replies (see Reply).</summary>
 public abstract class EngineTest
 {
+	static readonly string Replies = Path.Combine(Path.GetTempPath(), "game-tests-replies-" + Environment.ProcessId);
+
 	protected EngineTest()
 	{
 		FrameLoop.Reset();
@@ -17,10 +20,47 @@ public abstract class EngineTest
 				if (f.FieldType == type && !f.IsInitOnly && !f.IsLiteral)
 					f.SetValue(null, null);
 		GameManager.launchArgs = new string[0];
+		if (Directory.Exists(Replies))
+			Directory.Delete(Replies, true);
+		Directory.CreateDirectory(Replies);
+		Environment.SetEnvironmentVariable("GAME_SERVER_REPLIES", Replies);
+		GameServer.requests.Clear();
 	}
 
 	protected static GameObject NewObject(string name, params Type[] components)
 	{
 		return new GameObject(name, components);
+	}
+
+	/// <summary>The game server stand-in answers command cmd with this JSON from now on.</summary>
+	protected static void Reply(int cmd, string json)
+	{
+		File.WriteAllText(Path.Combine(Replies, cmd + ".json"), json);
+	}
+
+	/// <summary>The active object of that name in the scene; null when there is none.</summary>
+	protected static GameObject FindActive(string name)
+	{
+		foreach (GameObject root in FrameLoop.Roots)
+		{
+			GameObject go = root.name == name ? root : FindObjBJUtility.FindChild(root, name);
+			if (go != null && go.activeInHierarchy)
+				return go;
+		}
+		return null;
+	}
+
+	/// <summary>A tap on the active object of that name (as the player's click), then one frame.</summary>
+	protected static void Click(string name)
+	{
+		GameObject go = FindActive(name);
+		Assert.True(go != null, "no active object " + name);
+		go.SendMessage("OnClick");
+		FrameLoop.Frame();
+	}
+
+	protected static string Text(string name)
+	{
+		return FindActive(name).GetComponent<UILabel>().text;
 	}
 }

@@ -1,0 +1,14 @@
+/*
+ * The keys of the server's login reply: the server's clock (unix seconds) and each manager's part
+ * of the player's data (README, "Data").
+ */
+namespace Protocol
+{
+	public static class LoginReply
+	{
+		public const string SERVER_TIME = "serverTime";
+		public const string PLAYER = "player";
+		public const string ITEMS = "items";
+		public const string ACTIVITY = "activity";
+	}
+}

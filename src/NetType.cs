@@ -1,0 +1,8 @@
+/*
+ * The ids of the server's commands that the game names (the others are written as numbers).
+ */
+public enum NetType : short
+{
+	CG_REQ_LOGIN = 10001,
+	CG_REQ_SELL_ITEM = 20105
+}
