@@ -42,6 +42,10 @@ public class GameManager : MonoBehaviour
 		PlayerInfo.GetInstance().Init(json.Get(LoginReply.PLAYER));
 		KnapsackManager.GetInstance().Init(json.Get(LoginReply.ITEMS));
 		ActivityDataManager.instance.Init(json.Get(LoginReply.ACTIVITY));
+		HeroManager.GetInstance().Init(json.Get(LoginReply.HERO));
+		EidolonManager.GetInstance().Init(json.Get(LoginReply.EIDOLONS));
+		EidolonTipManager.GetInstance().Init(json.Get(LoginReply.EIDOLON_TIPS));
+		EmbattleManager.GetInstance().Init(json.Get(LoginReply.EMBATTLE));
 		LoadLaunchScene();
 	}
 

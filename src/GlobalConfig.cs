@@ -29,6 +29,16 @@ public class GlobalConfig
 		return values_.TryGetValue(key, out value) ? value : null;
 	}
 
+	public int GetEidolonMaxLevel()
+	{
+		return int.Parse(GetGameValueByKey("eidolonMaxLevel"));
+	}
+
+	public int GetEidolonMaxStar()
+	{
+		return int.Parse(GetGameValueByKey("eidolonMaxStar"));
+	}
+
 	/// <summary>Eidolon ids are 70000–70999.</summary>
 	public bool IsEidolonById(int id)
 	{

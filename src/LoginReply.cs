@@ -10,5 +10,9 @@ namespace Protocol
 		public const string PLAYER = "player";
 		public const string ITEMS = "items";
 		public const string ACTIVITY = "activity";
+		public const string HERO = "hero";
+		public const string EIDOLONS = "eidolons";
+		public const string EIDOLON_TIPS = "eidolonTips";
+		public const string EMBATTLE = "embattle";
 	}
 }
