@@ -28,4 +28,22 @@ public class GlobalConfig
 		string value;
 		return values_.TryGetValue(key, out value) ? value : null;
 	}
+
+	List<float> battleSpeedUpRates_;
+
+	/// <summary>The battle speeds of the speed button, from the key battleSpeedUpRates (a JSON array).</summary>
+	public List<float> battleSpeedUpRates
+	{
+		get
+		{
+			if (battleSpeedUpRates_ == null)
+			{
+				battleSpeedUpRates_ = new List<float>();
+				JsonValue rates = JsonUtility.ToObjectFromJS(GetGameValueByKey("battleSpeedUpRates"));
+				for (int i = 0; rates != null && i < rates.GetLength(); i++)
+					battleSpeedUpRates_.Add(rates.Get(i).GetFloat());
+			}
+			return battleSpeedUpRates_;
+		}
+	}
 }

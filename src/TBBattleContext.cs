@@ -188,11 +188,9 @@ public class TBBattleContext
         tripVipLevel = battleJsonData_.Get(CAN_BATTLE_TRIP_SPEED_VIP_LEVEL).GetInt();
 
         // The rates list must exist before it is indexed, and index 1 needs at least two rates.
-        // speedRate_ is not set here, so GetSpeedUpRate keeps the ResetData value SPEED_RATE[1]
-        // until a session, a guide or try battle, or SetSpeedup assigns it.
         HandleSpeedUpRates();
         speedUpIndex_ = 1;
-        UnityEngine.Time.timeScale = speedUpRatesList_[speedUpIndex_];
+        UnityEngine.Time.timeScale = speedRate_ = speedUpRatesList_[speedUpIndex_];
         JsonValue session = battleJsonData_.Get(SESSION_KEY);
 
         if (!session.IsNull())
@@ -633,6 +631,14 @@ public class TBBattleContext
     public void AddActionPlayer(TBActionPlayer actionPlayer)
     {
         allBattleActions_.Add(actionPlayer);
+    }
+
+    /// <summary>
+    /// A chain run again from its first battle logs only that run.
+    /// </summary>
+    public void ClearActionPlayers()
+    {
+        allBattleActions_.Clear();
     }
 
     //游戏主控制器传递，支持替代伪随机数

@@ -183,7 +183,7 @@ public class TBLogicBattleWrap
 
     /// <summary>
     /// The winning side keeps its live TBLogicTeam and artifact, and only the beaten side's counter
-    /// advances. index takes that counter's value before the increment, and the team data is looked
+    /// advances. index takes that counter's value after the increment, and the team data is looked
     /// up on the side opposite the winner.
     /// </summary>
     protected bool InitNextBattle(bool isAttack)
@@ -195,13 +195,13 @@ public class TBLogicBattleWrap
         TBLogicArtifactAgent art = null;
         if (isAttack)
         {
-            index = curDefendIndex_++;
+            index = ++curDefendIndex_;
             team = battle_.GetAttackTeam();
             art = battle_.GetArtifact(isAttack);
         }
         else
         {
-            index = curAttackIndex_++;
+            index = ++curAttackIndex_;
             team = battle_.GetDefendTeam();
             art = battle_.GetArtifact(isAttack);
         }
@@ -292,6 +292,7 @@ public class TBLogicBattleWrap
     {
         // Actions are read while curBattleCount_ still holds its old value, so the first battle
         // uses log entry 0 and the count is then 1.
+        context_.ClearActionPlayers();
         battle_ = new TBLogicBattle();
         battle_.SetBattleParam(context_.GetBattleParam());
         

@@ -13,7 +13,7 @@ using UnityEngine;
 /// buff 执行组
 /// 回合结束后 --》 执行本方的buff --》 执行addition相应的新战斗事件  ---》 执行攻击 其他自动攻击的行为  --》 job触发回合结束  ---》 调取battle 战球结束
 /// </summary>
-public class TBLogicBuff
+public partial class TBLogicBuff
 {
 	protected BuffType buffType_;
 

@@ -1,0 +1,13 @@
+/*
+ * The state a buff puts its holder in ("category" of the buff JSON). The control states have the
+ * numbers of the matching FilterType.
+ */
+public enum BuffCategory
+{
+	NONE = 0,
+	stun = 2,
+	fear = 3,
+	sneer = 4,
+	collectFire = 5,
+	immune = 6,
+}
