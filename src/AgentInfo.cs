@@ -69,7 +69,7 @@ public class AgentInfo
 		for (int i = 0; i < json.Get("skills").GetLength(); i++)
 			skills.Add(new SkillInfo(json.Get("skills").Get(i)));
 		if (json.Get("normalSkill").IsNull())
-			return new SkillInfo(modelId_, json.Get("isLong").GetInt() > 0);
+			return new SkillInfo(JsonUtility.GetInt(json, "modelId", modelId_), json.Get("isLong").GetInt() > 0);
 		return new SkillInfo(json.Get("normalSkill"));
 	}
 

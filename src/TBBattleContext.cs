@@ -634,7 +634,7 @@ public class TBBattleContext
     }
 
     /// <summary>
-    /// A chain run again from its first battle logs only that run.
+    /// Drops the battles logged so far, so a chain run again from its first battle logs that run only.
     /// </summary>
     public void ClearActionPlayers()
     {

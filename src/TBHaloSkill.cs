@@ -1,15 +1,10 @@
 /*
- * A halo: mounts its buff at battle start on the teammates.
+ * A halo: a talent whose buff goes on the teammates.
  */
-public class TBHaloSkill : TBEmptySkill
+public class TBHaloSkill : TBTalentSkill
 {
 	public TBHaloSkill(TBLogicAgent agent, SkillInfo skillInfo) : base(agent, skillInfo)
 	{
 		findType_ = FindTargetType.teammate;
-	}
-
-	public override TBSkillStatue GetTriggerState()
-	{
-		return TBSkillStatue.castOnStart;
 	}
 }

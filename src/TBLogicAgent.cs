@@ -77,7 +77,6 @@ public class TBLogicAgent
 	public bool IsImmuneDebuff() { return HasBuffCategory(BuffCategory.immune); }
 	public bool HasBuffCategory(BuffCategory category) { return buffs_.Exists(buff => buff.GetBuffCategory() == category); }
 	public bool HasDebuff() { return buffs_.Exists(buff => buff.IsDebuff()); }
-	public List<TBLogicBuff> GetBuffs() { return buffs_; }
 
 	/// <summary>Alive (an artifact always is), not stunned and not feared.</summary>
 	public bool CanSkillTrigger()

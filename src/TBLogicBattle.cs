@@ -19,6 +19,7 @@ public class TBLogicBattle
 	TBLogicArtifactAgent defendArt_;
 	TBActionPlayer actionPlayer_;
 	int turn_;
+	int startTurn_;
 	int realTurn_;
 	int castNum_;
 	bool isStarted_;
@@ -45,9 +46,13 @@ public class TBLogicBattle
 	}
 
 	/// <summary>The next battle of a chain: a new team on one side; on the other the team that goes
-	/// on, with its hp and artifact.</summary>
+	/// on, with its hp and artifact. The turns count on from the battle before, so the cooldowns
+	/// that the skills kept run out as they would have there.</summary>
 	public void DoInitLogicBattle(JsonValue newTeam, TBLogicTeam keptTeam, TBLogicArtifactAgent keptArt, bool newTeamIsAttack)
 	{
+		TBLogicBattle last = keptTeam.GetMembers().Find(agent => agent != null).GetBattle();
+		startTurn_ = turn_ = last.turn_ + 1;
+		realTurn_ = turn_ * REAL_TURNS;
 		TBLogicTeam team = new TBLogicTeam(this, newTeam, newTeamIsAttack);
 		TBLogicArtifactAgent art = CreateArtifact(newTeam, newTeamIsAttack);
 		attackTeam_ = newTeamIsAttack ? team : keptTeam;
@@ -128,7 +133,7 @@ public class TBLogicBattle
 		bool attackDead = attackTeam_.IsAllDead();
 		bool defendDead = defendTeam_.IsAllDead();
 		if (attackDead == defendDead)
-			return attackDead || turn_ >= TBBattleContext.GetInstance().GetBattleMaxTurn() ? TBBattleResult.tied : TBBattleResult.none;
+			return attackDead || turn_ - startTurn_ >= TBBattleContext.GetInstance().GetBattleMaxTurn() ? TBBattleResult.tied : TBBattleResult.none;
 		return defendDead ? TBBattleResult.win : TBBattleResult.lose;
 	}
 
@@ -137,7 +142,7 @@ public class TBLogicBattle
 		return attackTeam_.GetDeadNum();
 	}
 
-	/// <summary>The turn (the cooldown clock), from 0.</summary>
+	/// <summary>The turn (the cooldown clock): from 0, or on from the battle before.</summary>
 	public int GetTurn()
 	{
 		return turn_;
@@ -244,14 +249,15 @@ public class TBLogicBattle
 		agent.DoCastSkill((skill ?? agent.GetNormalSkill()).GetSkillId());
 	}
 
-	/// <summary>In live auto play (not a video): the hero's suit skill, else its main skill, if it can cast.</summary>
+	/// <summary>In live auto play (not a video): the suit skill of a hero not yet in its suit form,
+	/// else the main skill, if it can cast.</summary>
 	TBLogicSkill GetAutoSkill(TBLogicAgent agent)
 	{
 		TBBattleContext context = TBBattleContext.GetInstance();
 		if (!context.IsAuto() || context.IsVideo())
 			return null;
 		TBLogicHeroAgent hero = agent as TBLogicHeroAgent;
-		foreach (TBLogicSkill skill in new[] { hero != null ? hero.GetSuitSkill() : null, agent.GetMainSkill() })
+		foreach (TBLogicSkill skill in new[] { hero != null && !hero.IsSuited() ? hero.GetSuitSkill() : null, agent.GetMainSkill() })
 			if (skill != null && skill.IsAvailable() && skill.CanTriggerSkill(null))
 				return skill;
 		return null;

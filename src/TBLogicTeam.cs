@@ -18,10 +18,11 @@ public class TBLogicTeam
 		}
 	}
 
-	/// <summary>Position + 1, plus 100 on the defend side (the artifact's position is 6).</summary>
+	/// <summary>Position + 1 on the attack side, 100 + position on the defend side (the artifact's
+	/// position is 6).</summary>
 	public static int GetAgentId(bool isAttack, int pos)
 	{
-		return (isAttack ? 1 : 101) + pos;
+		return (isAttack ? 1 : 100) + pos;
 	}
 
 	public List<TBLogicAgent> GetMembers()

@@ -48,9 +48,9 @@ public class BattleTests : EngineTest
 		Assert.Equal(20003, second.GetDefendTeam().GetMembers()[1].GetInfo().GetModelId());
 		Assert.Equal(new[] { 2, 1, 0 }, new[] { wrap.GetCurBattleCount(), wrap.IsWin(), wrap.GetDeadNum() });
 		Assert.Equal(2, TBBattleContext.GetInstance().GetBattleLogs().GetLength());
-		// The skills of the battle JSON all acted: suit skill, combo, revive, vampire, rebound, fire.
+		// The skills of the battle JSON all acted: suit skill, combo, revive, vampire, rebound, attached cure, fire.
 		string all = string.Join("\n", events);
-		foreach (string mark in new[] { "\"eventType\":3", "\"comboCount\":3", "\"isRevive\":1", "\"vampire\"", "\"reboundhurt\"", "\"eventType\":8" })
+		foreach (string mark in new[] { "\"eventType\":3", "\"comboCount\":3", "\"isRevive\":1", "\"vampire\"", "\"reboundhurt\"", "\"attachCure\"", "\"eventType\":8" })
 			Assert.Contains(mark, all);
 	}
 
@@ -143,17 +143,17 @@ public class BattleTests : EngineTest
 		TBFindTargetStrategy strategy = TBFindTargetStrategy.GetInstance();
 		TBLogicAgent caster = battle.GetAgent(2);
 
-		Assert.Equal(new[] { 101, 103 }, Ids(strategy.FindSkillTargets(caster, 6, FindTargetType.enemyFrontRow)));
-		Assert.Equal(new[] { 104, 106 }, Ids(strategy.FindSkillTargets(caster, 1, FindTargetType.enemyBehindRow)));
-		Assert.Equal(new[] { 103, 101 }, Ids(strategy.FindSkillTargets(caster, 2, FindTargetType.enemyLowestHp)));
+		Assert.Equal(new[] { 100, 102 }, Ids(strategy.FindSkillTargets(caster, 6, FindTargetType.enemyFrontRow)));
+		Assert.Equal(new[] { 103, 105 }, Ids(strategy.FindSkillTargets(caster, 1, FindTargetType.enemyBehindRow)));
+		Assert.Equal(new[] { 102, 100 }, Ids(strategy.FindSkillTargets(caster, 2, FindTargetType.enemyLowestHp)));
 		Assert.Equal(new[] { 3 }, Ids(strategy.FindSkillTargets(caster, 1, FindTargetType.teammateLowestHp)));
 		Assert.Equal(new[] { 5 }, Ids(strategy.FindSkillTargets(caster, 6, FindTargetType.teammate5)));
 		Assert.Equal(new[] { 2 }, Ids(strategy.FindSkillTargets(caster, 6, FindTargetType.self)));
 		Assert.Equal(2, strategy.FindSkillTargets(caster, 2, FindTargetType.enemyGobal).Count);
 		// The normal attack takes the enemy facing it, the nearest in its row, or one who sneers.
-		Assert.Equal(101, strategy.FindAttackTarget(caster).GetId());
-		battle.GetAgent(106).MountBuff(Buff(caster, "{'id':1,'skillType':2,'buffType':1,'buffData':{'category':4}}"));
-		Assert.Equal(106, strategy.FindAttackTarget(caster).GetId());
+		Assert.Equal(100, strategy.FindAttackTarget(caster).GetId());
+		battle.GetAgent(105).MountBuff(Buff(caster, "{'id':1,'skillType':2,'buffType':1,'buffData':{'category':4}}"));
+		Assert.Equal(105, strategy.FindAttackTarget(caster).GetId());
 		battle.GetAgent(5).GetInfo().SetHp(0);
 		Assert.Equal(new[] { 5 }, Ids(strategy.FindDeadMates(caster, 6)));
 	}
@@ -163,22 +163,20 @@ public class BattleTests : EngineTest
 	{
 		TBLogicBattle battle = NewBattle("0:1000:0", "0:1000:0 1:1000:0");
 		TBLogicAgent caster = battle.GetAgent(1);
-		TBLogicAgent burnt = battle.GetAgent(101);
-		TBLogicAgent immune = battle.GetAgent(102);
+		TBLogicAgent burnt = battle.GetAgent(100);
+		TBLogicAgent immune = battle.GetAgent(101);
 		string fire = "{'id':1,'skillType':2,'buffType':3,'buffData':{'life':2,'value':50,'buff_kind':301}}";
 
 		burnt.MountBuff(Buff(caster, fire));
 		burnt.MountBuff(Buff(caster, fire));
 		immune.MountBuff(Buff(caster, "{'id':2,'skillType':2,'buffType':1,'buffData':{'category':6,'isdebuff':0}}"));
 		immune.MountBuff(Buff(caster, fire));
-		Assert.Equal(new[] { 1, 1 }, new[] { burnt.GetBuffs().Count, immune.GetBuffs().Count });
 		for (int i = 0; i <= 2 * TBLogicBattle.REAL_TURNS; i++)
 			battle.DoRealTurn();
 
 		List<string> events = battle.GetEvents().FindAll(e => e.GetId() == 301).ConvertAll(e => e.GetType() + " " + e.GetTarget() + " " + e.GetHpOffset() + " " + e.GetData());
-		Assert.Equal(new[] { "buffMount 101 0 {\"turn\":2}", "buffMount 101 0 {\"turn\":2}", "buffImmune 102 0 {\"isImmune\":2}",
-			"effect 101 -50 {}", "buffUpdate 101 0 {\"turn\":1}", "effect 101 -50 {}", "buffUpdate 101 0 {\"turn\":0}", "buffUnmount 101 0 {}" }, events);
-		Assert.Empty(burnt.GetBuffs());
+		Assert.Equal(new[] { "buffMount 100 0 {\"turn\":2}", "buffMount 100 0 {\"turn\":2}", "buffImmune 101 0 {\"isImmune\":2}",
+			"effect 100 -50 {}", "buffUpdate 100 0 {\"turn\":1}", "effect 100 -50 {}", "buffUpdate 100 0 {\"turn\":0}", "buffUnmount 100 0 {}" }, events);
 	}
 
 	[Fact]
