@@ -44,4 +44,22 @@ public class GlobalConfig
 	{
 		return id >= 70000 && id <= 70999;
 	}
+
+	List<float> battleSpeedUpRates_;
+
+	/// <summary>The battle speeds of the speed button, from the key battleSpeedUpRates (a JSON array).</summary>
+	public List<float> battleSpeedUpRates
+	{
+		get
+		{
+			if (battleSpeedUpRates_ == null)
+			{
+				battleSpeedUpRates_ = new List<float>();
+				JsonValue rates = JsonUtility.ToObjectFromJS(GetGameValueByKey("battleSpeedUpRates"));
+				for (int i = 0; rates != null && i < rates.GetLength(); i++)
+					battleSpeedUpRates_.Add(rates.Get(i).GetFloat());
+			}
+			return battleSpeedUpRates_;
+		}
+	}
 }
