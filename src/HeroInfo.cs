@@ -1,6 +1,8 @@
 /*
- * The player's hero, the login reply's "hero" part: {charactorId, level, star}.
+ * The player's hero, the login reply's "hero" part: {charactorId, level, star, equipmentIds:[worn ids]}.
  */
+using System.Collections.Generic;
+
 public class HeroInfo
 {
 	int charactorId_;
@@ -12,6 +14,8 @@ public class HeroInfo
 		charactorId_ = json.Get("charactorId").GetInt();
 		level_ = json.Get("level").GetInt();
 		star_ = json.Get("star").GetInt();
+		for (int i = 0; i < json.Get("equipmentIds").GetLength(); i++)
+			equipmentIds_.Add(json.Get("equipmentIds").Get(i).GetInt());
 	}
 
 	public int GetCharactorId()
@@ -27,5 +31,13 @@ public class HeroInfo
 	public int GetStar()
 	{
 		return star_;
+	}
+
+	readonly List<int> equipmentIds_ = new List<int>();
+
+	/// <summary>The equipment the hero wears.</summary>
+	public List<int> GetEquipmentIds()
+	{
+		return equipmentIds_;
 	}
 }

@@ -33,6 +33,9 @@ public class MainScene : HTScene
 	{
 		switch (panel)
 		{
+			case "ArenaRankPanel":
+				Base.ArenaRankController.Create();
+				return true;
 			default:
 				return false;
 		}

@@ -92,7 +92,7 @@ public class ArenaModelController{
 			
 			// The background uses LUCKY_SPRITE_NAME when the entry's gpId equals the current
 			// player's gpId, otherwise NORMAL_SPRITE_NAME.
-			luckyBg.spriteName = (mOpponentInfo.Get("gpId").ToString() == PlayerInfo.GetInstance().GetGpId()) ? LUCKY_SPRITE_NAME : NORMAL_SPRITE_NAME;
+			luckyBg.spriteName = (mOpponentInfo == null || mOpponentInfo.Get("gpId").ToString() == PlayerInfo.GetInstance().GetGpId()) ? LUCKY_SPRITE_NAME : NORMAL_SPRITE_NAME;
 			// The rank is parsed back from the label text, so any parse failure or exception from
 			// CheckRankLuckyOrNot hides the lucky tip instead of breaking Init.
 			try{
@@ -102,7 +102,7 @@ public class ArenaModelController{
 			{
 				luckyTip.SetActive(false);
 			}
-			vipLv = mOpponentInfo.Get("vipLevel").GetInt();
+			vipLv = mOpponentInfo == null ? PlayerInfo.GetInstance().GetVipLevel() : mOpponentInfo.Get("vipLevel").GetInt();
 		} 
 		
 		//点击模型
