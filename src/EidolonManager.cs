@@ -75,4 +75,17 @@ public class EidolonManager
 		EidolonConfig found;
 		return configs_.TryGetValue(id, out found) ? found : null;
 	}
+
+	bool isWaitLotTip_;
+
+	/// <summary>Set while a draw plays out: the tips of what it wins wait until it is cleared.</summary>
+	public void SetIsWaitLotTip(bool wait)
+	{
+		isWaitLotTip_ = wait;
+	}
+
+	public bool GetIsWaitLotTip()
+	{
+		return isWaitLotTip_;
+	}
 }

@@ -46,6 +46,7 @@ public class GameManager : MonoBehaviour
 		EidolonManager.GetInstance().Init(json.Get(LoginReply.EIDOLONS));
 		EidolonTipManager.GetInstance().Init(json.Get(LoginReply.EIDOLON_TIPS));
 		EmbattleManager.GetInstance().Init(json.Get(LoginReply.EMBATTLE));
+		StartCoroutine(new Base.WarehouseManager(gameObject.AddComponentIfNull<LSharpBehavior>()).Init());
 		LoadLaunchScene();
 	}
 

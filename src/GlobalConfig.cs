@@ -44,4 +44,26 @@ public class GlobalConfig
 	{
 		return id >= 70000 && id <= 70999;
 	}
+
+	static readonly UnityEngine.Color[] qualityColors_ = { UnityEngine.Color.white, UnityEngine.Color.white,
+		new UnityEngine.Color(0.2f, 0.85f, 0.2f), new UnityEngine.Color(0.2f, 0.55f, 1f), new UnityEngine.Color(0.8f, 0.3f, 1f),
+		new UnityEngine.Color(1f, 0.55f, 0.1f), new UnityEngine.Color(1f, 0.2f, 0.2f) };
+
+	/// <summary>The colour of an item name of that quality (0–6: white, white, green, blue, purple, orange, red).</summary>
+	public UnityEngine.Color GetQualityColor(int quality)
+	{
+		return qualityColors_[quality];
+	}
+
+	/// <summary>Hero equipment ids are 60000–69999.</summary>
+	public bool IsEquipmentById(int id)
+	{
+		return id >= 60000 && id <= 69999;
+	}
+
+	/// <summary>The hour of the day (local time) at which the temporary bag is cleared.</summary>
+	public int GetClearTempBagTime()
+	{
+		return int.Parse(GetGameValueByKey("clearTempBagTime"));
+	}
 }

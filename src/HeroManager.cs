@@ -1,6 +1,8 @@
 /*
  * The player's hero (HeroInfo).
  */
+using System.Collections.Generic;
+
 public class HeroManager
 {
 	static HeroManager instance_;
@@ -27,5 +29,28 @@ public class HeroManager
 	public int GetLevel()
 	{
 		return heroInfo_.GetLevel();
+	}
+
+	Dictionary<int, HeroEquipmentConfig> equipmentConfigs_;
+	Dictionary<string, HeroEquipmentInfo> tempEquipmentMap_ = new Dictionary<string, HeroEquipmentInfo>();
+
+	/// <summary>The config of that kind of equipment; null for an unknown type.</summary>
+	public HeroEquipmentConfig GetEquipmentByType(int type)
+	{
+		if (equipmentConfigs_ == null)
+		{
+			equipmentConfigs_ = new Dictionary<int, HeroEquipmentConfig>();
+			JsonValue root = BJUtility.LoadJsonConfig("GameConfigHeroEquipment").Get("root");
+			for (int i = 0; i < root.GetLength(); i++)
+				equipmentConfigs_[root.Get(i).Get("id").GetInt()] = new HeroEquipmentConfig(root.Get(i));
+		}
+		HeroEquipmentConfig found;
+		return equipmentConfigs_.TryGetValue(type, out found) ? found : null;
+	}
+
+	/// <summary>The equipment in the temporary bag, by id.</summary>
+	public Dictionary<string, HeroEquipmentInfo> GetTempEquipmentMap()
+	{
+		return tempEquipmentMap_;
 	}
 }

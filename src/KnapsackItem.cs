@@ -29,4 +29,11 @@ public class KnapsackItem
 	{
 		return num;
 	}
+
+	/// <summary>The bag type of an item type as a reward names it: rewards name equipment by its
+	/// bag type too, so it is the same.</summary>
+	public static int ConvertEquipType(int type)
+	{
+		return type;
+	}
 }

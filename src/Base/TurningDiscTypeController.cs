@@ -301,24 +301,26 @@ namespace Base
         }
 
         /// <summary>
-        /// Stops the turning state so the idle lamps resume, shows the flicker overlay and unblocks
-        /// input.
+        /// Stops the turning state so the idle lamps resume, shows the flicker overlay, unblocks
+        /// input and clears the wait flag.
         /// </summary>
         public void Faill(JsonValue json)
         {
             mIsTurning = false;
             mFicker.SetActive(true);
             mLockCollider.SetActive(false); 
+            EidolonManager.GetInstance().SetIsWaitLotTip(false);
         }
 
         /// <summary>
-        /// A reply without hitId unblocks input and clears the wait flag without spinning;
-        /// otherwise the spin starts.
+        /// A reply without hitId stops the turning state, unblocks input and clears the wait flag
+        /// without spinning; otherwise the spin starts.
         /// </summary>
         public void DrawSuccesss(JsonValue json)
         {
             if (json.Get("hitId").IsNull())
             {
+                mIsTurning = false;
                 mLockCollider.SetActive(false);
                 EidolonManager.GetInstance().SetIsWaitLotTip(false);
                 return;

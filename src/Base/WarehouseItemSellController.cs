@@ -277,7 +277,7 @@ namespace Base
             // The message is chosen from local data, not from the response. If the hero's level is
             // below the item's configured level limit, the tip shows that limit; otherwise it
             // shows a generic failure text.
-            if (HeroManager.GetInstance().GetLevel() < WarehouseManager.GetInstance().GetItemPriceConfig(mType).GetLevelLimit())
+            if (WarehouseManager.GetInstance().GetItemPriceConfig(mType) != null && HeroManager.GetInstance().GetLevel() < WarehouseManager.GetInstance().GetItemPriceConfig(mType).GetLevelLimit())
             {
                 WeakTipController.Create(string.Format(LanguageManager.GetInstance().GetText("sell_item_need_level_not_enough"),
                     WarehouseManager.GetInstance().GetItemPriceConfig(mType).GetLevelLimit()), true);
