@@ -47,6 +47,7 @@ public class GameManager : MonoBehaviour
 		EidolonTipManager.GetInstance().Init(json.Get(LoginReply.EIDOLON_TIPS));
 		EmbattleManager.GetInstance().Init(json.Get(LoginReply.EMBATTLE));
 		ArenaManager.GetInstance().Init(json.Get(LoginReply.ARENA));
+		StartCoroutine(new Base.WarehouseManager(gameObject.AddComponentIfNull<LSharpBehavior>()).Init());
 		LoadLaunchScene();
 	}
 
