@@ -1,7 +1,9 @@
 /*
  * One of the player's eidolons, from the server: {eidolonId, level, star, runeLv, exp, nextExp,
- * guardBuildingId} (guardBuildingId "" = guards no building).
+ * guardBuildingId, runes} (guardBuildingId "" = guards no building; runes {"<slot>":rune id}).
  */
+using System.Collections.Generic;
+
 public class EidolonInfo
 {
 	int eidolonId_;
@@ -21,6 +23,7 @@ public class EidolonInfo
 		exp_ = json.Get("exp").GetInt();
 		nextExp_ = json.Get("nextExp").GetInt();
 		guardBuildingId_ = json.Get("guardBuildingId").GetString() ?? "";
+		InitRunes(json.Get("runes"));
 	}
 
 	public int GetEidolonID()
@@ -56,5 +59,20 @@ public class EidolonInfo
 	public string GetGuardBuildingId()
 	{
 		return guardBuildingId_;
+	}
+
+	Dictionary<int, EidolonRuneInfo> runeInfo_ = new Dictionary<int, EidolonRuneInfo>();
+
+	void InitRunes(JsonValue runes)
+	{
+		runeInfo_.Clear();
+		foreach (string slot in runes.GetKeys())
+			runeInfo_[int.Parse(slot)] = new EidolonRuneInfo(runes.Get(slot).GetInt());
+	}
+
+	/// <summary>The runes set in the eidolon's slots, by slot.</summary>
+	public Dictionary<int, EidolonRuneInfo> GetRuneInfo()
+	{
+		return runeInfo_;
 	}
 }

@@ -75,4 +75,10 @@ public class EidolonManager
 		EidolonConfig found;
 		return configs_.TryGetValue(id, out found) ? found : null;
 	}
+
+	/// <summary>The tip dots of the player's eidolon of that id; null when the player doesn't have it.</summary>
+	public EidolonInfoTipHandler GetTipHandler(int id)
+	{
+		return GetEidolonInfoMapByEidolonID(id) != null ? new EidolonInfoTipHandler() : null;
+	}
 }

@@ -46,6 +46,8 @@ public class GameManager : MonoBehaviour
 		EidolonManager.GetInstance().Init(json.Get(LoginReply.EIDOLONS));
 		EidolonTipManager.GetInstance().Init(json.Get(LoginReply.EIDOLON_TIPS));
 		EmbattleManager.GetInstance().Init(json.Get(LoginReply.EMBATTLE));
+		MarriageManager.GetInstance().Init(json.Get(LoginReply.MARRIAGE));
+		VipManager.GetInstance().Init(json.Get(LoginReply.VIP));
 		LoadLaunchScene();
 	}
 

@@ -33,6 +33,9 @@ public class MainScene : HTScene
 	{
 		switch (panel)
 		{
+			case "RedPacketPanel":
+				Base.RedPacketCtr.Create();
+				return true;
 			default:
 				return false;
 		}

@@ -48,7 +48,8 @@ namespace Base {
         /// </summary>
         private int moneyNum;
         /// <summary>
-        /// Sent as lastLogTime with each log request.
+        /// Sent as lastLogTime with each log request: the time of the last entry kept from the
+        /// previous reply, so the server goes on from there.
         /// </summary>
         private long mLastTime;
         /// <summary>
@@ -91,7 +92,7 @@ namespace Base {
             }
             GameObject obj = AssetBundleLoad.Instance.CreateGameObject(PATH);
             RedPacketCtr ctr = obj.GetControllerObj<RedPacketCtr>();
-            return null;
+            return ctr;
         }
         private void AddLisiter() {
             UIEventListener.Get(mCloseBtn).onClick = OnClose;
@@ -139,6 +140,8 @@ namespace Base {
                 if (mlogs.Count == 50)
                     mlogs.RemoveAt(mlogs.Count - 1);
             }
+            if (mlogs.Count > 0)
+                mLastTime = mlogs[mlogs.Count - 1].time;
             RedPacketLogsCtr.Create(mlogs);
         }
         /// <summary>
