@@ -88,4 +88,10 @@ public class EidolonManager
 	{
 		return isWaitLotTip_;
 	}
+
+	/// <summary>The tip dots of the player's eidolon of that id; null when the player doesn't have it.</summary>
+	public EidolonInfoTipHandler GetTipHandler(int id)
+	{
+		return GetEidolonInfoMapByEidolonID(id) != null ? new EidolonInfoTipHandler() : null;
+	}
 }

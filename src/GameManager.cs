@@ -48,6 +48,8 @@ public class GameManager : MonoBehaviour
 		EmbattleManager.GetInstance().Init(json.Get(LoginReply.EMBATTLE));
 		ArenaManager.GetInstance().Init(json.Get(LoginReply.ARENA));
 		StartCoroutine(new Base.WarehouseManager(gameObject.AddComponentIfNull<LSharpBehavior>()).Init());
+		MarriageManager.GetInstance().Init(json.Get(LoginReply.MARRIAGE));
+		VipManager.GetInstance().Init(json.Get(LoginReply.VIP));
 		LoadLaunchScene();
 	}
 

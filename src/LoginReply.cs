@@ -15,5 +15,7 @@ namespace Protocol
 		public const string EIDOLON_TIPS = "eidolonTips";
 		public const string EMBATTLE = "embattle";
 		public const string ARENA = "arena";
+		public const string MARRIAGE = "marriage";
+		public const string VIP = "vip";
 	}
 }

@@ -36,6 +36,9 @@ public class MainScene : HTScene
 			case "ArenaRankPanel":
 				Base.ArenaRankController.Create();
 				return true;
+			case "RedPacketPanel":
+				Base.RedPacketCtr.Create();
+				return true;
 			default:
 				return false;
 		}
