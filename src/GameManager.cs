@@ -46,6 +46,8 @@ public class GameManager : MonoBehaviour
 		EidolonManager.GetInstance().Init(json.Get(LoginReply.EIDOLONS));
 		EidolonTipManager.GetInstance().Init(json.Get(LoginReply.EIDOLON_TIPS));
 		EmbattleManager.GetInstance().Init(json.Get(LoginReply.EMBATTLE));
+		GuildManager.GetInstance().Init(json.Get(LoginReply.GUILD));
+		SummonManager.GetInstance().Init(json.Get(LoginReply.SUMMONS));
 		LoadLaunchScene();
 	}
 

@@ -44,4 +44,20 @@ public class GlobalConfig
 	{
 		return id >= 70000 && id <= 70999;
 	}
+
+	static readonly UnityEngine.Color[] eidolonQualityColors_ = { UnityEngine.Color.white, new UnityEngine.Color(0.3f, 0.85f, 0.3f),
+		new UnityEngine.Color(0.25f, 0.65f, 1f), new UnityEngine.Color(0.75f, 0.35f, 1f), new UnityEngine.Color(1f, 0.6f, 0.1f) };
+
+	/// <summary>The colour of an eidolon quality (or star) 1–5: white, green, blue, purple, orange.</summary>
+	public UnityEngine.Color GetEidolonQualityColor(int quality)
+	{
+		return eidolonQualityColors_[quality - 1];
+	}
+
+	/// <summary>Whether the extreme summon pool is shown: the config's "summonExtreceIsShow" is 1.</summary>
+	public bool summonExtreceIsShow
+	{
+		get { return GetGameValueByKey("summonExtreceIsShow") == "1"; }
+		set { values_["summonExtreceIsShow"] = value ? "1" : "0"; }
+	}
 }

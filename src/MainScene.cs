@@ -33,6 +33,9 @@ public class MainScene : HTScene
 	{
 		switch (panel)
 		{
+			case "SummonEidolonLookPanel":
+				Base.SummonEidolonLookPanelController.Create();
+				return true;
 			default:
 				return false;
 		}

@@ -141,7 +141,7 @@ namespace Base
 			case RankId.guild:
 				// A "societyLevel" field in the reply switches the header to the guild view with
 				// the guild level.
-				if (mJson.Get("societyLevel") != null)
+				if (!mJson.Get("societyLevel").IsNull())
 				{
 					mNoGuildObj.SetActive(false);
 					mCanGuildObj.SetActive(true);

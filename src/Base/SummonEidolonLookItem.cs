@@ -122,6 +122,7 @@ namespace Base
                 mE21Lab.gameObject.SetActive(true);
                 // The limit is formatted into the localized text and wrapped in parentheses.
                 mE21Lab.text = "(" + string.Format(LanguageManager.GetInstance().GetText("hero_promote_notEnough"), limit) + ")";
+                mE22Lab.gameObject.SetActive(true);
                 mE22Lab.text = LanguageManager.GetInstance().GetText("enxtendModeLabel2_2");
                 mE2Lab.gameObject.SetActive(true);
                 mE2Lab.text = LanguageManager.GetInstance().GetText("summon_10_coin_title") + " II";
