@@ -50,6 +50,8 @@ public class GameManager : MonoBehaviour
 		StartCoroutine(new Base.WarehouseManager(gameObject.AddComponentIfNull<LSharpBehavior>()).Init());
 		MarriageManager.GetInstance().Init(json.Get(LoginReply.MARRIAGE));
 		VipManager.GetInstance().Init(json.Get(LoginReply.VIP));
+		GuildManager.GetInstance().Init(json.Get(LoginReply.GUILD));
+		SummonManager.GetInstance().Init(json.Get(LoginReply.SUMMONS));
 		LoadLaunchScene();
 	}
 

@@ -17,5 +17,7 @@ namespace Protocol
 		public const string ARENA = "arena";
 		public const string MARRIAGE = "marriage";
 		public const string VIP = "vip";
+		public const string GUILD = "guild";
+		public const string SUMMONS = "summons";
 	}
 }

@@ -39,6 +39,9 @@ public class MainScene : HTScene
 			case "RedPacketPanel":
 				Base.RedPacketCtr.Create();
 				return true;
+			case "SummonEidolonLookPanel":
+				Base.SummonEidolonLookPanelController.Create();
+				return true;
 			default:
 				return false;
 		}
