@@ -125,6 +125,7 @@ public class FishInfo {
         json.Add(SCENE_KEY, fishSceneConfig.id_);
         json.Add(MAX_TIME_KEY, fishSceneConfig.maxFishTime_ * 1.0F);
         json.Add(REMAIN_BULLET_KEY, fishSceneConfig.bulletMaxCount_);
+        json.Add(TREASURE_COUNT_KEY, fishSceneConfig.treasureCount_);
         json.Add(USED_BULLET_KEY, 0);
         json.Add(USED_FISH_TIME_KEY, 0);
         return json;

@@ -79,6 +79,11 @@ public class GameManager : MonoBehaviour
 				mainScene.SetOpenPanelAfterLoadScene(args);
 				HTSceneManager.GetInstance().LoadScene(mainScene);
 				break;
+			case FishScene.SCENE_NAME:
+				FishScene fishScene = new FishScene();
+				fishScene.Init(int.Parse(args[0]));
+				HTSceneManager.GetInstance().LoadScene(fishScene);
+				break;
 			default:
 				Debug.Log("GameManager: no scene named " + launchArgs[0]);
 				break;

@@ -44,4 +44,10 @@ public class GlobalConfig
 	{
 		return id >= 70000 && id <= 70999;
 	}
+
+	/// <summary>The player's log of the fishing session of a scene, in the player's own folder.</summary>
+	public static string GetFishLogPath(string userId, int sceneId)
+	{
+		return System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "fish_" + userId + "_" + sceneId + ".json");
+	}
 }

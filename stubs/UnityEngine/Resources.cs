@@ -33,6 +33,16 @@ namespace UnityEngine
 				return s_Res;
 			}
 		}
+
+		/// <summary>The player's own writable folder: GAME_DATA, or game-data in the temp folder.</summary>
+		public static string persistentDataPath
+		{
+			get
+			{
+				string data = Environment.GetEnvironmentVariable("GAME_DATA");
+				return string.IsNullOrEmpty(data) ? Path.Combine(Path.GetTempPath(), "game-data") : data;
+			}
+		}
 	}
 
 	public static class Resources
