@@ -100,4 +100,10 @@ public class GlobalConfig
 		get { return GetGameValueByKey("summonExtreceIsShow") == "1"; }
 		set { values_["summonExtreceIsShow"] = value ? "1" : "0"; }
 	}
+
+	/// <summary>The player's log of the fishing session of a scene, in the player's own folder.</summary>
+	public static string GetFishLogPath(string userId, int sceneId)
+	{
+		return System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "fish_" + userId + "_" + sceneId + ".json");
+	}
 }
