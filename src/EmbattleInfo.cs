@@ -27,4 +27,10 @@ public class EmbattleInfo
 	{
 		return slot < dragonIds_.Count ? dragonIds_[slot] : 0;
 	}
+
+	/// <summary>The eidolon in each place of the attack team; 0 = an empty place.</summary>
+	public List<int> GetAttackTeam()
+	{
+		return attackTeam_;
+	}
 }

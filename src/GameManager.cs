@@ -28,6 +28,9 @@ public class GameManager : MonoBehaviour
 	{
 		instance_ = this;
 		DontDestroyOnLoad(gameObject);
+		GameObject dispatch = new GameObject("DispatchEidolonManager");
+		dispatch.transform.SetParent(transform);
+		BaseBehavior.GetControllerObj<Base.DispatchEidolonManager>(dispatch);
 		SetServerTime(DateTimeOffset.UtcNow.ToUnixTimeSeconds());
 	}
 
@@ -46,6 +49,8 @@ public class GameManager : MonoBehaviour
 		EidolonManager.GetInstance().Init(json.Get(LoginReply.EIDOLONS));
 		EidolonTipManager.GetInstance().Init(json.Get(LoginReply.EIDOLON_TIPS));
 		EmbattleManager.GetInstance().Init(json.Get(LoginReply.EMBATTLE));
+		UnitManager.GetInstance().Init(json.Get(LoginReply.UNITS));
+		FriendChatDataManager.GetInstance().Init(json.Get(LoginReply.FRIENDS));
 		LoadLaunchScene();
 	}
 

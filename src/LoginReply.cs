@@ -14,5 +14,7 @@ namespace Protocol
 		public const string EIDOLONS = "eidolons";
 		public const string EIDOLON_TIPS = "eidolonTips";
 		public const string EMBATTLE = "embattle";
+		public const string UNITS = "units";
+		public const string FRIENDS = "friends";
 	}
 }

@@ -33,6 +33,12 @@ public class MainScene : HTScene
 	{
 		switch (panel)
 		{
+			case "LineupPanel":
+				Base.LineupPanelController.Create();
+				return true;
+			case string dispatch when dispatch.StartsWith("EidolonDispatchList:"):
+				Base.EidolonListBaseController.Create(dispatch.Substring("EidolonDispatchList:".Length));
+				return true;
 			default:
 				return false;
 		}

@@ -17,6 +17,8 @@ namespace Base
 
         private bool isShow;
 
+        private bool isLooping;
+
         public void Awake()
         {
             isShow = FriendChatDataManager.GetInstance().BasePanelIsNeedRed();
@@ -60,6 +62,12 @@ namespace Base
             }
         }
 
+        public void OnDisable()
+        {
+            // Deactivation stops the loop.
+            isLooping = false;
+        }
+
         public void OnDestroy()
         {
             EventNotificationCenter.GetInstance().RemoveListener<bool>("friend_chat_tip", FriendTip);
@@ -67,9 +75,10 @@ namespace Base
 
         IEnumerator InfoContentAnim()
         {
-            // Keeps a second loop from starting while the clip is already playing.
-            if (mWeakTipPanel.GetComponent<Animation>().isPlaying)
+            // Keeps a second loop from starting while one is running.
+            if (isLooping)
                 yield break;
+            isLooping = true;
             while (true)
             {
                 Animation anim = mWeakTipPanel.GetComponent<Animation>();
