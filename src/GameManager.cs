@@ -28,6 +28,9 @@ public class GameManager : MonoBehaviour
 	{
 		instance_ = this;
 		DontDestroyOnLoad(gameObject);
+		GameObject dispatch = new GameObject("DispatchEidolonManager");
+		dispatch.transform.SetParent(transform);
+		BaseBehavior.GetControllerObj<Base.DispatchEidolonManager>(dispatch);
 		SetServerTime(DateTimeOffset.UtcNow.ToUnixTimeSeconds());
 	}
 
@@ -52,6 +55,8 @@ public class GameManager : MonoBehaviour
 		VipManager.GetInstance().Init(json.Get(LoginReply.VIP));
 		GuildManager.GetInstance().Init(json.Get(LoginReply.GUILD));
 		SummonManager.GetInstance().Init(json.Get(LoginReply.SUMMONS));
+		UnitManager.GetInstance().Init(json.Get(LoginReply.UNITS));
+		FriendChatDataManager.GetInstance().Init(json.Get(LoginReply.FRIENDS));
 		LoadLaunchScene();
 	}
 

@@ -19,5 +19,7 @@ namespace Protocol
 		public const string VIP = "vip";
 		public const string GUILD = "guild";
 		public const string SUMMONS = "summons";
+		public const string UNITS = "units";
+		public const string FRIENDS = "friends";
 	}
 }

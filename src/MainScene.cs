@@ -42,6 +42,13 @@ public class MainScene : HTScene
 			case "SummonEidolonLookPanel":
 				Base.SummonEidolonLookPanelController.Create();
 				return true;
+
+			case "LineupPanel":
+				Base.LineupPanelController.Create();
+				return true;
+			case string dispatch when dispatch.StartsWith("EidolonDispatchList:"):
+				Base.EidolonListBaseController.Create(dispatch.Substring("EidolonDispatchList:".Length));
+				return true;
 			default:
 				return false;
 		}
