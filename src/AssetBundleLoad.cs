@@ -5,6 +5,7 @@
  */
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using AssetBundles;
 using UnityEngine;
 
@@ -23,16 +24,20 @@ public class AssetBundleLoad
 		}
 	}
 
-	/// <summary>The asset of that name; ext is the file type it has in the bundle.</summary>
+	/// <summary>The asset of that name; ext is the file type it has in the bundle. A prefab that no bundle
+	/// holds (no res/prefabs file) is null, as the engine gives it: callers fall back to another one.</summary>
 	public T LoadObject<T>(string name, string ext) where T : Object
 	{
+		if (typeof(T) == typeof(GameObject) && !File.Exists(Path.Combine(Application.streamingAssetsPath, "prefabs", name + ".json")))
+			return null;
 		return AssetBundleManager.LoadAsset<T>(name);
 	}
 
-	/// <summary>A new object made from the prefab, named as the prefab, in the scene.</summary>
+	/// <summary>A new object made from the prefab (a blank one for art that has no file), named as the
+	/// prefab, in the scene.</summary>
 	public GameObject CreateGameObject(string name)
 	{
-		GameObject go = Object.Instantiate(LoadObject<GameObject>(name, ".prefab"));
+		GameObject go = Object.Instantiate(AssetBundleManager.LoadAsset<GameObject>(name));
 		go.name = name;
 		specialObjs_[name] = go;
 		return go;

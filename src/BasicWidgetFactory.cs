@@ -18,4 +18,10 @@ public class BasicWidgetFactory
 	{
 		return WeakTipController.Create(text, isWarning);
 	}
+
+	/// <summary>The broken-screen panel of that effect over the battle.</summary>
+	public GameObject CreateBattleBrokenScreenPanel(string effectName)
+	{
+		return AssetBundleLoad.Instance.CreateGameObject(effectName);
+	}
 }

@@ -22,4 +22,9 @@ public class BattleDropManager
 	{
 		battleCount_ = battleCount;
 	}
+
+	public bool IsDrop()
+	{
+		return isDrop_;
+	}
 }

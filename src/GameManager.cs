@@ -5,6 +5,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Protocol;
 using UnityEngine;
@@ -78,6 +79,9 @@ public class GameManager : MonoBehaviour
 				mainScene.Init();
 				mainScene.SetOpenPanelAfterLoadScene(args);
 				HTSceneManager.GetInstance().LoadScene(mainScene);
+				break;
+			case "BattlePlayerScene":
+				HTSceneManager.GetInstance().LoadScene(new BattlePlayerScene(JsonValue.Parse(File.ReadAllText(args[0])), launchArgs[0]));
 				break;
 			default:
 				Debug.Log("GameManager: no scene named " + launchArgs[0]);

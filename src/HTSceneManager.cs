@@ -1,6 +1,7 @@
 /*
  * Switches between the game's scenes: the current scene is unloaded (its objects go, the ones kept
  * with DontDestroyOnLoad stay), then the next one is loaded and told which scene it came from.
+ * end_scene tells the objects of the scene that ends which scene comes (before they go).
  */
 using UnityEngine.SceneManagement;
 
@@ -29,6 +30,7 @@ public class HTSceneManager
 			lastScene.OnPreUnLoad(nextScene);
 			lastScene.OnPostUnLoad();
 		}
+		EventNotificationCenter.GetInstance().Broadcast<HTScene>("end_scene", nextScene);
 		SceneManager.LoadScene(nextScene.GetName());
 		curScene_ = nextScene;
 		nextScene.OnPreLoad();

@@ -3,7 +3,8 @@
  * the item list alone. Play registers OnComboAttack, reads the combo count, sets the animator's
  * combo parameter and then runs the base item sequence. Each callback starts the matching combo
  * item. When the base sequence ends, PostPlay waits until the last hit has been triggered and its
- * item has finished. It then runs finishPlayer, unregisters the callback and destroys the object.
+ * item has finished (at once when the event counts no hits). It then runs finishPlayer, calls the
+ * complete callbacks, unregisters the callback and destroys the object.
  */
 using System.Collections;
 using UnityEngine;
@@ -38,6 +39,9 @@ public class TBDComboSkillPlayer : TBDSkillPlayer {
         /**********************连击完成添加技能********************************/
         yield return StartCoroutine(finishPlayer.Execute(this));
         isFinish_ = true;
+        if (skillPlayerCompleteFunc != null) {
+            skillPlayerCompleteFunc(skillEvent_);
+        }
         cast_.GetModel().RemoveComboDelegate(OnComboAttack);
         Destroy(gameObject);
     }
@@ -71,6 +75,7 @@ public class TBDComboSkillPlayer : TBDSkillPlayer {
     public override IEnumerator Play() {
         cast_.GetModel().AddComboDelegate(OnComboAttack);
         comboCount = isTest ? testCount : skillEvent_.GetComboCount();
+        isCompleteCombo = comboCount == 0;
         curComboEvents = new TBSkillEvent[comboCount];
         cast_.GetAnimAgent().GetAnimator().SetInteger(COMBO_CONDITION, comboCount);
         if (comboCount == 1) {

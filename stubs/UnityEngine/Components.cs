@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's small components and assets, as the game calls them: Animator keeps
-// its parameters, Animation plays for its clip's length, and the rest hold their values (no rendering,
-// no physics, no sound).
+// its parameters, Animation plays for its clip's length (turning on or off the children that its clip
+// animates), and the rest hold their values (no rendering, no physics, no sound).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -37,11 +37,26 @@ namespace UnityEngine
 		{
 			m_Parameters[name] = "trigger";
 		}
+
+		public int GetInteger(string name)
+		{
+			return m_Parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
+		}
 	}
 
 	public class AnimationClip : Object
 	{
 		public float length;
+		/// <summary>Stand-in only: the clip's active-flag curves, a child (by path) turned on or off at a time.</summary>
+		public AnimationActiveKey[] activeKeys = new AnimationActiveKey[0];
+	}
+
+	[System.Serializable]
+	public class AnimationActiveKey
+	{
+		public string path;
+		public float time;
+		public bool active = true;
 	}
 
 	public class AnimationState
@@ -54,20 +69,42 @@ namespace UnityEngine
 	{
 		public AnimationClip clip;
 		internal float m_PlayEnd = -1f;
+		int m_Plays;
 		readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
 
-		/// <summary>Plays the clip; it is playing for the clip's length of game time.</summary>
+		/// <summary>Plays the clip; it is playing for the clip's length of game time, and sets the active flags
+		/// of its keys as their times come.</summary>
 		public bool Play()
 		{
 			if (clip == null)
 				return false;
-			m_PlayEnd = Time.time + clip.length;
+			float start = Time.time;
+			m_PlayEnd = start + clip.length;
+			int play = ++m_Plays;
+			var keys = new List<AnimationActiveKey>(clip.activeKeys);
+			System.Func<bool> tick = () =>
+			{
+				if (play != m_Plays || this == null)
+					return false;
+				foreach (AnimationActiveKey key in keys.ToArray())
+					if (key.time <= Time.time - start)
+					{
+						keys.Remove(key);
+						Transform t = transform.Find(key.path);
+						if (t != null)
+							t.gameObject.SetActive(key.active);
+					}
+				return keys.Count > 0;
+			};
+			if (tick())
+				FrameLoop.AddTicker(tick);
 			return true;
 		}
 
 		public void Stop()
 		{
 			m_PlayEnd = -1f;
+			m_Plays++;
 		}
 
 		public void Sample()

@@ -1,0 +1,126 @@
+/*
+ * The battle view's root, on the battle scene's object whose children are the teams' places (see
+ * TBViewBattleData). StartBattle(battle JSON) runs the chain of battles of the server's JSON with the
+ * battle logic, a real turn at a time, and plays the events of each turn in order on the view agents
+ * (TBDBasePlayer); between battles the beaten team's agents make way for the next team's; at the end
+ * the result and the logs go to the console. StartBattle(null) is the preview mode: no battle runs,
+ * the player plays the casts that it is given. It keeps the view agents by id and counts the skill
+ * players that play.
+ */
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class TBDPlayerModel : MonoBehaviour
+{
+	static TBDPlayerModel instance_;
+
+	JsonValue battleJson_;
+	TBDBasePlayer player_;
+	Dictionary<int, TBDViewAgent> members_ = new Dictionary<int, TBDViewAgent>();
+	int skillPlayerCount_;
+
+	public static TBDPlayerModel GetInstance()
+	{
+		return instance_;
+	}
+
+	void Awake()
+	{
+		instance_ = this;
+		TBViewBattleData.GetInstance().playerModel = this;
+		player_ = new TBDBasePlayer(this);
+	}
+
+	void OnDestroy()
+	{
+		player_.OnDestory();
+	}
+
+	public void StartBattle(JsonValue battleJson)
+	{
+		battleJson_ = battleJson;
+		if (battleJson == null)
+			return;
+		TBBattleContext context = TBBattleContext.GetInstance();
+		context.Create(battleJson);
+		TBBattleRandGenerator.GetInstance().Init(context.GetBattleSeed(), context.GetAIBattleSeed());
+		StartCoroutine(PlayBattles(new TBLogicBattleWrap()));
+	}
+
+	IEnumerator PlayBattles(TBLogicBattleWrap wrap)
+	{
+		while (true)
+		{
+			TBLogicBattle battle = wrap.GetCurrentBattle();
+			foreach (TBLogicAgent agent in battle.GetAgents())
+				if (GetViewAgent(agent.GetId()) == null)
+					AddMember(TBDViewAgent.Create(new AgentProxy(agent.GetId(), agent.GetId() - (agent.IsAttack() ? 1 : 100), agent.GetInfo(), agent.IsAttack())));
+			int played = 0;
+			bool isOn = true;
+			while (isOn)
+			{
+				isOn = battle.DoRealTurn();
+				for (; played < battle.GetEvents().Count; played++)
+					yield return StartCoroutine(player_.DoReceiveImpl(battle.GetEvents()[played]));
+			}
+			int result = battle.GetBattleResult();
+			wrap.OnOneBattleEnd();
+			// The extras still playing and the boxes still dropping end first.
+			while (skillPlayerCount_ > 0 || new List<TBDViewAgent>(members_.Values).Exists(agent => agent.IsPlaying()))
+				yield return null;
+			if (!wrap.HasNextBattle(result) || !wrap.InitNextBattle(result))
+				break;
+			// The beaten team makes way (both after a tie).
+			if (result != TBBattleResult.win)
+				DestroyMembers(true);
+			if (result != TBBattleResult.lose)
+				DestroyMembers(false);
+		}
+		Debug.Log("battle end: " + (wrap.IsWin() == 1 ? "win" : "lose") + ", dead " + wrap.GetDeadNum());
+		Debug.Log("battle logs: " + TBBattleContext.GetInstance().GetBattleLogs());
+	}
+
+	public void AddSkillPlayerCount()
+	{
+		skillPlayerCount_++;
+	}
+
+	public void SubSkillPlayerCount()
+	{
+		skillPlayerCount_--;
+	}
+
+	/// <summary>Plays an event now (the extra of a final hit), beside what plays.</summary>
+	public void DoReceive(TBSkillEvent skillEvent)
+	{
+		player_.DoReceive(skillEvent);
+	}
+
+	public void AddMember(TBDViewAgent agent)
+	{
+		members_[agent.GetId()] = agent;
+	}
+
+	public void DestroyMembers(bool isAttack)
+	{
+		foreach (TBDViewAgent agent in new List<TBDViewAgent>(members_.Values))
+			if (agent.IsAttack() == isAttack)
+			{
+				members_.Remove(agent.GetId());
+				Destroy(agent.gameObject);
+			}
+	}
+
+	/// <summary>The view agent of that id; null when there is none.</summary>
+	public TBDViewAgent GetViewAgent(int id)
+	{
+		TBDViewAgent agent;
+		return members_.TryGetValue(id, out agent) ? agent : null;
+	}
+
+	public JsonValue GetBattleJson()
+	{
+		return battleJson_;
+	}
+}
