@@ -1,5 +1,5 @@
 /*
- * The fishing scene: it puts the FishScene prefab (with its FishManager) into the scene and starts
+ * The fishing scene: its objects (the FishScene prefab) hold the FishManager; once loaded it starts
  * the session of the scene config sceneId.
  */
 public class FishScene : HTScene
@@ -15,6 +15,6 @@ public class FishScene : HTScene
 
 	public override void OnPostLoad(HTScene lastScene)
 	{
-		AssetBundleLoad.Instance.CreateGameObject(SCENE_NAME).GetComponent<FishManager>().Init(sceneId_);
+		FishManager.GetInstance().Init(sceneId_);
 	}
 }

@@ -5,6 +5,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Protocol;
 using UnityEngine;
@@ -94,6 +95,9 @@ public class GameManager : MonoBehaviour
 				FishScene fishScene = new FishScene();
 				fishScene.Init(int.Parse(args[0]));
 				HTSceneManager.GetInstance().LoadScene(fishScene);
+				break;
+			case "BattlePlayerScene":
+				HTSceneManager.GetInstance().LoadScene(new BattlePlayerScene(JsonValue.Parse(File.ReadAllText(args[0])), launchArgs[0]));
 				break;
 			default:
 				Debug.Log("GameManager: no scene named " + launchArgs[0]);
