@@ -74,6 +74,11 @@ public class DailyLimitBuyActCtr : MonoBehaviour {
 			mTimer.StartTimer ();
 		}
 
+		// A repeated response replaces the rows of the earlier one.
+		datas.Clear();
+		foreach (Transform row in itemParent.transform)
+			if (row.gameObject != preItem)
+				Destroy(row.gameObject);
 		for (int i = 0; i < targetsObj.GetLength(); i++)
 		{
 			DailyLimitBuyData data = new DailyLimitBuyData(targetsObj.Get(i));
@@ -84,6 +89,7 @@ public class DailyLimitBuyActCtr : MonoBehaviour {
 
 	private IEnumerator CreateItems()
 	{
+		preItem.SetActive(true);
 		for (int i = 0; i<datas.Count; i++)
 		{
 			GameObject go = GameObject.Instantiate(preItem) as GameObject;

@@ -42,8 +42,27 @@ public class MainScene : HTScene
 			case "SummonEidolonLookPanel":
 				Base.SummonEidolonLookPanelController.Create();
 				return true;
+			case DailyLimitBuyActCtr.GUI_PATH:
+				DailyLimitBuyActCtr.Create(GetUIRoot());
+				return true;
+			case GuildRankActCtr.GUI_PATH:
+				GuildRankActCtr.Create(GetUIRoot());
+				return true;
+			case TimeLimitBuyActCtr.GUI_PATH:
+				TimeLimitBuyActCtr.Create(GetUIRoot());
+				return true;
 			default:
 				return false;
 		}
+	}
+
+	GameObject uiRoot_;
+
+	/// <summary>The object that the scene's panels are put under (made when first asked for).</summary>
+	public GameObject GetUIRoot()
+	{
+		if (uiRoot_ == null)
+			uiRoot_ = new GameObject("UIRoot");
+		return uiRoot_;
 	}
 }
