@@ -41,7 +41,7 @@ public class EditorSkillOnPlaying : MonoBehaviour
 		for (int i = 0; i < gos.Length; i++)
 		{
 			string prefabSkillPath = SKILL_PREFAB_PATH + "TBDSkill" + gos[i] + ".prefab";
-			GameObject obj = null;
+			GameObject obj = AssetBundleLoad.Instance.LoadObject<GameObject>(prefabSkillPath.Replace(".prefab", string.Empty), ".prefab");
 			if (obj == null) { continue; }
 			GameObject go = NGUITools.AddChild(this.gameObject, obj);
 			go.name = go.name.Replace("(Clone)", string.Empty);
@@ -52,7 +52,7 @@ public class EditorSkillOnPlaying : MonoBehaviour
 		for (int i = 0; i < gos.Length; i++)
 		{
 			string prefabSkillPath = SKILL_PREFAB_PATH + "TBDSkill" + gos[i] + "_camera.prefab";
-			GameObject obj = null;
+			GameObject obj = AssetBundleLoad.Instance.LoadObject<GameObject>(prefabSkillPath.Replace(".prefab", string.Empty), ".prefab");
 			if (obj == null) { continue; }
 			GameObject go = NGUITools.AddChild(this.gameObject, obj);
 			go.name = go.name.Replace("(Clone)", string.Empty);

@@ -3,9 +3,9 @@
  * TBViewBattleData). StartBattle(battle JSON) runs the chain of battles of the server's JSON with the
  * battle logic, a real turn at a time, and plays the events of each turn in order on the view agents
  * (TBDBasePlayer); between battles the beaten team's agents make way for the next team's; at the end
- * the result and the logs go to the console. StartBattle(null) is the preview mode: no battle runs,
- * the player plays the casts that it is given. It keeps the view agents by id and counts the skill
- * players that play.
+ * the result and the logs go to the console. StartBattle(null) is the skill preview (TBDPreviewPlayer);
+ * in the skill editor the editor's player (TBDSkillEditorPlayer) plays the casts that it is sent. It
+ * keeps the view agents by id and counts the skill players that play.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -41,11 +41,30 @@ public class TBDPlayerModel : MonoBehaviour
 	{
 		battleJson_ = battleJson;
 		if (battleJson == null)
+		{
+			player_ = new TBDPreviewPlayer(this);
 			return;
+		}
+		// In the skill editor (EditorSkillOnPlaying) no battle runs: the editor's player makes the context
+		// and plays the casts that the editor sends on the first battle's agents.
+		bool isEditor = EditorSkillOnPlaying.instance != null;
 		TBBattleContext context = TBBattleContext.GetInstance();
-		context.Create(battleJson);
+		if (isEditor)
+			player_ = new TBDSkillEditorPlayer(this);
+		else
+			context.Create(battleJson);
 		TBBattleRandGenerator.GetInstance().Init(context.GetBattleSeed(), context.GetAIBattleSeed());
-		StartCoroutine(PlayBattles(new TBLogicBattleWrap()));
+		TBLogicBattleWrap wrap = new TBLogicBattleWrap();
+		AddMembers(wrap.GetCurrentBattle());
+		if (!isEditor)
+			StartCoroutine(PlayBattles(wrap));
+	}
+
+	void AddMembers(TBLogicBattle battle)
+	{
+		foreach (TBLogicAgent agent in battle.GetAgents())
+			if (GetViewAgent(agent.GetId()) == null)
+				AddMember(TBDViewAgent.Create(new AgentProxy(agent.GetId(), agent.GetId() - (agent.IsAttack() ? 1 : 100), agent.GetInfo(), agent.IsAttack())));
 	}
 
 	IEnumerator PlayBattles(TBLogicBattleWrap wrap)
@@ -53,9 +72,7 @@ public class TBDPlayerModel : MonoBehaviour
 		while (true)
 		{
 			TBLogicBattle battle = wrap.GetCurrentBattle();
-			foreach (TBLogicAgent agent in battle.GetAgents())
-				if (GetViewAgent(agent.GetId()) == null)
-					AddMember(TBDViewAgent.Create(new AgentProxy(agent.GetId(), agent.GetId() - (agent.IsAttack() ? 1 : 100), agent.GetInfo(), agent.IsAttack())));
+			AddMembers(battle);
 			int played = 0;
 			bool isOn = true;
 			while (isOn)

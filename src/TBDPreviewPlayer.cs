@@ -243,6 +243,9 @@ public class TBDPreviewPlayer : TBDBasePlayer
         {
             if (!skillEvent.IsAoe())
             {
+                // ResetId depends on the arrays built above, so it must run after them; the target is
+                // looked up once it has been redirected.
+                ResetId(skillEvent);
                 int targetIndex = skillEvent.GetTarget();
                 if (allAgents.ContainsKey(targetIndex))
                 {
@@ -256,14 +259,13 @@ public class TBDPreviewPlayer : TBDBasePlayer
                     hpOffset = hpOffset > 0 ? 1314 : -6;
                 }
                 skillEvent.SetHpOffset(hpOffset);
-                // ResetId depends on the arrays built above, so it must run after them.
-                ResetId(skillEvent);
             }
             else
             {
                 List<TBSkillEvent> targetEvents = skillEvent.GetTargetDatas();
                 foreach (TBSkillEvent tEvent in targetEvents)
                 {
+                    ResetId(tEvent);
                     int targetIndex = tEvent.GetTarget();
                     if (allAgents.ContainsKey(targetIndex))
                     {
@@ -275,7 +277,6 @@ public class TBDPreviewPlayer : TBDBasePlayer
                         hpOffset = hpOffset > 0 ? 1 : -6;
                     }
                     tEvent.SetHpOffset(hpOffset);
-                    ResetId(tEvent);
                 }
             }
         }

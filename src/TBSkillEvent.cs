@@ -150,4 +150,19 @@ public class TBSkillEvent
 			json.Add(SkillKey.ATTACH_EVENT, attachEvent_.ToJson());
 		return json;
 	}
+
+	/// <summary>The event that ToJson gave (a recorded cast, as the skill preview keeps them).</summary>
+	public TBSkillEvent(JsonValue json)
+	{
+		json_ = JsonValue.Parse(json.ToString());
+		json_.Remove(SkillKey.TARGET_DATA);
+		json_.Remove(SkillKey.EXTRA_DATA);
+		json_.Remove(SkillKey.ATTACH_EVENT);
+		for (int i = 0; i < json.Get(SkillKey.TARGET_DATA).GetLength(); i++)
+			AddTargetData(new TBSkillEvent(json.Get(SkillKey.TARGET_DATA).Get(i)));
+		foreach (string key in json.Get(SkillKey.EXTRA_DATA).GetKeys())
+			AddExtra(key, new TBSkillEvent(json.Get(SkillKey.EXTRA_DATA).Get(key)));
+		if (!json.Get(SkillKey.ATTACH_EVENT).IsNull())
+			attachEvent_ = new TBSkillEvent(json.Get(SkillKey.ATTACH_EVENT));
+	}
 }

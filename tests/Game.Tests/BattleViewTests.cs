@@ -172,9 +172,10 @@ public class BattleViewTests : EngineTest
 	[Fact]
 	public void BattlePreLoadBuildsTheGroundAndTheCamerasAndDropsThemWithTheScene()
 	{
+		JsonValue battle = JsonValue.Parse(File.ReadAllText(Path.Combine(Data, "battle_view.json")));
 		List<string> ends = new List<string>();
 		EventNotificationCenter.GetInstance().AddListener<HTScene>("end_scene", scene => ends.Add(scene.GetName()));
-		HTSceneManager.GetInstance().LoadScene(new BattlePlayerScene(null, "BattlePlayerScene"));
+		HTSceneManager.GetInstance().LoadScene(new BattlePlayerScene(battle, "BattlePlayerScene"));
 		Assert.Equal(new[] { "BattlePlayerScene" }, ends);
 		GameObject ground = FindActive("BattleGround01");
 		Assert.Equal("BattleGround", ground.transform.parent.name);
@@ -192,7 +193,7 @@ public class BattleViewTests : EngineTest
 		EventNotificationCenter.GetInstance().Broadcast<HTScene>("end_scene", main);
 		Assert.Null(AssetBundleLoad.Instance.GetSpecialObj("BattleGround01"));
 
-		HTSceneManager.GetInstance().LoadScene(new BattlePlayerScene(null, "BattlePlayerScene"));
+		HTSceneManager.GetInstance().LoadScene(new BattlePlayerScene(battle, "BattlePlayerScene"));
 		EventNotificationCenter.GetInstance().Broadcast("recovery_ui_in_battle");
 		FrameLoop.Frames(2);
 		Assert.Null(FindActive("BattleGround01"));
