@@ -33,13 +33,6 @@ public static class GameServer
 	static string RepliesFolder()
 	{
 		string folder = Environment.GetEnvironmentVariable("GAME_SERVER_REPLIES");
-		if (!string.IsNullOrEmpty(folder))
-			return folder;
-		string rel = Path.Combine("stubs", "GameServer", "replies");
-		foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
-			for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
-				if (Directory.Exists(Path.Combine(d.FullName, rel)))
-					return Path.Combine(d.FullName, rel);
-		return rel;
+		return string.IsNullOrEmpty(folder) ? Application.FindUp(Path.Combine("stubs", "GameServer", "replies")) : folder;
 	}
 }

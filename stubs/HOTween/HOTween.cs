@@ -10,10 +10,6 @@ namespace Holoville.HOTween
 {
 	public enum EaseType
 	{
-		Linear,
-		EaseInQuad,
-		EaseOutQuad,
-		EaseInOutQuad
 	}
 
 	public class TweenDelegate
@@ -41,16 +37,9 @@ namespace Holoville.HOTween
 
 	public class Tweener
 	{
-		internal bool paused;
-
+		/// <summary>A tween plays from the start: nothing to do.</summary>
 		public void Play()
 		{
-			paused = false;
-		}
-
-		public void Pause()
-		{
-			paused = true;
 		}
 	}
 
@@ -67,8 +56,6 @@ namespace Holoville.HOTween
 			{
 				if (target is UnityEngine.Object o && o == null)
 					return false;
-				if (tweener.paused)
-					return true;
 				elapsed += Time.deltaTime;
 				float t = duration > 0f ? Mathf.Min(1f, elapsed / duration) : 1f;
 				foreach (Action<float> set in setters)

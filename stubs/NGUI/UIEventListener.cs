@@ -1,5 +1,5 @@
-// Stand-in for NGUI's UIEventListener: the delegates a tap or a drag on the object runs (NGUI sends OnClick
-// and OnDrag).
+// Stand-in for NGUI's UIEventListener: the delegate a tap on the object runs (NGUI sends OnClick); nothing
+// drags here, so onDrag is only held.
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
@@ -14,12 +14,6 @@ public class UIEventListener : MonoBehaviour
 	{
 		if (onClick != null)
 			onClick(gameObject);
-	}
-
-	void OnDrag(Vector2 delta)
-	{
-		if (onDrag != null)
-			onDrag(gameObject, delta);
 	}
 
 	public static UIEventListener Get(GameObject go)

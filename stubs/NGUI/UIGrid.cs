@@ -1,24 +1,14 @@
 // Stand-in for NGUI's UIGrid: places its active children in cells, row by row (maxPerLine cells a row;
-// 0 = one row). repositionNow asks for that at the next Update.
+// 0 = one row).
 using UnityEngine;
 
-public class UIGrid : MonoBehaviour
+public class UIGrid : UIWidgetContainer
 {
 	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool repositionNow;
 
-	void Update()
-	{
-		if (repositionNow)
-		{
-			repositionNow = false;
-			Reposition();
-		}
-	}
-
-	public void Reposition()
+	public override void Reposition()
 	{
 		int i = 0;
 		foreach (Transform child in transform)

@@ -1,21 +1,9 @@
 // Stand-in for NGUI's UITable: stacks its active children downwards, each as tall as its widget.
-// repositionNow asks for that at the next Update.
 using UnityEngine;
 
-public class UITable : MonoBehaviour
+public class UITable : UIWidgetContainer
 {
-	public bool repositionNow;
-
-	void Update()
-	{
-		if (repositionNow)
-		{
-			repositionNow = false;
-			Reposition();
-		}
-	}
-
-	public void Reposition()
+	public override void Reposition()
 	{
 		float y = 0f;
 		foreach (Transform child in transform)

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's Component, Behaviour and MonoBehaviour: the messages Awake, OnEnable,
 // Start, Update, OnDisable, OnDestroy (called by name, as the engine does) and coroutines.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -25,25 +24,9 @@ namespace UnityEngine
 			set { m_GameObject.name = value; }
 		}
 
-		public string tag
-		{
-			get { return m_GameObject.tag; }
-			set { m_GameObject.tag = value; }
-		}
-
-		public bool CompareTag(string t)
-		{
-			return m_GameObject.CompareTag(t);
-		}
-
 		public T GetComponent<T>()
 		{
 			return m_GameObject.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return m_GameObject.GetComponent(type);
 		}
 
 		public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -103,17 +86,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			return FrameLoop.StartCoroutine(this, routine);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null)
-				routine.m_Done = true;
-		}
-
-		public void StopAllCoroutines()
-		{
-			FrameLoop.StopCoroutines(this);
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's small components and assets, as the game calls them: Animator keeps
-// its parameters, Animation plays for its clip's length (turning on or off the children that its clip
+// its parameters, Animation plays for its clip's length (turning on the children that its clip
 // animates), and the rest hold their values (no rendering, no physics, no sound).
 using System.Collections.Generic;
 
@@ -8,7 +8,6 @@ namespace UnityEngine
 	public enum AnimatorUpdateMode
 	{
 		Normal,
-		AnimatePhysics,
 		UnscaledTime
 	}
 
@@ -47,7 +46,7 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length;
-		/// <summary>Stand-in only: the clip's active-flag curves, a child (by path) turned on or off at a time.</summary>
+		/// <summary>Stand-in only: the clip's active-flag curves, a child (by path) turned on at a time.</summary>
 		public AnimationActiveKey[] activeKeys = new AnimationActiveKey[0];
 	}
 
@@ -56,7 +55,6 @@ namespace UnityEngine
 	{
 		public string path;
 		public float time;
-		public bool active = true;
 	}
 
 	public class AnimationState
@@ -92,7 +90,7 @@ namespace UnityEngine
 						keys.Remove(key);
 						Transform t = transform.Find(key.path);
 						if (t != null)
-							t.gameObject.SetActive(key.active);
+							t.gameObject.SetActive(true);
 					}
 				return keys.Count > 0;
 			};

@@ -50,10 +50,8 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		Space, Return, Escape
+		A, I, S,
+		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9
 	}
 
 	public static class Input
@@ -104,11 +102,6 @@ namespace UnityEngine
 	{
 		static System.Random s_Random = new System.Random(0);
 
-		public static void InitState(int seed)
-		{
-			s_Random = new System.Random(seed);
-		}
-
 		/// <summary>An int in [min, max).</summary>
 		public static int Range(int min, int max)
 		{
@@ -131,7 +124,6 @@ namespace UnityEngine
 	public enum FogMode
 	{
 		Linear = 1,
-		Exponential = 2,
 		ExponentialSquared = 3
 	}
 
@@ -155,11 +147,6 @@ namespace UnityEngine
 		public static int NameToLayer(string layerName)
 		{
 			return string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(s_Names, layerName);
-		}
-
-		public static string LayerToName(int layer)
-		{
-			return layer >= 0 && layer < s_Names.Length ? s_Names[layer] : "";
 		}
 	}
 
@@ -185,23 +172,16 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class TooltipAttribute : Attribute
 	{
-		public readonly string tooltip;
-
 		public TooltipAttribute(string tooltip)
 		{
-			this.tooltip = tooltip;
 		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class RangeAttribute : Attribute
 	{
-		public readonly float min, max;
-
 		public RangeAttribute(float min, float max)
 		{
-			this.min = min;
-			this.max = max;
 		}
 	}
 }

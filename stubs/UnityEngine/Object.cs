@@ -58,11 +58,6 @@ namespace UnityEngine
 			return m_Id;
 		}
 
-		public override string ToString()
-		{
-			return m_Name + " (" + GetType().Name + ")";
-		}
-
 		/// <summary>Destroys at the end of the frame (or after t seconds of game time).</summary>
 		public static void Destroy(Object obj, float t = 0f)
 		{
@@ -87,25 +82,6 @@ namespace UnityEngine
 			GameObject go = obj is Component c ? c.gameObject : obj as GameObject;
 			if (go != null)
 				FrameLoop.s_Persistent.Add(go.transform.root.gameObject);
-		}
-
-		public static Object Instantiate(Object original)
-		{
-			return Cloner.Clone(original, null);
-		}
-
-		public static Object Instantiate(Object original, Transform parent)
-		{
-			return Cloner.Clone(original, parent);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object clone = Cloner.Clone(original, null);
-			Transform t = clone is GameObject go ? go.transform : ((Component)clone).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return clone;
 		}
 
 		public static T Instantiate<T>(T original) where T : Object

@@ -16,22 +16,21 @@ namespace UnityEngine
 	{
 		static string s_Res;
 
-		/// <summary>The game's shipped data: the res/ folder (GAME_RES, or the nearest res/ up from here).</summary>
+		/// <summary>The game's shipped data: the nearest res/ folder up from here.</summary>
 		public static string streamingAssetsPath
 		{
-			get
-			{
-				if (s_Res == null)
-				{
-					s_Res = Environment.GetEnvironmentVariable("GAME_RES");
-					foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
-						for (DirectoryInfo d = new DirectoryInfo(start); s_Res == null && d != null; d = d.Parent)
-							if (Directory.Exists(Path.Combine(d.FullName, "res")))
-								s_Res = Path.Combine(d.FullName, "res");
-					s_Res = s_Res ?? Path.GetFullPath("res");
-				}
-				return s_Res;
-			}
+			get { return s_Res ?? (s_Res = FindUp("res")); }
+		}
+
+		/// <summary>Stand-in only: the nearest folder rel up from the working folder or the program's (else rel in
+		/// the working folder).</summary>
+		internal static string FindUp(string rel)
+		{
+			foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+				for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+					if (Directory.Exists(Path.Combine(d.FullName, rel)))
+						return Path.Combine(d.FullName, rel);
+			return Path.GetFullPath(rel);
 		}
 
 		/// <summary>The player's own writable folder: GAME_DATA, or game-data in the temp folder.</summary>
@@ -50,19 +49,11 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
 		static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
-		public static Object Load(string path)
-		{
-			return Load<Object>(path);
-		}
-
 		public static T Load<T>(string path) where T : Object
 		{
-			Type type = typeof(T) == typeof(Object) || typeof(Component).IsAssignableFrom(typeof(T)) ? typeof(GameObject) : typeof(T);
-			string key = type.Name + ":" + path;
+			string key = typeof(T).Name + ":" + path;
 			if (!s_Cache.TryGetValue(key, out Object asset))
-				s_Cache[key] = asset = type == typeof(GameObject) ? LoadPrefab(path) : Placeholder(type, path);
-			if (asset is GameObject go && typeof(Component).IsAssignableFrom(typeof(T)))
-				return go.GetComponent<T>();
+				s_Cache[key] = asset = typeof(T) == typeof(GameObject) ? LoadPrefab(path) : Placeholder(typeof(T), path);
 			return asset as T;
 		}
 
@@ -159,18 +150,16 @@ namespace UnityEngine
 					GameObject prefab = Load<GameObject>(s);
 					return type == typeof(GameObject) ? prefab : (object)prefab.GetComponent(type);
 				}
-				if (tok.Type == JTokenType.String)
-					return Placeholder(type, (string)tok);
 				var asset = (Object)Activator.CreateInstance(type, true);
 				Fill(asset, (JObject)tok, root);
 				return asset;
 			}
-			if (tok is JArray arr && (type == typeof(Vector3) || type == typeof(Vector2) || type == typeof(Color)))
+			if (tok is JArray arr && (type == typeof(Vector3) || type == typeof(Color)))
 			{
 				float F(int i, float d) => i < arr.Count ? (float)arr[i] : d;
 				if (type == typeof(Color))
 					return new Color(F(0, 0), F(1, 0), F(2, 0), F(3, 1));
-				return type == typeof(Vector2) ? (object)new Vector2(F(0, 0), F(1, 0)) : new Vector3(F(0, 0), F(1, 0), F(2, 0));
+				return new Vector3(F(0, 0), F(1, 0), F(2, 0));
 			}
 			if (type.IsEnum && tok.Type == JTokenType.String)
 				return Enum.Parse(type, (string)tok);
@@ -215,20 +204,9 @@ namespace UnityEngine
 			if (s_Types.TryGetValue(name, out Type found))
 				return found;
 			foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type[] types;
-				try
-				{
-					types = asm.GetTypes();
-				}
-				catch (ReflectionTypeLoadException e)
-				{
-					types = Array.FindAll(e.Types, x => x != null);
-				}
-				foreach (Type t in types)
+				foreach (Type t in asm.GetTypes())
 					if (t.FullName == name || (found == null && t.Name == name && typeof(Component).IsAssignableFrom(t)))
 						found = t;
-			}
 			if (found != null)
 				s_Types[name] = found;
 			return found;

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public enum Space
 	{
-		World,
 		Self
 	}
 
@@ -101,13 +100,9 @@ namespace UnityEngine
 			get { return rotation * Vector3.up; }
 		}
 
-		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
+		public void Rotate(Vector3 eulers, Space relativeTo)
 		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self)
-				localRotation = localRotation * q;
-			else
-				rotation = q * rotation;
+			localRotation = localRotation * Quaternion.Euler(eulers);
 		}
 
 		public Vector3 InverseTransformPoint(Vector3 p)

@@ -1,6 +1,6 @@
 // Stand-in for the iTween animation plugin: MoveTo adds an iTween component that moves its object along a
-// path (or to a position) over "time" seconds of game time on the frame loop, at even speed per path
-// segment, then sends the "oncomplete" message to "oncompletetarget" (default: the moved object).
+// path over "time" seconds of game time on the frame loop, at even speed per path segment, then sends the
+// "oncomplete" message to "oncompletetarget".
 // Looking along the path and easing are not shown here.
 using System.Collections;
 using UnityEngine;
@@ -25,10 +25,10 @@ public class iTween : MonoBehaviour
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
 		iTween tween = target.AddComponent<iTween>();
-		tween.mPath = args["path"] as Vector3[] ?? new[] { target.transform.position, (Vector3)args["position"] };
-		tween.mTime = args.ContainsKey("time") ? System.Convert.ToSingle(args["time"]) : 1f;
-		tween.mOnComplete = args["oncomplete"] as string;
-		tween.mOnCompleteTarget = args["oncompletetarget"] as GameObject ?? target;
+		tween.mPath = (Vector3[])args["path"];
+		tween.mTime = System.Convert.ToSingle(args["time"]);
+		tween.mOnComplete = (string)args["oncomplete"];
+		tween.mOnCompleteTarget = (GameObject)args["oncompletetarget"];
 	}
 
 	void Update()
@@ -41,7 +41,7 @@ public class iTween : MonoBehaviour
 		if (t < 1f)
 			return;
 		Destroy(this);
-		if (mOnComplete != null && mOnCompleteTarget != null)
+		if (mOnCompleteTarget != null)
 			mOnCompleteTarget.SendMessage(mOnComplete);
 	}
 }
