@@ -3,6 +3,7 @@
  * quality stars, times and layers.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -12,6 +13,16 @@ public static class BJUtility
 	public static JsonValue LoadJsonConfig(string name)
 	{
 		return JsonValue.Parse(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "config", name + ".json")));
+	}
+
+	/// <summary>The rows of the config &lt;name&gt; made into T, by their "id".</summary>
+	public static Dictionary<int, T> LoadConfigById<T>(string name, Func<JsonValue, T> make)
+	{
+		Dictionary<int, T> configs = new Dictionary<int, T>();
+		JsonValue root = LoadJsonConfig(name).Get("root");
+		for (int i = 0; i < root.GetLength(); i++)
+			configs[root.Get(i).Get("id").GetInt()] = make(root.Get(i));
+		return configs;
 	}
 
 	public static void ClearChild(GameObject go)
@@ -29,7 +40,7 @@ public static class BJUtility
 	/// <summary>The mini star row of a quality: one star for each.</summary>
 	public static string CreateQualityStarMini(int star)
 	{
-		return new string('★', Math.Max(0, star));
+		return new string('★', star);
 	}
 
 	/// <summary>The UTC time of a unix time in milliseconds.</summary>

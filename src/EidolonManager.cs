@@ -63,15 +63,7 @@ public class EidolonManager
 	public EidolonConfig GetEidolonConfig(int id)
 	{
 		if (configs_ == null)
-		{
-			configs_ = new Dictionary<int, EidolonConfig>();
-			JsonValue root = BJUtility.LoadJsonConfig("GameConfigEidolon").Get("root");
-			for (int i = 0; i < root.GetLength(); i++)
-			{
-				EidolonConfig config = new EidolonConfig(root.Get(i));
-				configs_[config.GetId()] = config;
-			}
-		}
+			configs_ = BJUtility.LoadConfigById("GameConfigEidolon", json => new EidolonConfig(json));
 		EidolonConfig found;
 		return configs_.TryGetValue(id, out found) ? found : null;
 	}

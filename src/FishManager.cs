@@ -27,7 +27,7 @@ public class FishManager : MonoBehaviour
 	public UILabel infoLabel;
 
 	FishSceneConfig sceneConfig_;
-	readonly Dictionary<int, FishConfig> fishConfigs_ = new Dictionary<int, FishConfig>();
+	Dictionary<int, FishConfig> fishConfigs_;
 	readonly FishInfo fishInfo_ = new FishInfo();
 	FishCommitHelper commitHelper_;
 	string userId_;
@@ -52,13 +52,12 @@ public class FishManager : MonoBehaviour
 			BJDebug.LogError("FishManager: no fish scene " + sceneId);
 			return;
 		}
-		JsonValue root = BJUtility.LoadJsonConfig(FISH_CONFIG_PATH).Get("root");
-		for (int i = 0; i < root.GetLength(); i++)
+		fishConfigs_ = BJUtility.LoadConfigById(FISH_CONFIG_PATH, json =>
 		{
 			FishConfig config = new FishConfig();
-			config.Init(root.Get(i));
-			fishConfigs_[config.id_] = config;
-		}
+			config.Init(json);
+			return config;
+		});
 		userId_ = PlayerInfo.GetInstance().GetGpId();
 		string log = GlobalConfig.GetFishLogPath(userId_, sceneId);
 		JsonValue saved = ConfigFileManager.GetInstance().IsMd5Match(log) ? JsonValue.Parse(File.ReadAllText(log)) : new JsonValue();

@@ -1,14 +1,6 @@
 /*
- * The player's guild, the login reply's "guild" part: {societyId, name}.
+ * The player's guild (GuildManager.GetGuildInfo): the game only asks whether the player has one.
  */
 public class GuildInfo
 {
-	public readonly int societyId;
-	public readonly string name;
-
-	public GuildInfo(JsonValue json)
-	{
-		societyId = json.Get("societyId").GetInt();
-		name = json.Get("name").GetString();
-	}
 }

@@ -15,7 +15,7 @@ public class GuildManager
 
 	public void Init(JsonValue json)
 	{
-		guildInfo_ = json.IsNull() ? null : new GuildInfo(json);
+		guildInfo_ = json.IsNull() ? null : new GuildInfo();
 	}
 
 	/// <summary>The player's guild; null when the player has none.</summary>

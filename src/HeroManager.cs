@@ -38,12 +38,7 @@ public class HeroManager
 	public HeroEquipmentConfig GetEquipmentByType(int type)
 	{
 		if (equipmentConfigs_ == null)
-		{
-			equipmentConfigs_ = new Dictionary<int, HeroEquipmentConfig>();
-			JsonValue root = BJUtility.LoadJsonConfig("GameConfigHeroEquipment").Get("root");
-			for (int i = 0; i < root.GetLength(); i++)
-				equipmentConfigs_[root.Get(i).Get("id").GetInt()] = new HeroEquipmentConfig(root.Get(i));
-		}
+			equipmentConfigs_ = BJUtility.LoadConfigById("GameConfigHeroEquipment", json => new HeroEquipmentConfig(json));
 		HeroEquipmentConfig found;
 		return equipmentConfigs_.TryGetValue(type, out found) ? found : null;
 	}

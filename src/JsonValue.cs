@@ -76,11 +76,6 @@ public class JsonValue
 		return token_ is JObject o && o.ContainsKey(key);
 	}
 
-	public bool ContainsKey(string key)
-	{
-		return HasKey(key);
-	}
-
 	/// <summary>The count of an array's items or an object's keys; 0 for anything else.</summary>
 	public int GetLength()
 	{
@@ -151,11 +146,6 @@ public class JsonValue
 	public void Add(JsonValue item)
 	{
 		((JArray)token_).Add(ToToken(item));
-	}
-
-	public void Set(string key, object value)
-	{
-		Add(key, value);
 	}
 
 	public void Remove(string key)

@@ -14,9 +14,8 @@ public class LanguageManager
 
 	LanguageManager()
 	{
-		string file = Path.Combine(Application.streamingAssetsPath, "config", "language.json");
-		texts_ = File.Exists(file) ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(file))
-			: new Dictionary<string, string>();
+		texts_ = JsonConvert.DeserializeObject<Dictionary<string, string>>(
+			File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "config", "language.json")));
 	}
 
 	public static LanguageManager GetInstance()

@@ -3,10 +3,4 @@
  */
 public enum NatureType
 {
-	none,
-	fire,
-	water,
-	wood,
-	light,
-	dark
 }

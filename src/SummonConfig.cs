@@ -13,11 +13,6 @@ public class SummonConfig
 		json_ = json;
 	}
 
-	public int GetId()
-	{
-		return json_.Get("id").GetInt();
-	}
-
 	public int GetSummonType()
 	{
 		return json_.Get("summonType").GetInt();

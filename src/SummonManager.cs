@@ -37,15 +37,7 @@ public class SummonManager
 	public SummonConfig GetSummonConfig(int id)
 	{
 		if (configs_ == null)
-		{
-			configs_ = new Dictionary<int, SummonConfig>();
-			JsonValue root = BJUtility.LoadJsonConfig("GameConfigSummon").Get("root");
-			for (int i = 0; i < root.GetLength(); i++)
-			{
-				SummonConfig config = new SummonConfig(root.Get(i));
-				configs_[config.GetId()] = config;
-			}
-		}
+			configs_ = BJUtility.LoadConfigById("GameConfigSummon", json => new SummonConfig(json));
 		SummonConfig found;
 		return configs_.TryGetValue(id, out found) ? found : null;
 	}

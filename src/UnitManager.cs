@@ -30,6 +30,6 @@ public class UnitManager
 	public UnitInfo GetUnitInfo(string unitId)
 	{
 		UnitInfo info;
-		return unitId != null && units_.TryGetValue(unitId, out info) ? info : null;
+		return units_.TryGetValue(unitId, out info) ? info : null;
 	}
 }
