@@ -1,16 +1,13 @@
 /*
- * The drops of a battle session: the battle JSON's battleInfo, whether this battle type drops, and
- * the battle of the chain now fought.
+ * The drops of a battle session: whether this battle type drops (its battleInfo and the battle of
+ * the chain now fought change nothing here).
  */
 public class BattleDropManager
 {
-	JsonValue battleInfo_;
 	bool isDrop_ = true;
-	int battleCount_;
 
 	public BattleDropManager(JsonValue battleInfo)
 	{
-		battleInfo_ = battleInfo;
 	}
 
 	public void SetIsDrop(bool isDrop)
@@ -20,7 +17,6 @@ public class BattleDropManager
 
 	public void UpdateBattleCount(int battleCount)
 	{
-		battleCount_ = battleCount;
 	}
 
 	public bool IsDrop()

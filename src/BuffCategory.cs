@@ -1,6 +1,6 @@
 /*
  * The state a buff puts its holder in ("category" of the buff JSON). The control states have the
- * numbers of the matching FilterType.
+ * numbers of the FilterType filters that pick their holders.
  */
 public enum BuffCategory
 {

@@ -1,10 +1,6 @@
 /*
- * What plays one battle event: started with Play, polled with IsFinish.
+ * What plays one battle event (TBDSkillPlayer).
  */
-using System.Collections;
-
 public interface ISkillPlayer
 {
-	IEnumerator Play();
-	bool IsFinish();
 }

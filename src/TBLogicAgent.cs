@@ -161,7 +161,8 @@ public class TBLogicAgent
 		return buffs;
 	}
 
-	int Roll()
+	/// <summary>A roll per mille on the battle's random stream.</summary>
+	public int Roll()
 	{
 		return BattleParam.GetInt(battle_.GetActionPlayer().GetRandValue() * 1000d);
 	}
@@ -193,13 +194,12 @@ public class TBLogicAgent
 	}
 
 	/// <summary>Heals target by rate per mille of attack, changed by its buffs.</summary>
-	public int Cure(TBLogicAgent target, int rate, TBSkillEvent hit)
+	public void Cure(TBLogicAgent target, int rate, TBSkillEvent hit)
 	{
 		int cure = BattleParam.GetInt(GetInfo().GetProp(AgentInfo.ATTACK) * rate / 1000d);
 		foreach (TBLogicBuff buff in target.buffs_)
 			cure = buff.ChangeCure(cure);
 		target.ChangeHp(cure, hit);
-		return cure;
 	}
 
 	/// <summary>Changes hp (kept within 0 … max) and writes the offset and the hp left on the event.</summary>

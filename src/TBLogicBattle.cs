@@ -21,7 +21,6 @@ public class TBLogicBattle
 	int turn_;
 	int startTurn_;
 	int realTurn_;
-	int castNum_;
 	bool isStarted_;
 	List<TBSkillEvent> events_ = new List<TBSkillEvent>();
 	List<TBSkillEvent> pending_ = new List<TBSkillEvent>();
@@ -186,10 +185,9 @@ public class TBLogicBattle
 		return events_;
 	}
 
-	/// <summary>Counts the casts of the battle.</summary>
+	/// <summary>Nothing here counts the casts.</summary>
 	public void AssignEffectCasting(int num)
 	{
-		castNum_ += num;
 	}
 
 	/// <summary>Runs one real turn; false once the battle is over.</summary>
@@ -221,15 +219,6 @@ public class TBLogicBattle
 		if (realTurn_ % REAL_TURNS == 0)
 			turn_++;
 		return GetBattleResult() == TBBattleResult.none;
-	}
-
-	/// <summary>Runs the battle to its end and gives the result.</summary>
-	public int DoBattle()
-	{
-		while (DoRealTurn())
-		{
-		}
-		return GetBattleResult();
 	}
 
 	void DoAction(TBLogicAgent agent)

@@ -34,7 +34,7 @@ public class TBNormalSkill : TBLogicSkill
 	public override bool CanTriggerSkill(TBSkillEvent skillEvent)
 	{
 		return base.CanTriggerSkill(skillEvent)
-			&& (skillEvent == null || BattleParam.GetInt(battle_.GetActionPlayer().GetRandValue() * 1000d) < skillInfo_.GetSkillCastRate());
+			&& (skillEvent == null || agent_.Roll() < skillInfo_.GetSkillCastRate());
 	}
 
 	protected virtual TBEventType GetEventType()

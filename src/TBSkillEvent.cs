@@ -13,7 +13,6 @@ public class TBSkillEvent
 	List<TBSkillEvent> targetDatas_ = new List<TBSkillEvent>();
 	Dictionary<string, TBSkillEvent> extras_ = new Dictionary<string, TBSkillEvent>();
 	TBSkillEvent attachEvent_;
-	string skillName_;
 
 	public TBSkillEvent(int castId, TBEventType type, int id)
 	{
@@ -57,8 +56,8 @@ public class TBSkillEvent
 	public void SetComboCount(int count) { json_.Add(SkillKey.COMBOCOUNT, count); }
 	public JsonValue GetData() { return json_.Get(SkillKey.DATA); }
 	public void SetData(JsonValue data) { json_.Add(SkillKey.DATA, data); }
-	public string GetSkillName() { return skillName_; }
-	public void SetSkillName(string name) { skillName_ = name; }
+	/// <summary>Nothing shows the skill's name.</summary>
+	public void SetSkillName(string name) { }
 
 	/// <summary>Slow motion steps that only play in the guide battle ask this.</summary>
 	public bool IsGuide()

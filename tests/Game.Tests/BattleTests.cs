@@ -26,7 +26,10 @@ public class BattleTests : EngineTest
 		List<int> results = new List<int>();
 		while (true)
 		{
-			int result = wrap.GetCurrentBattle().DoBattle();
+			while (wrap.GetCurrentBattle().DoRealTurn())
+			{
+			}
+			int result = wrap.GetCurrentBattle().GetBattleResult();
 			results.Add(result);
 			events.AddRange(wrap.GetCurrentBattle().GetEvents().ConvertAll(e => e.ToJson().ToString()));
 			wrap.OnOneBattleEnd();
