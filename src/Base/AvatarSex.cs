@@ -1,11 +1,10 @@
 /*
- * The sex of a player's hero, as the hero id gives it (1 or 2).
+ * The sex of a player's hero, as the hero id gives it (1 is male).
  */
 namespace Base
 {
 	public enum AvatarSex
 	{
-		Male = 1,
-		Female = 2
+		Male = 1
 	}
 }
