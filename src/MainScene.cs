@@ -57,9 +57,43 @@ public class MainScene : HTScene
 			case TimeLimitBuyActCtr.GUI_PATH:
 				TimeLimitBuyActCtr.Create(GetUIRoot());
 				return true;
+			case "TurningDisc":
+				FetchWheel();
+				return true;
+			case string sell when sell.StartsWith("WarehouseItemSellPanel:"):
+				Base.WarehouseItemSellController.Create(int.Parse(sell.Substring("WarehouseItemSellPanel:".Length)));
+				return true;
+			case string board when board.StartsWith("RankBoard:") && System.Enum.TryParse(board.Substring("RankBoard:".Length), out Base.RankId rankId):
+				Send((short)NetType.CG_REQ_RANK_LIST, "{\"rankId\":" + (int)rankId + "}", json =>
+					BaseBehavior.GetControllerObj<Base.RankController>(AssetBundleLoad.Instance.CreateGameObject("RankBoard")).Init(json, rankId));
+				return true;
 			default:
 				return false;
 		}
+	}
+
+	/// <summary>Sends command id with that JSON body; the reply goes to ok.</summary>
+	static void Send(int id, string body, SystemDelegate.NetDelegate ok)
+	{
+		SocketNetCommand cmd = new SocketNetCommand(id, ok);
+		cmd.SetField(JsonValue.Parse(body));
+		SocketManager.GetInstance().Send(cmd);
+	}
+
+	Base.TurningDiscTypeController wheel_;
+
+	/// <summary>Fetches the prize wheel's event: the first reply puts the wheel up, a later one (the wheel's
+	/// refresh after a spin) shows the free spins left.</summary>
+	void FetchWheel()
+	{
+		Send(23012, "{\"holidayType\":1,\"eventId\":3}", json =>
+		{
+			JsonValue jo = json.Get("eventJo");
+			if (wheel_ == null)
+				wheel_ = Base.TurningDiscTypeController.Create(jo.Get("targets").GetLength(), GetUIRoot(), FetchWheel, json);
+			else
+				wheel_.RefreshIsFree(jo.Get("fetchFreeCount").GetInt() - jo.Get("hasFetchFreeNum").GetInt());
+		});
 	}
 
 	GameObject uiRoot_;

@@ -26,12 +26,17 @@ public class RankSummonTests : EngineTest
 	}
 
 	[Fact]
-	public void PlayerBoardCapsTheOwnRankGivesMedalsToTheTopThreeAndAsksForATappedPlayer()
+	public void PlayerBoardOpenedAtStartCapsTheOwnRankGivesMedalsToTheTopThreeAndAsksForATappedPlayer()
 	{
-		RankController board = Board();
 		string rows = string.Join(",", Enumerable.Range(1, 4).Select(i => "{\"gpId\":\"" + (i == 4 ? "a" : "p") + i + "\",\"heroId\":" + i
 			+ ",\"icon\":" + (100 + i) + ",\"eidolonId\":70002,\"name\":\"N" + i + "\",\"societyName\":\"G\",\"level\":" + (40 - i) + ",\"eidolonCombat\":" + i * 1000 + "}"));
-		board.Init(JsonValue.Parse("{\"ranks\":[" + rows + "],\"rank\":12345,\"level\":30}"), RankId.level);
+		Reply((int)NetType.CG_REQ_LOGIN, "{}");
+		Reply((int)NetType.CG_REQ_RANK_LIST, "{\"ranks\":[" + rows + "],\"rank\":12345,\"level\":30}");
+		GameManager.launchArgs = new[] { "MainScene", "RankBoard:level" };
+		new GameObject("GameManager").AddComponent<GameManager>();
+		FrameLoop.Frames(3);
+		Assert.Equal("20010 {\"rankId\":0}", GameServer.requests[1]);
+		RankController board = BaseBehavior.GetControllerObj<RankController>(FindActive("RankBoard"));
 		Assert.Equal("9999+", Text("item_rankx_label"));
 		Assert.Equal("LV.30", Text("item_lv_label"));
 		Assert.True(Shown(Row(0), "item_rank_1") && Shown(Row(0), "paihangbang_effect_blue") && Shown(Row(0), "item_hero_1"));

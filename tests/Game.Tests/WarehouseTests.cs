@@ -8,11 +8,12 @@ public class WarehouseTests : EngineTest
 {
 	const long Now = 1700000040;
 
-	/// <summary>Logs in as the start does: GameManager starts the warehouse, whose tables load over the next frames.</summary>
-	static void Login()
+	/// <summary>Logs in as the start does: GameManager starts the warehouse, whose tables load over the next frames, and opens the panels.</summary>
+	static void Login(params string[] panels)
 	{
 		Reply((int)NetType.CG_REQ_LOGIN, "{\"serverTime\":" + Now + ",\"hero\":{\"level\":30},\"items\":[{\"type\":1001,\"num\":500},"
 			+ "{\"type\":1002,\"num\":30},{\"type\":1003,\"num\":3},{\"type\":1004,\"num\":1},{\"type\":1005,\"num\":2}]}");
+		GameManager.launchArgs = new[] { "MainScene" }.Concat(panels).ToArray();
 		new GameObject("GameManager").AddComponent<GameManager>();
 		FrameLoop.Frames(4);
 	}
@@ -22,12 +23,12 @@ public class WarehouseTests : EngineTest
 		return FindActive(button).GetComponent<Collider>().enabled;
 	}
 
-	/// <summary>An 8-slot wheel: slot i gives the i-th type, hit id 11 + i.</summary>
-	static JsonValue Wheel(int freeLeft)
+	/// <summary>A wheel of that many slots: slot i gives the (i mod 8)-th type, hit id 11 + i.</summary>
+	static JsonValue Wheel(int freeLeft, int slots = 8, int used = 0)
 	{
 		int[] types = { 1003, 70001, 60002, 1002, 1001, 1004, 3201, 1005 };
-		string targets = string.Join(",", types.Select((t, i) => "{\"type\":" + t + ",\"num\":2,\"hitId\":" + (11 + i) + "}"));
-		return JsonValue.Parse("{\"eventJo\":{\"perCostMoney\":50,\"fetchFreeCount\":" + freeLeft + ",\"hasFetchFreeNum\":0,\"targets\":[" + targets + "]}}");
+		string targets = string.Join(",", Enumerable.Range(0, slots).Select(i => "{\"type\":" + types[i % 8] + ",\"num\":2,\"hitId\":" + (11 + i) + "}"));
+		return JsonValue.Parse("{\"eventJo\":{\"perCostMoney\":50,\"fetchFreeCount\":" + freeLeft + ",\"hasFetchFreeNum\":" + used + ",\"targets\":[" + targets + "]}}");
 	}
 
 	[Fact]
@@ -50,8 +51,8 @@ public class WarehouseTests : EngineTest
 	[Fact]
 	public void SellDialogKeepsTheCountWithinTheBagAndSellsOnConfirm()
 	{
-		Login();
-		WarehouseItemSellController sell = WarehouseItemSellController.Create(1003);
+		Login("WarehouseItemSellPanel:1003");
+		WarehouseItemSellController sell = BaseBehavior.GetControllerObj<WarehouseItemSellController>(FindActive("WarehouseItemSellPanel"));
 		int[] sold = null;
 		sell.actSellItemSuccess = (type, n) => sold = new[] { type, n };
 		Assert.Equal("item_1003_name", Text("item_head_name_label"));
@@ -131,11 +132,12 @@ public class WarehouseTests : EngineTest
 	}
 
 	[Fact]
-	public void FreeSpinThatFailsOrHitsNothingUnlocksTheWheel()
+	public void WheelOpenedAtStartUnlocksOnAFailOrAMissAndRefreshesItsFreeSpinsAfterAHit()
 	{
-		Login();
-		TurningDiscTypeController disc = TurningDiscTypeController.Create(12, new GameObject("activity"), null, Wheel(2));
-		Assert.NotNull(FindActive("turningDisc_twelve"));
+		Reply(23012, Wheel(1, 12).ToString());
+		Login("TurningDisc");
+		Assert.Equal("23012 {\"holidayType\":1,\"eventId\":3}", GameServer.requests[1]);
+		TurningDiscTypeController disc = BaseBehavior.GetControllerObj<TurningDiscTypeController>(FindActive("turningDisc_twelve"));
 		Assert.Equal("other_active_circle_disc_free", Text("turn_free"));
 		Assert.Null(FindActive("turn_cost"));
 		Reply(23013, "{\"sc\":5}");
@@ -147,5 +149,14 @@ public class WarehouseTests : EngineTest
 		Click("begin_btn");
 		Assert.Null(FindActive("lock_collider"));
 		Assert.False(disc.mIsTurning || EidolonManager.GetInstance().GetIsWaitLotTip());
+		Reply(23013, "{\"sc\":0,\"hitId\":16}");
+		Reply(23012, Wheel(1, 12, 1).ToString());
+		Click("begin_btn");
+		FrameLoop.Run(4.2f);
+		Assert.InRange(FindActive("discReward").transform.eulerAngles.z, 148f, 152f);
+		Assert.Equal("50", Text("turn_cost"));
+		Click("begin_btn");
+		Assert.Equal("tip_not_enough_diamon", Text("weak_tip_label"));
+		Assert.Equal(6, GameServer.requests.Count);
 	}
 }
