@@ -30,7 +30,7 @@ static class Program
 					if (target == null)
 						Console.WriteLine("> no active object " + arg);
 					else
-						target.SendMessage("OnClick");
+						UICamera.Tap(target);
 					break;
 				case "key":
 					Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));

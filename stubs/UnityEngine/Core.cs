@@ -124,6 +124,7 @@ namespace UnityEngine
 	public enum FogMode
 	{
 		Linear = 1,
+		Exponential = 2,
 		ExponentialSquared = 3
 	}
 

@@ -51,7 +51,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>The box's centre in the world, and its half size.</summary>
-		static Vector3 Center(BoxCollider box, out Vector3 half)
+		internal static Vector3 Center(BoxCollider box, out Vector3 half)
 		{
 			Vector3 s = Vector3.one;
 			for (Transform t = box.transform; t != null; t = t.parent)

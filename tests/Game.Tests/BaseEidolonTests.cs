@@ -1,3 +1,4 @@
+using System.Linq;
 using Base;
 using UnityEngine;
 using Xunit;
@@ -102,6 +103,8 @@ public class BaseEidolonTests : EngineTest
 		foreach (string row in new[] { "b403", "c002", "b481", "c254", "a105", "c050" })
 			Assert.True(Active(row), row);
 		Assert.False(Active("dispatch_no_eidolon_tip"));
+		Assert.Equal(["a105 0", "b403 -100", "b481 -200", "c002 -300", "c050 -400", "c254 -500"],
+			FindActive("dispatch_eidolon_grid").transform.Cast<Transform>().Select(t => t.name + " " + t.localPosition.y));
 		Assert.False(FindActive("c050").transform.Find("Macrotia_eidolon_list_item_child_obj/Macrotia_eidolon_busy_icon_sprite").gameObject.activeSelf);
 
 		Click("b403");

@@ -29,11 +29,11 @@ public class EffectTests : EngineTest
 		FogAnimation fog = go.AddComponent<FogAnimation>();
 		fog.fogOpen = true;
 		fog.fogStartDistance = 5f;
-		fog.fogMode = FogMode.Linear;
+		fog.fogMode = FogMode.Exponential;
 		FrameLoop.Frame();
 		Assert.True(RenderSettings.fog);
 		Assert.Equal(5f, RenderSettings.fogStartDistance);
-		Assert.Equal(FogMode.Linear, RenderSettings.fogMode);
+		Assert.Equal(FogMode.Exponential, RenderSettings.fogMode);
 		fog.endDistance = 40f;
 		fog.fogColor = Color.red;
 		FrameLoop.Frame();

@@ -55,7 +55,7 @@ public abstract class EngineTest
 	{
 		GameObject go = FindActive(name);
 		Assert.True(go != null, "no active object " + name);
-		go.SendMessage("OnClick");
+		UICamera.Tap(go);
 		FrameLoop.Frame();
 	}
 

@@ -54,6 +54,7 @@ public class WarehouseTests : EngineTest
 		WarehouseItemSellController sell = WarehouseItemSellController.Create(1003);
 		int[] sold = null;
 		sell.actSellItemSuccess = (type, n) => sold = new[] { type, n };
+		Click("wis_subtractl_btn");
 		Assert.Equal("item_1003_name", Text("item_head_name_label"));
 		Assert.Equal("1001", sell.mView1.icon_.spriteName);
 		Assert.Equal("1/3", Text("wis_select_num_label"));
@@ -119,6 +120,8 @@ public class WarehouseTests : EngineTest
 		Click("begin_btn");
 		Assert.Equal("23013 {\"holidayType\":1,\"eventId\":3}", GameServer.requests.Last());
 		Assert.NotNull(FindActive("lock_collider"));
+		Click("begin_btn");
+		Assert.Equal(2, GameServer.requests.Count);
 		Assert.True(EidolonManager.GetInstance().GetIsWaitLotTip());
 		FrameLoop.Run(2.1f);
 		Assert.InRange(FindActive("discReward").transform.eulerAngles.z, 88f, 92f);
