@@ -1,6 +1,6 @@
 // The start: does the engine's part. It creates the boot object with the game's GameManager (which loads
 // the scene named on the command line), runs frames, and reads device input from stdin, one command a
-// line: click <object>, key <KeyCode>, wait <seconds>, add <prefab> | add <Type>[,<Type>…], dump, quit.
+// line: click <object> [n], key <KeyCode>, wait <seconds>, add <prefab> | add <Type>[,<Type>…], dump, quit.
 // At end of input it dumps the screen once.
 using System;
 using System.IO;
@@ -26,7 +26,9 @@ static class Program
 			switch (cmd[0])
 			{
 				case "click":
-					GameObject target = FindActive(arg);
+					string[] tap = arg.Split(' ');
+					int nth = tap.Length > 1 ? int.Parse(tap[1]) : 1;
+					GameObject target = FindActive(tap[0], ref nth);
 					if (target == null)
 						Console.WriteLine("> no active object " + arg);
 					else
@@ -73,26 +75,27 @@ static class Program
 		}
 	}
 
-	static GameObject FindActive(string name)
+	/// <summary>The nth active object of that name, in the dump's order.</summary>
+	static GameObject FindActive(string name, ref int nth)
 	{
 		foreach (GameObject root in FrameLoop.Roots)
 		{
-			GameObject found = FindActive(root.transform, name);
+			GameObject found = FindActive(root.transform, name, ref nth);
 			if (found != null)
 				return found;
 		}
 		return null;
 	}
 
-	static GameObject FindActive(Transform t, string name)
+	static GameObject FindActive(Transform t, string name, ref int nth)
 	{
 		if (!t.gameObject.activeInHierarchy)
 			return null;
-		if (t.name == name)
+		if (t.name == name && --nth == 0)
 			return t.gameObject;
 		foreach (Transform child in t)
 		{
-			GameObject found = FindActive(child, name);
+			GameObject found = FindActive(child, name, ref nth);
 			if (found != null)
 				return found;
 		}

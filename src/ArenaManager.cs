@@ -1,6 +1,6 @@
 /*
- * The player's arena data (ArenaHeroInfo) and today's lucky ranks, from the login reply's "arena"
- * part {rank, topRank, name, combatPower, luckyRanks:[ranks]}.
+ * The player's arena data (ArenaHeroInfo), today's lucky ranks and the opponents to challenge, from
+ * the login reply's "arena" part {rank, topRank, name, combatPower, luckyRanks:[ranks], opponents}.
  */
 using System.Collections.Generic;
 
@@ -9,6 +9,7 @@ public class ArenaManager
 	static ArenaManager instance_;
 	ArenaHeroInfo heroInfo_ = new ArenaHeroInfo();
 	readonly List<int> luckyRanks_ = new List<int>();
+	JsonValue opponents_;
 
 	public static ArenaManager GetInstance()
 	{
@@ -24,6 +25,14 @@ public class ArenaManager
 		luckyRanks_.Clear();
 		for (int i = 0; i < json.Get("luckyRanks").GetLength(); i++)
 			luckyRanks_.Add(json.Get("luckyRanks").Get(i).GetInt());
+		opponents_ = json.Get("opponents");
+	}
+
+	/// <summary>The opponents offered on the arena screen: [{gpId, name, level, icon, arenaRank,
+	/// battleCombat, vipLevel, connectId, equipmentIds, dragonId}].</summary>
+	public JsonValue GetOpponents()
+	{
+		return opponents_;
 	}
 
 	public ArenaHeroInfo GetArenaHeroInfo()

@@ -57,6 +57,9 @@ public class MainScene : HTScene
 			case TimeLimitBuyActCtr.GUI_PATH:
 				TimeLimitBuyActCtr.Create(GetUIRoot());
 				return true;
+			case "ArenaPanel":
+				Base.ArenaController.Create();
+				return true;
 			default:
 				return false;
 		}

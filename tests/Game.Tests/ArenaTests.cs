@@ -7,7 +7,8 @@ public class ArenaTests : EngineTest
 	static void LogIn(params string[] launchArgs)
 	{
 		Reply((int)NetType.CG_REQ_LOGIN, "{\"player\":{\"gpId\":\"p1\"},\"hero\":{\"charactorId\":1,\"level\":30,\"equipmentIds\":[3101]},"
-			+ "\"arena\":{\"rank\":5,\"topRank\":2,\"name\":\"Rowan\",\"combatPower\":8800,\"luckyRanks\":[5]}}");
+			+ "\"arena\":{\"rank\":5,\"topRank\":2,\"name\":\"Rowan\",\"combatPower\":8800,\"luckyRanks\":[5],\"opponents\":[{\"gpId\":\"p3\",\"name\":\"Corvin\","
+			+ "\"level\":52,\"icon\":7,\"arenaRank\":3,\"battleCombat\":13900,\"connectId\":30001},{\"gpId\":\"p1\",\"name\":\"Rowan\",\"arenaRank\":5}]}}");
 		Reply(21303, "{\"ranks\":[{\"gpId\":\"a\",\"arenaRank\":1,\"level\":58,\"name\":\"Ysolde\",\"battleCombat\":15200},"
 			+ "{\"gpId\":\"b\",\"arenaRank\":2},{\"gpId\":\"c\",\"arenaRank\":3},{\"gpId\":\"d\",\"arenaRank\":7,\"level\":44,\"name\":\"Thane\",\"battleCombat\":9400}]}");
 		GameManager.launchArgs = launchArgs;
@@ -18,6 +19,11 @@ public class ArenaTests : EngineTest
 	static bool Shown(GameObject root, string name)
 	{
 		return FindObjBJUtility.FindChild(root, name).activeSelf;
+	}
+
+	static string Label(Transform root, string name)
+	{
+		return FindObjBJUtility.FindChild(root.gameObject, name).GetComponent<UILabel>().text;
 	}
 
 	[Fact]
@@ -37,9 +43,9 @@ public class ArenaTests : EngineTest
 		Assert.False(Shown(first, "arena_rankvalue_label"));
 		Assert.True(Shown(third, "arena_rank_level_third_label"));
 		Assert.False(Shown(fourth, "arena_rank_level_first_label") || Shown(fourth, "arena_rank_level_third_label"));
-		Assert.Equal("7", FindObjBJUtility.FindChild(fourth, "arena_rankvalue_label1").GetComponent<UILabel>().text);
-		Assert.Equal("Thane", FindObjBJUtility.FindChild(fourth, "arena_rankname_label").GetComponent<UILabel>().text);
-		Assert.Equal("9400", FindObjBJUtility.FindChild(fourth, "arena_rank_powervalue_label").GetComponent<UILabel>().text);
+		Assert.Equal("7", Label(fourth.transform, "arena_rankvalue_label1"));
+		Assert.Equal("Thane", Label(fourth.transform, "arena_rankname_label"));
+		Assert.Equal("9400", Label(fourth.transform, "arena_rank_powervalue_label"));
 		Assert.Equal("arena_rank_power:", Text("arena_rank_power_label"));
 		Assert.Null(FindActive("ArenaRankMenu"));
 		Click("arena_detail_menu_btn");
@@ -47,7 +53,7 @@ public class ArenaTests : EngineTest
 	}
 
 	[Fact]
-	public void RankMenuShowsThePlayersDefenceTeamInSixSlots()
+	public void EachLookAtARowShowsThatPlayersDefenceTeamInSixSlotsUntilClosed()
 	{
 		LogIn("MainScene", "ArenaRankPanel");
 		Reply(21304, "{\"targetInfo\":{\"icon\":\"head_2\",\"level\":58,\"name\":\"Ysolde\"},\"targetTeam\":\"[70001,70003]\","
@@ -57,38 +63,57 @@ public class ArenaTests : EngineTest
 		FrameLoop.Frame();
 		Assert.Contains("21304 {\"gpId\":\"a\",\"infoType\":0}", GameServer.requests);
 		Assert.Null(FindActive("ArenaRankMenu"));
-		Assert.Equal("Ysolde", Text("arena_heroinfoname_label"));
-		Assert.Equal("58", Text("arena_heroinfolevelvalue_label"));
-		Assert.Equal("head_2", FindActive("arena_heroinfoIcon_sprite").GetComponent<UISprite>().spriteName);
-		Transform grid = FindActive("arena_defendembattle_grid").transform;
+		Transform detail = FindActive("arena_heroinfodetail_go(Clone)").transform;
+		Assert.Equal("Ysolde", Label(detail, "arena_heroinfoname_label"));
+		Assert.Equal("58", Label(detail, "arena_heroinfolevelvalue_label"));
+		Assert.Equal("head_2", detail.Find("arena_heroinfoIcon_sprite").GetComponent<UISprite>().spriteName);
+		Transform grid = detail.Find("arena_defendembattle_grid");
 		Assert.Equal(6, grid.childCount);
 		Assert.Equal("70003", grid.GetChild(1).GetComponentInChildren<KnapsackIconView>().icon_.spriteName);
-		Assert.Equal("35", FindObjBJUtility.FindChild(grid.GetChild(1).gameObject, "arena_eidolonitem_level_label").GetComponent<UILabel>().text);
+		Assert.Equal("35", Label(grid.GetChild(1), "arena_eidolonitem_level_label"));
 		Assert.Equal("", grid.GetChild(2).GetComponentInChildren<KnapsackIconView>().icon_.spriteName);
+		Reply(21304, "{\"targetInfo\":{\"name\":\"Thane\"},\"targetTeam\":[70004],\"enemyInfo\":{\"70004\":{\"level\":9}}}");
+		FindObjBJUtility.FindChild(FindActive("arena_content_endlessview").transform.GetChild(4).gameObject, "arena_detail_menu_btn").SendMessage("OnClick");
+		Click("arena_rankmenu_detail_btn");
+		FrameLoop.Frames(2);
+		Assert.Contains("21304 {\"gpId\":\"d\",\"infoType\":0}", GameServer.requests);
+		detail = FindActive("arena_heroinfodetail_go(Clone)").transform;
+		Assert.Equal("Thane", Label(detail, "arena_heroinfoname_label"));
+		grid = detail.Find("arena_defendembattle_grid");
+		Assert.Equal(6, grid.childCount);
+		Assert.Equal("9", Label(grid.GetChild(0), "arena_eidolonitem_level_label"));
+		detail.Find("arena_heroinfodetail_close_btn").gameObject.SendMessage("OnClick");
+		Assert.False(detail.gameObject.activeSelf);
 	}
 
 	[Fact]
-	public void OpponentCardShowsTheOpponentAndItsFightButtonOpensTheChallenge()
+	public void ArenaScreenShowsThePlayerAndTheOpponentsWhoseCardsAndSlotsOpenTheChallenge()
 	{
-		ArenaOpponentItemController card = ArenaOpponentItemController.Create(Resources.Load<GameObject>("ArenaOpponentItem"), new GameObject("cards"), new ArenaController());
-		card.SetOpponetInfo(JsonValue.Parse("{\"gpId\":\"p9\",\"name\":\"Thane\",\"level\":44,\"arenaRank\":7,\"battleCombat\":9400,\"icon\":20001}"));
-		Assert.Equal("Thane", Text("arena_opponentname_label"));
-		Assert.Equal("44", Text("arena_opponentlevel_label"));
-		Assert.Equal("9400", Text("arena_opponentcombatpowervalue_label"));
-		Assert.Equal("arena_main_opponent_fightbtn", Text("arena_opponentconfirm_label"));
-		Assert.Equal("20001", FindActive("arena_opponenticon_sprite").GetComponent<UISprite>().spriteName);
+		LogIn("MainScene", "ArenaPanel");
+		Assert.Equal("Rowan", Text("arena_opponentname_label"));
+		Assert.NotNull(FindActive("arena_model_slot1").transform.Find("arena_model_parent/charactor_30001"));
+		Transform cards = FindActive("arena_opponent_grid").transform;
+		Assert.Equal(2, cards.childCount);
+		Assert.Equal("Corvin", Label(cards.GetChild(0), "arena_opponentname_label"));
+		Assert.Equal("13900", Label(cards.GetChild(0), "arena_opponentcombatpowervalue_label"));
+		Assert.Equal("5", Label(cards.GetChild(1), "arena_opponentrankvalue_label"));
+		Click("arena_model_slot2");
+		Assert.Equal("arena_battle_self_tip", Text("weak_tip_label"));
+		Assert.Null(FindActive("ArenaEmbattlePanel"));
+		Click("arena_model_slot1");
+		Assert.Equal("3", Text("arena_embattle_targetrank_label"));
+		Object.DestroyImmediate(FindActive("ArenaEmbattlePanel"));
 		Click("arena_opponentconfirm_btn");
-		Assert.Equal("7", Text("arena_embattle_targetrank_label"));
-		Assert.Equal("p9", card.GetTargetGpId());
+		Assert.Equal("3", Text("arena_embattle_targetrank_label"));
 	}
 
 	[Fact]
-	public void OpponentSlotLoadsItsDragonWithTheTopThreeBaseAndChallengesOthersOnly()
+	public void OpponentSlotLoadsItsDragonWithTheTopThreeBaseAndMarksThePlayersEntry()
 	{
 		LogIn();
 		GameObject slot = Object.Instantiate(Resources.Load<GameObject>("ArenaModelItem"));
 		ArenaModelController model = BaseBehavior.GetControllerObj<ArenaModelController>(slot);
-		model.Init(new ArenaController(), JsonValue.Parse("{\"gpId\":\"p2\",\"arenaRank\":2,\"name\":\"Corvin\",\"battleCombat\":13900,\"dragonId\":8}"));
+		model.Init(null, JsonValue.Parse("{\"gpId\":\"p2\",\"arenaRank\":2,\"name\":\"Corvin\",\"battleCombat\":13900,\"dragonId\":8}"));
 		slot.GetComponent<LSharpBehavior>().StartCoroutine(model.SetDragonModel());
 		FrameLoop.Frames(5);
 		Assert.Equal("Corvin", Text("arena_opponentname_label"));
@@ -98,12 +123,8 @@ public class ArenaTests : EngineTest
 		Assert.Same(FindActive("arena_model_parent").transform, dragon.transform.parent);
 		Assert.Equal(LayerMask.NameToLayer("UI"), dragon.layer);
 		Assert.Same(FindActive("arena_effect_parent").transform, FindActive("arena_model_effect_2").transform.parent);
-		model.OnClickModel();
-		Assert.Equal("2", Text("arena_embattle_targetrank_label"));
-		model.Init(new ArenaController(), JsonValue.Parse("{\"gpId\":\"p1\",\"arenaRank\":5}"));
+		model.Init(null, JsonValue.Parse("{\"gpId\":\"p1\",\"arenaRank\":5}"));
 		Assert.Equal("di_paiming_zi", FindActive("lucky_sprite_bg").GetComponent<UISprite>().spriteName);
-		model.OnClickModel();
-		Assert.Equal("arena_battle_self_tip", Text("weak_tip_label"));
 	}
 
 	[Fact]
@@ -112,7 +133,7 @@ public class ArenaTests : EngineTest
 		LogIn();
 		GameObject slot = Object.Instantiate(Resources.Load<GameObject>("ArenaModelItem"));
 		ArenaModelController model = BaseBehavior.GetControllerObj<ArenaModelController>(slot);
-		model.Init(new ArenaController(), null);
+		model.Init(null, null);
 		Assert.Equal("5", Text("arena_opponentrankvalue_label"));
 		Assert.Equal("8800", Text("arena_opponent_power_value_label"));
 		Assert.Equal("di_paiming_zi", FindActive("lucky_sprite_bg").GetComponent<UISprite>().spriteName);
