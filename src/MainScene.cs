@@ -67,6 +67,9 @@ public class MainScene : HTScene
 				Send((short)NetType.CG_REQ_RANK_LIST, "{\"rankId\":" + (int)rankId + "}", json =>
 					BaseBehavior.GetControllerObj<Base.RankController>(AssetBundleLoad.Instance.CreateGameObject("RankBoard")).Init(json, rankId));
 				return true;
+			case "ArenaPanel":
+				Base.ArenaController.Create();
+				return true;
 			default:
 				return false;
 		}
