@@ -57,6 +57,12 @@ public class MainScene : HTScene
 			case TimeLimitBuyActCtr.GUI_PATH:
 				TimeLimitBuyActCtr.Create(GetUIRoot());
 				return true;
+			case "MarriageRingPanel":
+				AssetBundleLoad.Instance.CreateGameObject(panel);
+				return true;
+			case "PromotePanel":
+				Base.PromoteController.Create();
+				return true;
 			default:
 				return false;
 		}

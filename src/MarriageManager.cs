@@ -8,6 +8,7 @@
  */
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using Base;
 
 public class MarriageManager
@@ -44,9 +45,20 @@ public class MarriageManager
 	/// <summary>The props of that ring-point type at that level; null past its highest level.</summary>
 	public RingPointPropLevelConfig GetRingPointPropLevelConfig(int type, int level)
 	{
+		return PointConfigs().Find(c => c.id_ == type && c.level_ == level);
+	}
+
+	/// <summary>The ring-point types of the config, in its order.</summary>
+	public List<int> GetRingPointTypes()
+	{
+		return PointConfigs().Select(c => c.id_).Distinct().ToList();
+	}
+
+	List<RingPointPropLevelConfig> PointConfigs()
+	{
 		if (pointConfigs_ == null)
 			pointConfigs_ = LoadConfigs("GameConfigRingPointProp");
-		return pointConfigs_.Find(c => c.id_ == type && c.level_ == level);
+		return pointConfigs_;
 	}
 
 	/// <summary>The ring's props at that ring level; null for a level it doesn't have.</summary>

@@ -38,6 +38,15 @@ public abstract class EngineTest
 		File.WriteAllText(Path.Combine(Replies, cmd + ".json"), json);
 	}
 
+	/// <summary>The game from the start with this login reply and these launch args, once the scene has loaded.</summary>
+	protected static void StartGame(string login, params string[] launchArgs)
+	{
+		Reply((int)NetType.CG_REQ_LOGIN, login);
+		GameManager.launchArgs = launchArgs;
+		new GameObject("GameManager").AddComponent<GameManager>();
+		FrameLoop.Frames(2);
+	}
+
 	/// <summary>The active object of that name in the scene; null when there is none.</summary>
 	protected static GameObject FindActive(string name)
 	{

@@ -31,11 +31,8 @@ public class MarriageTests : EngineTest
 	[Fact]
 	public void GiftPanelFromTheStartChecksTheTypedAmountThenSendsIt()
 	{
-		Reply((int)NetType.CG_REQ_LOGIN, "{\"items\":[{\"type\":1002,\"num\":100}],\"vip\":{\"score\":250},"
-			+ "\"marriage\":{\"isMarried\":true,\"weeklyPayMoney\":1000,\"weeklyMoneyGiftCount\":300}}");
-		GameManager.launchArgs = new[] { "MainScene", "RedPacketPanel" };
-		new GameObject("GameManager").AddComponent<GameManager>();
-		FrameLoop.Frames(2);
+		StartGame("{\"items\":[{\"type\":1002,\"num\":100}],\"vip\":{\"score\":250},"
+			+ "\"marriage\":{\"isMarried\":true,\"weeklyPayMoney\":1000,\"weeklyMoneyGiftCount\":300}}", "MainScene", "RedPacketPanel");
 		Assert.Equal("Left to give this week: 700", Text("info_detail_lab"));
 		Click("info_confirm_btn");
 		Assert.Equal("input_red_packet_num_tip", LastTip());
@@ -112,38 +109,40 @@ public class MarriageTests : EngineTest
 		Assert.Null(FindActive("EffectObj"));
 	}
 
-	[Fact]
-	public void RingPointRowSpendsAPointUpToTheMaxLevelAndHandlesTheServersRefusals()
+	static void AddPoint(int row)
 	{
-		MarriageManager.GetInstance().Init(JsonValue.Parse("{\"isMarried\":true,\"remainPoint\":1,\"points\":{\"1\":1}}"));
-		GameObject panel = AssetBundleLoad.Instance.CreateGameObject("MarriageRingPanel");
-		MarriageRingPanelCtr ring = panel.GetControllerObj<MarriageRingPanelCtr>();
-		RingPointItemCtr row = FindActive("RingPointItem").GetControllerObj<RingPointItemCtr>();
-		row.Init(1, ring);
+		FindActive("RingPointGrid").transform.GetChild(row).Find("AddPointBtn").gameObject.SendMessage("OnClick");
+		FrameLoop.Frame();
+	}
+
+	[Fact]
+	public void RingPanelFromTheStartHasARowATypeThatSpendsPointsUpToTheMaxAndHandlesRefusals()
+	{
+		StartGame("{\"marriage\":{\"isMarried\":true,\"remainPoint\":1,\"points\":{\"1\":1}}}", "MainScene", "MarriageRingPanel");
+		Assert.Equal("Lv.1,Lv.0", string.Join(",", FindActive("RingPointGrid").GetComponentsInChildren<UILabel>()
+			.Where(l => l.name == "RingPointLevel").Select(l => l.text)));
+		Assert.Equal("Points left: 1", Text("RemainPointLab"));
 		Assert.Equal("1", FindActive("RingPointIcon").GetComponent<UISprite>().spriteName);
-		Assert.Equal("Lv.1", Text("RingPointLevel"));
 		Assert.Equal("Raises battle_prop_attack and battle_prop_hp", Text("RingPointDes"));
 		Reply(28114, "{\"sc\":0}");
-		Click("AddPointBtn");
+		AddPoint(0);
 		FrameLoop.Frame();
-		Assert.Equal("28114 {\"id\":1}", GameServer.requests[0]);
+		Assert.Equal("28114 {\"id\":1}", GameServer.requests[1]);
 		Assert.Equal("Lv.2", Text("RingPointLevel"));
 		Assert.Equal("Points left: 0", Text("RemainPointLab"));
 		Assert.Equal("common_jiahuise", FindActive("AddPointBtn").GetComponent<UISprite>().spriteName);
-		Click("AddPointBtn");
+		AddPoint(0);
 		Assert.Equal("RingPropLevelMax", LastTip());
-		row.Init(2, ring);
-		Assert.Equal("common_jia", FindActive("AddPointBtn").GetComponent<UISprite>().spriteName);
-		Click("AddPointBtn");
+		AddPoint(1);
 		Assert.Equal("RingPropPointNotEnough", LastTip());
-		Assert.Single(GameServer.requests);
+		Assert.Equal(2, GameServer.requests.Count);
 		MarriageManager.GetInstance().mRemainPoint = 1;
 		Reply(28114, "{\"sc\":9606}");
-		Click("AddPointBtn");
+		AddPoint(1);
 		FrameLoop.Frame();
 		Assert.Equal("MarriageRingPropLevelMax", LastTip());
 		Reply(28114, "{\"sc\":9604}");
-		Click("AddPointBtn");
+		AddPoint(1);
 		FrameLoop.Frame();
 		Assert.Equal("NotHasCouple", LastTip());
 		Assert.False(MarriageManager.GetInstance().isMarried);
@@ -155,17 +154,19 @@ public class MarriageTests : EngineTest
 	{
 		MarriageManager.GetInstance().Init(JsonValue.Parse("{\"ringLevel\":2,\"points\":{\"1\":2,\"2\":1}}"));
 		AssetBundleLoad.Instance.CreateGameObject("MarriageRingPanel");
-		ShowPropCtr props = FindActive("ShowPropPanel").GetControllerObj<ShowPropCtr>();
-		props.Refresh();
+		Assert.Null(FindActive("ShowPropPanel"));
+		Click("ShowPropBtn");
 		Assert.Equal("battle_prop_attack=200,battle_prop_hp=2000,battle_prop_hurtRate=5%", Rows("NowPropGrid"));
 		Assert.Equal("battle_prop_attack=40,battle_prop_hp=500,battle_prop_hurtRate=2%", Rows("NowRingPropPointGrid"));
 		MarriageManager.GetInstance().mRingLevel = 1;
-		props.Refresh();
+		Click("ShowPropBtn");
 		Assert.Equal("battle_prop_attack=100,battle_prop_hp=1000", Rows("NowPropGrid"));
 		Assert.Equal(3, FindActive("NowPropGrid").transform.childCount);
 		Click("ClosePropZone");
 		FrameLoop.Run(0.2f);
 		Assert.Null(FindActive("ShowPropPanel"));
+		Click("ShowPropBtn");
+		Assert.Equal(Vector3.one, FindActive("ShowPropPanel").transform.localScale);
 
 		GameObject parent = new GameObject("next");
 		ShowPropItemNext next = ShowPropItemNext.Create(Resources.Load<GameObject>("PropItemNext"), parent, "hurtRate", "0.02", "");

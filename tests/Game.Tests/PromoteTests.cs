@@ -1,3 +1,4 @@
+using System.Linq;
 using Base;
 using UnityEngine;
 using Xunit;
@@ -5,13 +6,29 @@ using Xunit;
 public class PromoteTests : EngineTest
 {
 	[Fact]
+	public void PromotePanelFromTheStartListsTheHeroAndEachEidolonAndSelectsTheTappedOne()
+	{
+		StartGame("{\"hero\":{\"charactorId\":1},\"eidolons\":[{\"eidolonId\":70001},{\"eidolonId\":70002}],"
+			+ "\"eidolonTips\":{\"promote\":[1,70002]},\"embattle\":{\"attackTeam\":[]}}", "MainScene", "PromotePanel");
+		Transform list = FindActive("promote_item_grid").transform;
+		string Rows(string child) => string.Join(",", list.Cast<Transform>()
+			.Where(t => t.Find(child).gameObject.activeSelf).Select(t => t.name));
+		Assert.Equal("0,70001,70002", Rows("EidolonObj"));
+		Assert.Equal("0", Rows("eidolon_list_item_bg_selected"));
+		Assert.Equal("0,70002", Rows("EidolonObj/awake_tip_icon"));
+		Assert.Equal("", Rows("noneIcon"));
+		Click("70001");
+		Assert.Equal("70001", Rows("eidolon_list_item_bg_selected"));
+	}
+
+	[Fact]
 	public void PromoteItemShowsAnEidolonTheHeroOrAPlaceholderFollowsItsTipAndChoosesOnATap()
 	{
 		HeroManager.GetInstance().Init(JsonValue.Parse("{\"charactorId\":1,\"level\":30,\"star\":2}"));
 		EidolonManager.GetInstance().Init(JsonValue.Parse("[{\"eidolonId\":70001,\"level\":20,\"star\":3,\"runes\":{\"1\":10}}]"));
 		EidolonTipManager.GetInstance().Init(JsonValue.Parse("{\"promote\":[70001,70009]}"));
 		EmbattleManager.GetInstance().Init(JsonValue.Parse("{\"attackTeam\":[70001]}"));
-		PromoteController promote = new PromoteController();
+		PromoteController promote = BaseBehavior.GetControllerObj<PromoteController>(new GameObject("promote"));
 		EidolonInfo owned = EidolonManager.GetInstance().GetEidolonInfoMapByEidolonID(70001);
 		promote.RefreshEidolonModleText(owned);
 
