@@ -70,6 +70,12 @@ public class MainScene : HTScene
 			case "ArenaPanel":
 				Base.ArenaController.Create();
 				return true;
+			case "MarriageRingPanel":
+				AssetBundleLoad.Instance.CreateGameObject(panel);
+				return true;
+			case "PromotePanel":
+				Base.PromoteController.Create();
+				return true;
 			default:
 				return false;
 		}
