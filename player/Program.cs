@@ -1,8 +1,9 @@
 // The start: does the engine's part. It creates the boot object with the game's GameManager (which loads
 // the scene named on the command line), runs frames, and reads device input from stdin, one command a
-// line: click <object>, key <KeyCode>, wait <seconds>, add <prefab> | add <Type>[,<Type>…], dump, quit.
-// At end of input it dumps the screen once.
+// line: click <object> [<x> <y>] (a tap, at that screen point), key <KeyCode>, wait <seconds>, add <prefab> |
+// add <Type>[,<Type>…], dump, quit. At end of input it dumps the screen once.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -26,6 +27,12 @@ static class Program
 			switch (cmd[0])
 			{
 				case "click":
+					string[] at = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+					if (at.Length == 3)
+					{
+						Input.Touch(float.Parse(at[1], CultureInfo.InvariantCulture), float.Parse(at[2], CultureInfo.InvariantCulture));
+						arg = at[0];
+					}
 					GameObject target = FindActive(arg);
 					if (target == null)
 						Console.WriteLine("> no active object " + arg);
@@ -99,7 +106,7 @@ static class Program
 		return null;
 	}
 
-	/// <summary>The active object tree with what a player sees: texts, sprites, animator parameters, fog.</summary>
+	/// <summary>The active object tree with what a player sees: texts, sprites, animator parameters, turns, fog.</summary>
 	static string Dump()
 	{
 		var sb = new StringBuilder("== screen\n");
@@ -124,6 +131,8 @@ static class Program
 			else if (c is Animator animator)
 				sb.Append(" {").Append(string.Join(", ", animator.m_Parameters.Select(p => p.Key + "=" + p.Value))).Append('}');
 		}
+		if (t.localEulerAngles.z != 0)
+			sb.AppendFormat(CultureInfo.InvariantCulture, " turned {0:0.#}°", (t.localEulerAngles.z + 180) % 360 - 180);
 		sb.Append('\n');
 		foreach (Transform child in t)
 			Dump(child, depth + 1, sb);

@@ -1,8 +1,9 @@
 /*
  * A projectile fired from the cannon. Create clones the bullet prefab and places it at the
  * cannon's position and angle under the shared tool holder. Update then flies it straight along
- * its own up axis at the configured speed. The first trigger contact with a fish-tagged collider,
- * or a collider whose direct parent is tagged fish, spawns a net and removes the bullet.
+ * its own up axis at the configured speed, and removes it once it leaves the sea (the sea camera's
+ * view). The first trigger contact with a fish-tagged collider, or a collider whose direct parent is
+ * tagged fish, spawns a net and removes the bullet.
  */
 using UnityEngine;
 
@@ -64,6 +65,9 @@ public class FishBullet : MonoBehaviour {
         // Speed is in units per second: with bulletSpeed_ at 2 and a 0.02 s frame, the bullet
         // moves 0.04 units.
         transform.position += Time.deltaTime * fishCannonConfig_.bulletSpeed_ * transform.up;
+        Vector3 view = FishManager.GetInstance().seaCamera.WorldToViewportPoint(transform.position);
+        if (view.x < 0 || view.x > 1 || view.y < 0 || view.y > 1)
+            Destroy(gameObject);
     }
 
     public void OnTriggerEnter(Collider collision)

@@ -1,11 +1,11 @@
 /*
  * The fishing scene's controller (on the FishScene prefab). Init starts the session of a scene: the
  * one kept in the player's log when the log is as the game wrote it, else a new one (SetupSave).
- * A tap on the touch zone fires a bullet from the cannon (one every cannonCd seconds while bullets
- * last); a fish group swims in every groupInterval seconds; the session is kept in the log after each
- * shot and catch, and committed (FishCommitHelper) once the time runs out, or the bullets have and
- * no bullet or net is left (the ones left then are dropped). The commit's result is shown in a tip
- * that goes back to the main scene.
+ * A tap on the touch zone turns the cannon towards the tapped point of the sea (the sea camera's view)
+ * and fires a bullet along it (one every cannonCd seconds while bullets last); a fish group swims in
+ * every groupInterval seconds; the session is kept in the log after each shot and catch, and committed
+ * (FishCommitHelper) once the time runs out, or the bullets have and no bullet or net is left (the
+ * ones left then are dropped). The commit's result is shown in a tip that goes back to the main scene.
  */
 using System.Collections.Generic;
 using System.IO;
@@ -21,6 +21,7 @@ public class FishManager : MonoBehaviour
 	public GameObject cannon;
 	public Transform toolHolder;
 	public GameObject touchZone;
+	public Camera seaCamera;
 	public FishGroupManager groupManager;
 	public FishPathParam[] paths;
 	public float groupInterval = 4f;
@@ -130,6 +131,9 @@ public class FishManager : MonoBehaviour
 			return;
 		nextFireTime_ = Time.time + GetFishCannonConfig().cannonCD_;
 		fishInfo_.DecBullets();
+		// The cannon turns towards the touched point of the sea, in the tool holder's plane where bullets fly.
+		Vector3 to = Quaternion.Inverse(toolHolder.rotation) * (seaCamera.ScreenToWorldPoint(Input.mousePosition) - cannon.transform.position);
+		cannon.transform.localEulerAngles = new Vector3(0, 0, Mathf.Atan2(-to.x, to.y) * Mathf.Rad2Deg);
 		FishBullet.Create(preBullet, cannon);
 		SaveLog();
 	}

@@ -2,7 +2,8 @@
  * The net a bullet opens where it hits: it stays for lifeTime seconds, sized by the cannon's net
  * scale, and catches each fish its box touches with the chance of the fish's caught rate times the
  * cannon's. A caught fish adds its score (times the session's cannon rate) and its count to the
- * session, and leaves its group (the group goes with its last fish).
+ * session, drops one of the session's treasures with the fish's drop rate while any are left, and
+ * leaves its group (the group goes with its last fish).
  */
 using UnityEngine;
 
@@ -35,6 +36,8 @@ public class FishNet : MonoBehaviour
 		FishInfo info = manager.GetFishInfo();
 		info.AddScore((int)(config.score_ * info.GetCannonRate()));
 		info.IncFishCount(group.id);
+		if (info.GetTreasureCount() > 0 && Random.Range(0f, 1f) < config.treasureRate_)
+			info.DecTreasureCount();
 		fish.gameObject.SetActive(false);
 		bool fishLeft = false;
 		foreach (Transform child in group.transform)

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's small components and assets, as the game calls them: Animator keeps
 // its parameters, Animation plays for its clip's length (turning on the children that its clip
-// animates), and the rest hold their values (no rendering, no physics, no sound).
+// animates), a Camera maps screen and view points to the world (orthographically), and the rest hold
+// their values (no rendering, no physics, no sound).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -130,6 +131,24 @@ namespace UnityEngine
 		public Color backgroundColor;
 		public int cullingMask = -1;
 		public float fieldOfView = 60f;
+		/// <summary>Half the view's height in world units; points map through an orthographic view (no caller
+		/// maps through a perspective one).</summary>
+		public float orthographicSize = 5f;
+
+		/// <summary>The world point at that screen point (pixels from the bottom left), z in front of the camera.</summary>
+		public Vector3 ScreenToWorldPoint(Vector3 p)
+		{
+			float unit = 2 * orthographicSize / Screen.height;
+			return transform.position + transform.rotation * new Vector3((p.x - Screen.width / 2f) * unit, (p.y - Screen.height / 2f) * unit, p.z);
+		}
+
+		/// <summary>Where a world point is in the view: x and y from 0 to 1 across it, z in front of the camera.</summary>
+		public Vector3 WorldToViewportPoint(Vector3 p)
+		{
+			Vector3 v = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+			float height = 2 * orthographicSize;
+			return new Vector3(v.x / (height * Screen.width / Screen.height) + 0.5f, v.y / height + 0.5f, v.z);
+		}
 	}
 
 	public class GUILayer : Behaviour

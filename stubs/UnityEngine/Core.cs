@@ -58,6 +58,11 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
 
+		static Input()
+		{
+			Reset();
+		}
+
 		public static bool GetKeyDown(KeyCode key)
 		{
 			return s_Down.Contains(key);
@@ -72,6 +77,21 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			s_Down.Clear();
+		}
+
+		/// <summary>The screen point (pixels from the bottom left) of the last touch; the screen's centre before any.</summary>
+		public static Vector3 mousePosition { get; private set; }
+
+		/// <summary>Stand-in only: the device reports a touch at that screen point.</summary>
+		public static void Touch(float x, float y)
+		{
+			mousePosition = new Vector3(x, y, 0);
+		}
+
+		internal static void Reset()
+		{
+			EndFrame();
+			Touch(Screen.width / 2f, Screen.height / 2f);
 		}
 	}
 

@@ -92,6 +92,44 @@ public class FishTests : EngineTest
 	}
 
 	[Fact]
+	public void ATapTurnsTheCannonTowardsTheTouchedPointOfTheSeaAndTheBulletFliesThere()
+	{
+		FishManager manager = StartScene(1);
+		Input.Touch(1280, 90);
+		Click("fish_touch_zone");
+		Transform bullet = manager.GetToolHolder().GetChild(0);
+		FrameLoop.Run(0.5f);
+		Assert.InRange(bullet.position.x, 5f, 5.5f);
+		Assert.Equal(-5f, bullet.position.z, 3);
+	}
+
+	[Fact]
+	public void ABulletThatLeavesTheSeaIsGoneSoTheLastOneGoingCommitsWithTimeLeft()
+	{
+		StartScene(1);
+		Input.Touch(0, 90);
+		for (int i = 0; i < 5; i++)
+		{
+			Click("fish_touch_zone");
+			FrameLoop.Run(0.5f);
+		}
+		Assert.Empty(GameServer.requests);
+		FrameLoop.Run(1f);
+		Assert.StartsWith("29111 ", Assert.Single(GameServer.requests));
+	}
+
+	[Fact]
+	public void ACaughtFishDropsATreasureWithItsDropRateWhileTheSessionHasAny()
+	{
+		FishManager manager = StartScene(1);
+		manager.GetFishConfig(1).treasureRate_ = 1;
+		AssetBundleLoad.Instance.CreateGameObject("FishGroupClown").transform.position = new Vector3(0, 0, 2);
+		Click("fish_touch_zone");
+		FrameLoop.Run(1f);
+		Assert.Equal((3, 0), (manager.GetFishInfo().GetFishCount(1), manager.GetFishInfo().Save().Get("treasureCount").GetInt()));
+	}
+
+	[Fact]
 	public void AGroupSwimsItsPathOnTheWaterPlaneAndGoesAtTheEnd()
 	{
 		GameObject go = AssetBundleLoad.Instance.CreateGameObject("FishGroupClown");
