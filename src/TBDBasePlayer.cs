@@ -39,8 +39,10 @@ public class TBDBasePlayer
 		if (cast == null)
 			cast = model_.GetViewAgent(skillEvent.GetTarget());
 		TBDSkillPlayer player = cast == null ? null : cast.DoAttack(skillEvent, null);
-		while (player != null && !player.IsFinish())
-			yield return null;
+		// A finished player is destroyed while its attached one (and the one attached to that) may still play.
+		for (; !object.ReferenceEquals(player, null); player = player.attachSkillPlayer)
+			while (!player.IsFinish())
+				yield return null;
 	}
 
 	public virtual void OnDestory()

@@ -56,8 +56,19 @@ public class TBDPlayerModel : MonoBehaviour
 		TBBattleRandGenerator.GetInstance().Init(context.GetBattleSeed(), context.GetAIBattleSeed());
 		TBLogicBattleWrap wrap = new TBLogicBattleWrap();
 		AddMembers(wrap.GetCurrentBattle());
-		if (!isEditor)
-			StartCoroutine(PlayBattles(wrap));
+		if (isEditor)
+			return;
+		// Each fighter's skills and the buff loops load first: the first turn waits for the factory.
+		TBDSkillViewFactory factory = TBDSkillViewFactory.GetInstance();
+		foreach (TBLogicAgent agent in wrap.GetCurrentBattle().GetAgents())
+		{
+			AgentInfo info = agent.GetInfo();
+			foreach (SkillInfo skill in new List<SkillInfo>(info.GetSkillMap()) { info.GetNormalSkill(), info.GetSuitSkill() })
+				if (skill != null)
+					StartCoroutine(factory.PreLoadSkillObject(skill.GetId(), skill == info.GetSuitSkill()));
+		}
+		StartCoroutine(factory.PreLoadBuffLoopContainer());
+		StartCoroutine(PlayBattles(wrap));
 	}
 
 	void AddMembers(TBLogicBattle battle)
@@ -69,6 +80,8 @@ public class TBDPlayerModel : MonoBehaviour
 
 	IEnumerator PlayBattles(TBLogicBattleWrap wrap)
 	{
+		while (!TBDSkillViewFactory.GetInstance().IsInitFinish())
+			yield return null;
 		while (true)
 		{
 			TBLogicBattle battle = wrap.GetCurrentBattle();
@@ -139,5 +152,10 @@ public class TBDPlayerModel : MonoBehaviour
 	public JsonValue GetBattleJson()
 	{
 		return battleJson_;
+	}
+
+	public bool IsPreview()
+	{
+		return player_ is TBDPreviewPlayer;
 	}
 }

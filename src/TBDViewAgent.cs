@@ -212,12 +212,13 @@ public class TBDViewAgent : MonoBehaviour
 		}
 	}
 
-	/// <summary>A hit on this agent: its share of hp shows; the last hit of an event shows the hp left.</summary>
+	/// <summary>A hit on this agent: its share of hp shows; the last hit of an event in a battle shows the hp
+	/// left (the preview's dummies show only the change, which the preview rewrites).</summary>
 	void OnHpChange(TBSkillEvent skillEvent, TBEventInfo info)
 	{
 		if (proxy_ == null || info.target != GetId())
 			return;
-		if (info.isFinal && (skillEvent.GetHpOffset() != 0 || skillEvent.IsRevive()))
+		if (info.isFinal && (skillEvent.GetHpOffset() != 0 || skillEvent.IsRevive()) && !TBViewBattleData.GetInstance().playerModel.IsPreview())
 			hp_ = skillEvent.GetHp();
 		else
 			hp_ = Mathf.Clamp(hp_ + info.hp, 0, proxy_.GetInfo().GetMaxHp());

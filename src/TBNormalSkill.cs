@@ -53,6 +53,12 @@ public class TBNormalSkill : TBLogicSkill
 		return CastOn(FindTargets(), GetEventType());
 	}
 
+	/// <summary>An attached skill casts on its own targets, with its own event, whatever cast it follows.</summary>
+	public override TBSkillEvent DoCastImpl(TBSkillEvent skillEvent)
+	{
+		return DoCastImpl();
+	}
+
 	/// <summary>Acts on each target and gives the event, or null with no target. The hit on a single
 	/// target is the event itself; several targets get a sub-event each.</summary>
 	protected TBSkillEvent CastOn(List<TBLogicAgent> targets, TBEventType type)

@@ -167,11 +167,24 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public Material[] materials = new Material[0];
+		[System.NonSerialized] Material m_Own;
 
+		/// <summary>The renderer's own copy of its first material, made at first use: until then the copies
+		/// of an object share their materials.</summary>
 		public Material material
 		{
-			get { return materials.Length > 0 ? materials[0] : null; }
-			set { materials = new[] { value }; }
+			get
+			{
+				if (m_Own == null && materials.Length > 0)
+				{
+					m_Own = new Material { name = materials[0].name, shader = materials[0].shader };
+					foreach (KeyValuePair<string, Color> pair in materials[0].m_Colors)
+						m_Own.m_Colors[pair.Key] = pair.Value;
+					materials[0] = m_Own;
+				}
+				return m_Own;
+			}
+			set { materials = new[] { m_Own = value }; }
 		}
 	}
 

@@ -152,6 +152,7 @@ public class BattleTests : EngineTest
 		Assert.Equal(new[] { 3 }, Ids(strategy.FindSkillTargets(caster, 1, FindTargetType.teammateLowestHp)));
 		Assert.Equal(new[] { 5 }, Ids(strategy.FindSkillTargets(caster, 6, FindTargetType.teammate5)));
 		Assert.Equal(new[] { 2 }, Ids(strategy.FindSkillTargets(caster, 6, FindTargetType.self)));
+		Assert.Equal(new[] { 2, 5 }, Ids(strategy.FindSkillTargets(caster, 6, FindTargetType.teammateColumn)));
 		Assert.Equal(2, strategy.FindSkillTargets(caster, 2, FindTargetType.enemyGobal).Count);
 		// The normal attack takes the enemy facing it, the nearest in its row, or one who sneers.
 		Assert.Equal(100, strategy.FindAttackTarget(caster).GetId());
@@ -159,6 +160,21 @@ public class BattleTests : EngineTest
 		Assert.Equal(105, strategy.FindAttackTarget(caster).GetId());
 		battle.GetAgent(5).GetInfo().SetHp(0);
 		Assert.Equal(new[] { 5 }, Ids(strategy.FindDeadMates(caster, 6)));
+	}
+
+	[Fact]
+	public void AttachedSkillsFollowTheirHoldersCastEachWithItsOwnEvent()
+	{
+		TBLogicBattle battle = NewBattle("0:1000:100:{'id':12,'skillType':1,'castWay':2,'valueData':{'value':500}},"
+			+ "{'id':13,'skillType':2,'castWay':2,'buffType':3,'buffData':{'life':2,'buff_kind':301,'castRate':1000}}", "0:1000:0");
+		TBLogicAgent caster = battle.GetAgent(1);
+		caster.DoCastSkill(caster.GetNormalSkill().GetSkillId());
+
+		List<TBSkillEvent> events = battle.GetEvents();
+		TBSkillEvent normal = events[0].GetAttachEvent(), empty = normal.GetAttachEvent();
+		Assert.Equal(new[] { 12, 100, -50, 13, 100, 0 }, new[] { normal.GetId(), normal.GetTarget(), normal.GetHpOffset(), empty.GetId(), empty.GetTarget(), empty.GetHpOffset() });
+		Assert.Null(empty.GetAttachEvent());
+		Assert.Equal(new[] { "buffMount 100 301" }, events.GetRange(1, events.Count - 1).ConvertAll(e => e.GetType() + " " + e.GetTarget() + " " + e.GetId()));
 	}
 
 	[Fact]

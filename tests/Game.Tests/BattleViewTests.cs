@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -71,6 +72,29 @@ public class BattleViewTests : EngineTest
 	}
 
 	[Fact]
+	public void ACastEndsOnlyWhenTheSkillsAttachedToItHavePlayed()
+	{
+		TBDPlayerModel model = Field("4:10002", "101:20001");
+		TBSkillEvent attack = Hit(TBEventType.attack, 10002000, 4, 101, -100);
+		attack.SetAttachEvent(Hit(TBEventType.attack, 10002000, 4, 101, -100));
+		attack.SetAttachEvent(Hit(TBEventType.skill, 100021, 4, 101, -200));
+		bool? playing = null;
+		IEnumerator Cast()
+		{
+			yield return model.StartCoroutine(new TBDBasePlayer(model).DoReceiveImpl(attack));
+			playing = FindActive("TBDSkill100021_camera(Clone)") != null;
+		}
+		model.StartCoroutine(Cast());
+		for (int i = 0; playing == null; i++)
+		{
+			Assert.True(i < 500, "cast never ends");
+			FrameLoop.Frame();
+		}
+		Assert.False(playing);
+		Assert.Equal(new[] { "101:-100!", "101:-100!", "101:-200!" }, hits_);
+	}
+
+	[Fact]
 	public void AComboSkillShowsEachHitAsTheModelStrikesAndEndsWithItsCallbacks()
 	{
 		TBDPlayerModel model = Field("1:70027", "101:20001", "102:20002");
@@ -135,9 +159,10 @@ public class BattleViewTests : EngineTest
 		FrameLoop.Run(0.5f);
 
 		Assert.Equal("cam False 512 True 2048 9 " + speed / 2, during);
-		Assert.Equal(new object[] { cameras.camera3D, true, -1, false, 1024, 8, speed, cameraPlace },
+		Assert.Equal(new object[] { cameras.camera3D, true, -1, false, 1024, 8, speed, speed, cameraPlace },
 			new object[] { cameras.GetCurCamera3D(), cameras.camera3D.enabled, cameras.camera3D.cullingMask, cameras.maskCamera.gameObject.activeSelf,
-				cameras.battleUICamera.cullingMask, model.GetViewAgent(4).gameObject.layer, Time.timeScale, cameras.camera3D.transform.localPosition });
+				cameras.battleUICamera.cullingMask, model.GetViewAgent(4).gameObject.layer, Time.timeScale, model.GetViewAgent(4).GetAnimAgent().GetAnimator().speed,
+				cameras.camera3D.transform.localPosition });
 		Assert.NotNull(FindActive("BrokenScreen"));
 		Assert.Null(FindActive("MainCameraMove(Clone)"));
 		Assert.Equal(new[] { "101:-400!", "102:0!" }, hits_);
