@@ -58,24 +58,24 @@ public class TBDPlayerModel : MonoBehaviour
 		AddMembers(wrap.GetCurrentBattle());
 		if (isEditor)
 			return;
-		// Each fighter's skills and the buff loops load first: the first turn waits for the factory.
-		TBDSkillViewFactory factory = TBDSkillViewFactory.GetInstance();
-		foreach (TBLogicAgent agent in wrap.GetCurrentBattle().GetAgents())
-		{
-			AgentInfo info = agent.GetInfo();
-			foreach (SkillInfo skill in new List<SkillInfo>(info.GetSkillMap()) { info.GetNormalSkill(), info.GetSuitSkill() })
-				if (skill != null)
-					StartCoroutine(factory.PreLoadSkillObject(skill.GetId(), skill == info.GetSuitSkill()));
-		}
-		StartCoroutine(factory.PreLoadBuffLoopContainer());
+		// The buff loops load first: the first turn waits for the factory.
+		StartCoroutine(TBDSkillViewFactory.GetInstance().PreLoadBuffLoopContainer());
 		StartCoroutine(PlayBattles(wrap));
 	}
 
+	/// <summary>Puts the battle's new fighters on the field; out of the editor each one's skills start loading.</summary>
 	void AddMembers(TBLogicBattle battle)
 	{
 		foreach (TBLogicAgent agent in battle.GetAgents())
 			if (GetViewAgent(agent.GetId()) == null)
+			{
 				AddMember(TBDViewAgent.Create(new AgentProxy(agent.GetId(), agent.GetId() - (agent.IsAttack() ? 1 : 100), agent.GetInfo(), agent.IsAttack())));
+				AgentInfo info = agent.GetInfo();
+				if (EditorSkillOnPlaying.instance == null)
+					foreach (SkillInfo skill in new List<SkillInfo>(info.GetSkillMap()) { info.GetNormalSkill(), info.GetSuitSkill() })
+						if (skill != null)
+							StartCoroutine(TBDSkillViewFactory.GetInstance().PreLoadSkillObject(skill.GetId(), skill == info.GetSuitSkill()));
+			}
 	}
 
 	IEnumerator PlayBattles(TBLogicBattleWrap wrap)

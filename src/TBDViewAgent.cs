@@ -20,6 +20,7 @@ public class TBDViewAgent : MonoBehaviour
 	AgentProxy proxy_;
 	GameObject playerObj_;
 	int hp_;
+	TBSkillEvent hpEvent_;
 	bool isDead_;
 	bool isPlaying_;
 	Dictionary<int, GameObject> buffLoops_ = new Dictionary<int, GameObject>();
@@ -213,13 +214,18 @@ public class TBDViewAgent : MonoBehaviour
 	}
 
 	/// <summary>A hit on this agent: its share of hp shows; the last hit of an event in a battle shows the hp
-	/// left (the preview's dummies show only the change, which the preview rewrites).</summary>
+	/// left after the newest event (the preview's dummies show only the change, which the preview rewrites).</summary>
 	void OnHpChange(TBSkillEvent skillEvent, TBEventInfo info)
 	{
 		if (proxy_ == null || info.target != GetId())
 			return;
 		if (info.isFinal && (skillEvent.GetHpOffset() != 0 || skillEvent.IsRevive()) && !TBViewBattleData.GetInstance().playerModel.IsPreview())
-			hp_ = skillEvent.GetHp();
+		{
+			// An attached event's hit may land before its main event's: the newest event's hp stays.
+			if (hpEvent_ == null || skillEvent.GetHpOrder() >= hpEvent_.GetHpOrder())
+				hpEvent_ = skillEvent;
+			hp_ = hpEvent_.GetHp();
+		}
 		else
 			hp_ = Mathf.Clamp(hp_ + info.hp, 0, proxy_.GetInfo().GetMaxHp());
 		if (hp_ <= 0 && !isDead_)

@@ -172,17 +172,19 @@ public class TBFindTargetStrategy
         // 目标列
         if (findTargetType == FindTargetType.teammateColumn)
         {
+            // This type is served from the opposing team through FindColumnEnemys, not from the
+            // caster's own team.
             return FindColumnEnemys(castAgent, findTargetType);
         }
 
 		return null;
 	}
 
-    // 此方法基于FindTeamMates，制定查询规则，具体查询规则策划那边定
+    // 此方法基于FindEnemys，制定查询规则，具体查询规则策划那边定
     protected List<TBLogicAgent> FindColumnEnemys(TBLogicAgent agent, FindTargetType findType)
     {
-        List<TBLogicAgent> allEnemys = FindTeamMates(agent);   // 获取所有队友,这里本身考虑了位置存活等因素
-        int index = agent.GetPosIndex();  // 可以执行技能的角色，所在方位，遍历所有己方角色，取和技能释放选择角色，相同方位的角色，当作他们选择的目标
+        List<TBLogicAgent> allEnemys = FindEnemys(agent);   // 获取所有敌人,这里本身考虑了位置存活等因素
+        int index = agent.GetPosIndex();  // 可以执行技能的角色，所在方位，遍历所有敌方角色，取和技能释放选择角色，相同方位的角色，当作他们选择的目标
 
         List<TBLogicAgent> targets = new List<TBLogicAgent>();
 

@@ -13,6 +13,8 @@ public class TBSkillEvent
 	List<TBSkillEvent> targetDatas_ = new List<TBSkillEvent>();
 	Dictionary<string, TBSkillEvent> extras_ = new Dictionary<string, TBSkillEvent>();
 	TBSkillEvent attachEvent_;
+	static int hpCount_;
+	int hpOrder_;
 
 	public TBSkillEvent(int castId, TBEventType type, int id)
 	{
@@ -41,7 +43,9 @@ public class TBSkillEvent
 	public int GetHpOffset() { return Get(SkillKey.HP_OFFSET); }
 	public void SetHpOffset(int hpOffset) { json_.Add(SkillKey.HP_OFFSET, hpOffset); }
 	public int GetHp() { return Get(SkillKey.HP_KEY); }
-	public void SetHp(int hp) { json_.Add(SkillKey.HP_KEY, hp); }
+	public void SetHp(int hp) { json_.Add(SkillKey.HP_KEY, hp); hpOrder_ = ++hpCount_; }
+	/// <summary>The order of the SetHp calls of all events: a greater one holds a newer hp (0: read from JSON).</summary>
+	public int GetHpOrder() { return hpOrder_; }
 	public bool IsDodge() { return Get(SkillKey.IS_DODGE) != 0; }
 	public void SetDodge(bool value) { Set(SkillKey.IS_DODGE, value); }
 	public bool IsCrit() { return Get(SkillKey.IS_CRIT) != 0; }

@@ -152,7 +152,8 @@ public class BattleTests : EngineTest
 		Assert.Equal(new[] { 3 }, Ids(strategy.FindSkillTargets(caster, 1, FindTargetType.teammateLowestHp)));
 		Assert.Equal(new[] { 5 }, Ids(strategy.FindSkillTargets(caster, 6, FindTargetType.teammate5)));
 		Assert.Equal(new[] { 2 }, Ids(strategy.FindSkillTargets(caster, 6, FindTargetType.self)));
-		Assert.Equal(new[] { 2, 5 }, Ids(strategy.FindSkillTargets(caster, 6, FindTargetType.teammateColumn)));
+		// The column skill takes the enemies in the caster's column (front and back).
+		Assert.Equal(new[] { 102, 105 }, Ids(strategy.FindSkillTargets(battle.GetAgent(3), 6, FindTargetType.teammateColumn)));
 		Assert.Equal(2, strategy.FindSkillTargets(caster, 2, FindTargetType.enemyGobal).Count);
 		// The normal attack takes the enemy facing it, the nearest in its row, or one who sneers.
 		Assert.Equal(100, strategy.FindAttackTarget(caster).GetId());
@@ -160,6 +161,10 @@ public class BattleTests : EngineTest
 		Assert.Equal(105, strategy.FindAttackTarget(caster).GetId());
 		battle.GetAgent(5).GetInfo().SetHp(0);
 		Assert.Equal(new[] { 5 }, Ids(strategy.FindDeadMates(caster, 6)));
+		// With that column dead, the next column that has any (the middle one has none).
+		battle.GetAgent(102).GetInfo().SetHp(0);
+		battle.GetAgent(105).GetInfo().SetHp(0);
+		Assert.Equal(new[] { 100, 103 }, Ids(strategy.FindSkillTargets(battle.GetAgent(3), 6, FindTargetType.teammateColumn)));
 	}
 
 	[Fact]

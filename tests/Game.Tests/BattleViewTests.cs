@@ -95,6 +95,19 @@ public class BattleViewTests : EngineTest
 	}
 
 	[Fact]
+	public void AnAttachedHitLandingFirstLeavesTheTargetAtTheHpAfterTheNewestEvent()
+	{
+		TBDPlayerModel model = Field("4:10002", "101:20001");
+		TBSkillEvent skill = Hit(TBEventType.skill, 100021, 4, 101, -200);
+		skill.SetAttachEvent(Hit(TBEventType.attack, 10002000, 4, 101, -100));
+		skill.GetAttachEvent().SetHp(700);
+		Play(skill);
+
+		Assert.Equal(new[] { "101:-100!", "101:-200!" }, hits_);
+		Assert.Equal(" 700/1000", Label(model, 101));
+	}
+
+	[Fact]
 	public void AComboSkillShowsEachHitAsTheModelStrikesAndEndsWithItsCallbacks()
 	{
 		TBDPlayerModel model = Field("1:70027", "101:20001", "102:20002");
@@ -257,6 +270,8 @@ public class BattleViewTests : EngineTest
 		}
 		Assert.Contains("battle end: win, dead 0", output.ToString());
 		Assert.Contains("battle logs: [[{\"castId\":1", output.ToString());
+		// The captain, who comes in the second battle, loads his skill before he casts.
+		Assert.InRange(output.ToString().IndexOf("preload: skill objectTBDSkill20003000"), 0, output.ToString().IndexOf(": captain</color>"));
 		// The second defenders came in place of the first, and fell.
 		TBDPlayerModel model = TBDPlayerModel.GetInstance();
 		Assert.Null(model.GetViewAgent(100));
