@@ -60,8 +60,9 @@ public class MainScene : HTScene
 			case "TurningDisc":
 				FetchWheel();
 				return true;
-			case string sell when sell.StartsWith("WarehouseItemSellPanel:"):
-				Base.WarehouseItemSellController.Create(int.Parse(sell.Substring("WarehouseItemSellPanel:".Length)));
+			case string sell when sell.StartsWith("WarehouseItemSellPanel:") && int.TryParse(sell.Substring("WarehouseItemSellPanel:".Length), out int item)
+				&& KnapsackManager.GetInstance().GetItemNum(item) > 0:
+				Base.WarehouseItemSellController.Create(item);
 				return true;
 			case string board when board.StartsWith("RankBoard:") && System.Enum.TryParse(board.Substring("RankBoard:".Length), out Base.RankId rankId):
 				Send((short)NetType.CG_REQ_RANK_LIST, "{\"rankId\":" + (int)rankId + "}", json =>

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Transform: the object tree (parent, children, Find) and positions.
-// A world position is the sum of the local offsets up the tree (no rotation or scale is applied to it).
+// A world position is the parent's, plus the local position turned by the parent's rotation and scaled by
+// its lossy scale (the local scales up the tree, as Unity's without skew).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -67,8 +68,13 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return m_Parent == null ? localPosition : m_Parent.position + localPosition; }
-			set { localPosition = m_Parent == null ? value : value - m_Parent.position; }
+			get { return m_Parent == null ? localPosition : m_Parent.position + m_Parent.rotation * Vector3.Scale(m_Parent.lossyScale, localPosition); }
+			set { localPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
+		}
+
+		public Vector3 lossyScale
+		{
+			get { return m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); }
 		}
 
 		public Quaternion rotation
@@ -107,7 +113,8 @@ namespace UnityEngine
 
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
-			return p - position;
+			Vector3 v = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
+			return new Vector3(v.x / s.x, v.y / s.y, v.z / s.z);
 		}
 
 		public int childCount

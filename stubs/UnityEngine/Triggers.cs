@@ -53,9 +53,7 @@ namespace UnityEngine
 		/// <summary>The box's centre in the world, and its half size.</summary>
 		internal static Vector3 Center(BoxCollider box, out Vector3 half)
 		{
-			Vector3 s = Vector3.one;
-			for (Transform t = box.transform; t != null; t = t.parent)
-				s = new Vector3(s.x * t.localScale.x, s.y * t.localScale.y, s.z * t.localScale.z);
+			Vector3 s = box.transform.lossyScale;
 			half = new Vector3(Mathf.Abs(box.size.x * s.x), Mathf.Abs(box.size.y * s.y), Mathf.Abs(box.size.z * s.z)) / 2;
 			return box.transform.position + new Vector3(box.center.x * s.x, box.center.y * s.y, box.center.z * s.z);
 		}

@@ -100,7 +100,7 @@ public class FishTests : EngineTest
 		Transform bullet = manager.GetToolHolder().GetChild(0);
 		FrameLoop.Run(0.5f);
 		Assert.InRange(bullet.position.x, 5f, 5.5f);
-		Assert.Equal(-5f, bullet.position.z, 3);
+		Assert.Equal(-6f, bullet.position.z, 3);
 	}
 
 	[Fact]

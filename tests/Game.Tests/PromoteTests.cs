@@ -8,7 +8,7 @@ public class PromoteTests : EngineTest
 	[Fact]
 	public void PromotePanelFromTheStartListsTheHeroAndEachEidolonAndSelectsTheTappedOne()
 	{
-		StartGame("{\"hero\":{\"charactorId\":1},\"eidolons\":[{\"eidolonId\":70001},{\"eidolonId\":70002}],"
+		StartGame("{\"hero\":{\"charactorId\":1},\"eidolons\":[{\"eidolonId\":70002},{\"eidolonId\":70001}],"
 			+ "\"eidolonTips\":{\"promote\":[1,70002]},\"embattle\":{\"attackTeam\":[]}}", "MainScene", "PromotePanel");
 		Transform list = FindActive("promote_item_grid").transform;
 		string Rows(string child) => string.Join(",", list.Cast<Transform>()

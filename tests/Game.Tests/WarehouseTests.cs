@@ -49,9 +49,9 @@ public class WarehouseTests : EngineTest
 	}
 
 	[Fact]
-	public void SellDialogKeepsTheCountWithinTheBagAndSellsOnConfirm()
+	public void SellDialogOpensOnlyForAHeldItemKeepsTheCountWithinTheBagAndSellsOnConfirm()
 	{
-		Login("WarehouseItemSellPanel:1003");
+		Login("WarehouseItemSellPanel:1009", "WarehouseItemSellPanel:x", "WarehouseItemSellPanel:1003");
 		WarehouseItemSellController sell = BaseBehavior.GetControllerObj<WarehouseItemSellController>(FindActive("WarehouseItemSellPanel"));
 		int[] sold = null;
 		sell.actSellItemSuccess = (type, n) => sold = new[] { type, n };
