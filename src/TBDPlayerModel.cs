@@ -69,8 +69,8 @@ public class TBDPlayerModel : MonoBehaviour
 		foreach (TBLogicAgent agent in battle.GetAgents())
 			if (GetViewAgent(agent.GetId()) == null)
 			{
-				AddMember(TBDViewAgent.Create(new AgentProxy(agent.GetId(), agent.GetId() - (agent.IsAttack() ? 1 : 100), agent.GetInfo(), agent.IsAttack())));
 				AgentInfo info = agent.GetInfo();
+				AddMember(TBDViewAgent.Create(new AgentProxy(agent.GetId(), agent.GetId() - (agent.IsAttack() ? 1 : 100), info, agent.IsAttack())));
 				if (EditorSkillOnPlaying.instance == null)
 					foreach (SkillInfo skill in new List<SkillInfo>(info.GetSkillMap()) { info.GetNormalSkill(), info.GetSuitSkill() })
 						if (skill != null)

@@ -55,7 +55,7 @@ namespace UnityEngine
 		{
 			Vector3 s = box.transform.lossyScale;
 			half = new Vector3(Mathf.Abs(box.size.x * s.x), Mathf.Abs(box.size.y * s.y), Mathf.Abs(box.size.z * s.z)) / 2;
-			return box.transform.position + new Vector3(box.center.x * s.x, box.center.y * s.y, box.center.z * s.z);
+			return box.transform.position + Vector3.Scale(box.center, s);
 		}
 	}
 }
