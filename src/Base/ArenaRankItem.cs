@@ -87,6 +87,10 @@ namespace Base
 			// For example, rank 2 hides the number and shows the second medal, while rank 7 writes
 			// 7 into both rank labels and hides all three medals.
 			rankValue = json.Get("arenaRank").GetInt();
+			// A reused row may still show an earlier entry's medal.
+			firstLab_.gameObject.SetActive(false);
+			secondLab_.gameObject.SetActive(false);
+			thirdLab_.gameObject.SetActive(false);
 			// 1--3位排行没有具体的名次，只有奖牌
 			if(rankValue == 1)
 			{

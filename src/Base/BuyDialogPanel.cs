@@ -104,9 +104,9 @@ namespace Base
         protected void OnClickConfirm(GameObject obj)
         {
             int _num = KnapsackManager.GetInstance().GetItem(costType).GetNum();
-            // The check uses count times base price, not the callback's price; e.g. count 5 with 3
-            // owned shows the not-enough tip and keeps the dialog open.
-            if (mBuyItemNum * mItemBasePrice > _num)
+            // The check uses the price shown; e.g. count 5 with 3 owned shows the not-enough tip and
+            // keeps the dialog open.
+            if ((getCostCallback != null ? getCostCallback(mBuyItemNum) : mBuyItemNum * mItemBasePrice) > _num)
             {
                 Currency.CreateNoEnoughCurrencyTip(costType);
                 return;

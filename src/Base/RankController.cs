@@ -100,6 +100,16 @@ namespace Base
 		private void SetLabel()
 		{
 			LanguageManager lang = LanguageManager.GetInstance();
+			// Each board starts from the plain header, which the story star and guild boards change.
+			mDescLvLabel.gameObject.SetActive(true);
+			mLvLabel.gameObject.SetActive(true);
+			mNoGuildObj.SetActive(false);
+			mCanGuildObj.SetActive(true);
+			if (mStoryStarLvSpObj != null)
+			{
+				mStoryStarLvSpObj.SetActive(false);
+				mStoryStarLvLabel.gameObject.SetActive(false);
+			}
 			switch (mRankId)
 			{
 			case RankId.level:

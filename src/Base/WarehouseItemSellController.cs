@@ -250,8 +250,10 @@ namespace Base
 
         public void OnClickAffirmSellBtn(GameObject go)
         {
-            // The panel stays open while the request is pending; one of the two callbacks ends it.
-            // The request sends the item type as itemId and the chosen count as itemNum.
+            // The panel stays open while the request is pending, its confirm button off; one of the
+            // two callbacks ends it. The request sends the item type as itemId and the chosen count
+            // as itemNum.
+            affirmSellBtnObj.GetComponent<Collider>().enabled = false;
             var command = new SocketNetCommand((short)NetType.CG_REQ_SELL_ITEM, SellItemSucceed, SellItemFail);
             command.AddField("isHeroEquipment", mIsHeroEquipment);
             command.AddField("itemId", mType);

@@ -46,6 +46,9 @@ public class ArenaTests : EngineTest
 		Assert.Equal("7", Label(fourth.transform, "arena_rankvalue_label1"));
 		Assert.Equal("Thane", Label(fourth.transform, "arena_rankname_label"));
 		Assert.Equal("9400", Label(fourth.transform, "arena_rank_powervalue_label"));
+		BaseBehavior.GetControllerObj<ArenaRankItem>(third).Init(JsonValue.Parse("{\"gpId\":\"a\",\"arenaRank\":1}"), null);
+		Assert.True(Shown(third, "arena_rank_level_first_label"));
+		Assert.False(Shown(third, "arena_rank_level_third_label"));
 		Assert.Equal("arena_rank_power:", Text("arena_rank_power_label"));
 		Assert.Null(FindActive("ArenaRankMenu"));
 		Click("arena_detail_menu_btn");

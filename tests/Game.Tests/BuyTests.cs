@@ -22,12 +22,12 @@ public class BuyTests : EngineTest
 		Click("wis_sub_btn");
 		Assert.Equal("4", Text("wis_select_num_label"));
 		Assert.Equal("12", Text("cost_price_label"));
-		KnapsackManager.GetInstance().SetItemNum(1002, 3);
+		KnapsackManager.GetInstance().SetItemNum(1002, 11);
 		Click("comfirm_btn");
 		Assert.Equal(-1, bought);
 		Assert.Equal("knapsack_item_1002_not_enough_tip", Text("weak_tip_label"));
 		Assert.NotNull(FindActive("BuyDialogPanel"));
-		KnapsackManager.GetInstance().SetItemNum(1002, 4);
+		KnapsackManager.GetInstance().SetItemNum(1002, 12);
 		Click("comfirm_btn");
 		Assert.Equal(4, bought);
 		Assert.Null(FindActive("BuyDialogPanel"));

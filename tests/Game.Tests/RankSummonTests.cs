@@ -86,6 +86,14 @@ public class RankSummonTests : EngineTest
 		board.Init(JsonValue.Parse(reply + ",\"societyLevel\":5}"), RankId.guild);
 		Assert.Equal("rank_no_guild", Text("item_no_guild_label"));
 		Assert.Null(FindActive("item_lv_label"));
+		board.Init(JsonValue.Parse("{\"ranks\":[],\"value\":12}"), RankId.story_star_lv);
+		Assert.Equal("12", Text("item_story_star_lv_num_label"));
+		board.Init(JsonValue.Parse("{\"ranks\":[],\"level\":30}"), RankId.level);
+		Assert.Equal("LV.30", Text("item_lv_label"));
+		Assert.Equal("level_tab_label:", Text("level_rank_desc_lv_label"));
+		Assert.Null(FindActive("item_story_star_lv_sprite"));
+		Assert.Null(FindActive("item_no_guild"));
+		board.Init(JsonValue.Parse(reply + ",\"societyLevel\":5}"), RankId.guild);
 
 		Row(0).gameObject.SendMessage("OnClick");
 		Assert.Equal("Lv.5", Text("lv_label"));
