@@ -175,6 +175,18 @@ namespace Base
 				roleLabel.text = json.Get("name").ToString();
 			}
 
+			// Each board starts from the plain caption and value, which the story star board changes.
+			mDescLvLabel1_3.gameObject.SetActive(true);
+			mDescLvLabelOther.gameObject.SetActive(true);
+			mLvLabel1_3.gameObject.SetActive(true);
+			mLvLabelOther.gameObject.SetActive(true);
+			if (mStoryStarLvSpObj != null)
+			{
+				mStoryStarLvSpObj.SetActive(false);
+				mStoryStarLvLabel.gameObject.SetActive(false);
+				mStoryStarLvSpObj11.SetActive(false);
+				mStoryStarLvLabel11.gameObject.SetActive(false);
+			}
 			switch (mRankId)
 			{
 			case RankId.level:

@@ -49,6 +49,11 @@ public class RankSummonTests : EngineTest
 		board.CloseEffect();
 		Assert.False(Shown(Row(0), "paihangbang_effect_blue"));
 
+		board.Init(JsonValue.Parse("{\"ranks\":[" + rows + "]}"), RankId.story_star_lv);
+		Assert.True(Shown(Row(3), "item_story_star_lv_sprite11"));
+		board.Init(JsonValue.Parse("{\"ranks\":[" + rows + "],\"level\":30}"), RankId.level);
+		Assert.True(Shown(Row(3), "item_lv_label_other"));
+		Assert.False(Shown(Row(3), "item_story_star_lv_sprite11"));
 		board.Init(JsonValue.Parse("{\"ranks\":[" + rows + "],\"rank\":9999,\"battleCombat\":777}"), RankId.eidolon);
 		Assert.Equal("9999", Text("item_rankx_label"));
 		Assert.Equal("eidolon_70002_name", Text("item_role_label_1_3"));
