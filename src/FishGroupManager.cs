@@ -26,6 +26,8 @@ public class FishGroupManager : MonoBehaviour
     {
         foreach (FishGroupItemPair pair in groupsModels)
         {
+            if (pair.proRate <= 0)
+                continue;
             List<FishGroupItemPair> groups = null;
             if (fishToGroupMap_.ContainsKey(pair.id))
             {

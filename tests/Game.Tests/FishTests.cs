@@ -151,11 +151,13 @@ public class FishTests : EngineTest
 		groups.groupsModels = new[] {
 			new FishGroupItemPair { id = 1, proRate = 1, modelPath = "Fish/FishGroupClown" },
 			new FishGroupItemPair { id = 2, proRate = 0, modelPath = "Fish/FishGroupClownOne" },
-			new FishGroupItemPair { id = 2, proRate = 2, modelPath = "Fish/FishGroupShark" } };
+			new FishGroupItemPair { id = 2, proRate = 2, modelPath = "Fish/FishGroupShark" },
+			new FishGroupItemPair { id = 3, proRate = 0, modelPath = "Fish/FishGroupShark" } };
 		FrameLoop.Frame();
 		for (int i = 0; i < 5; i++)
 			Assert.Equal("FishGroupShark", groups.GetGroup(2).name);
 		Assert.Equal("FishGroupClown", groups.GetGroup(9).name);
+		Assert.Equal("FishGroupClown", groups.GetGroup(3).name);
 	}
 
 	[Fact]
