@@ -32,6 +32,7 @@ public class TBDAnimCombineItemPlayer : TBDSkillItemPlayer {
 	override public IEnumerator ExecuteImpl(TBDSkillPlayer skillPlayer)
 	{
         BJDebug.Log("the time is start for anim combine " + Time.time);
+        isTerminal = false;
         // This list also contains this object, so it receives ExecuteWhenEnable as well.
         TBDSkillItemPlayer[] childItemPlayers = gameObject.GetComponentsInChildren<TBDSkillItemPlayer>(true);
         foreach (TBDSkillItemPlayer itemPlayer in childItemPlayers) {
@@ -40,8 +41,8 @@ public class TBDAnimCombineItemPlayer : TBDSkillItemPlayer {
         gameObject.SetActive(true);
 		mAnim.Play();
         EventNotificationCenter.GetInstance().Broadcast("battle_skill_item_player_start");
-        // The terminal listener is added after the start broadcast and is removed only when the
-        // wait or loop ends.
+        // The terminal listener is added after the start broadcast and is removed when the wait or
+        // loop ends, or at destroy.
         EventNotificationCenter.GetInstance().AddListener("battle_skill_terminal", TerminalPlay);
 		if(manual)
 		{
@@ -77,6 +78,11 @@ public class TBDAnimCombineItemPlayer : TBDSkillItemPlayer {
 
         EventNotificationCenter.GetInstance().RemoveListener("battle_skill_terminal", TerminalPlay);
         
+	}
+
+	void OnDestroy()
+	{
+		EventNotificationCenter.GetInstance().RemoveListener("battle_skill_terminal", TerminalPlay);
 	}
 
 	void TerminalPlay()

@@ -182,6 +182,25 @@ public class BattleViewTests : EngineTest
 	}
 
 	[Fact]
+	public void AnAnimatedStepWaitsForItsClipEachTimeItPlays()
+	{
+		TBDPlayerModel model = Field("1:10001", "101:20001");
+		TBDSkillPlayer player = NewObject("skill").AddComponent<TBDSkillPlayer>();
+		player.Init(model.GetViewAgent(1), Hit(TBEventType.attack, 10001000, 1, 101, -300));
+		GameObject show = NewObject("show");
+		show.AddComponent<Animation>().clip = new AnimationClip { length = 0.6f };
+		TBDAnimCombineItemPlayer step = show.AddComponent<TBDAnimCombineItemPlayer>();
+		for (int run = 0; run < 2; run++)
+		{
+			step.StartCoroutine(step.Execute(player));
+			FrameLoop.Run(0.2f);
+			Assert.False(step.IsFinish());
+			FrameLoop.Run(1);
+			Assert.True(step.IsFinish());
+		}
+	}
+
+	[Fact]
 	public void ADefenderKilledDropsABoxAndIsBusyTillItHasDropped()
 	{
 		TBDPlayerModel model = Field("1:10001", "101:20001");
