@@ -55,15 +55,15 @@ public class TBDBattleBullet : MonoBehaviour
         // The bullet takes the shot point's layer, and the aim point is the target's shot point
         // plus targetOffset.
         NGUITools.SetLayer(this.gameObject, shotPointObj.layer);
+        // A shot point turned more than 10 degrees about y flips the z of targetOffset.
+        if (shotPointObj.transform.localEulerAngles.y > 10) {
+            this.targetOffset.z = - this.targetOffset.z;
+        }
         //只负责发射
         this.Init(shotPointObj, offset, shotTime, this.target_.GetModel().GetShotPoint() + targetOffset);
     }
 
     protected void Init(GameObject shotPointObj, Vector3 offset, float shotTime, Vector3 inEndPos) {
-        // A shot point turned more than 10 degrees about y flips the z of targetOffset.
-        if (shotPointObj.transform.localEulerAngles.y > 10) {
-            this.targetOffset.z = - this.targetOffset.z;
-        }
         this.endPos = inEndPos;
         // The offset is added once in world space and once more in the shot point's local space.
         // That world position becomes startPos, and the bullet is then unparented at that spot.
@@ -136,7 +136,7 @@ public class TBDBattleBullet : MonoBehaviour
     {
         // Only bullets created with a target agent react to hits, and only to that agent's player
         // object.
-        if (target_ != null && collision.gameObject == target_.GetPlayerObj()) {
+        if (!isFinish_ && target_ != null && collision.gameObject == target_.GetPlayerObj()) {
             //击中
             isFinish_ = true;
             Explode();

@@ -22,8 +22,8 @@ public class TBDBulletItemPlayer : TBDSkillItemPlayer {
 	    TBDViewAgent castAgent = skillPlayer.GetCastAgent();
         GameObject mountObj = castAgent.GetMountEffectObj(this.effectMountID);
         List<TBDViewAgent> targetAgents = skillPlayer.GetTargetAgents();
-        if (isInSide) {
-            // The first target's side picks the anchor, so the target list must not be empty.
+        if (isInSide && targetAgents.Count > 0) {
+            // The first target's side picks the anchor, so with no target there is no bullet.
             GameObject teamAnchor = TBViewBattleData.GetInstance().GetTeamAnchorForEffect(targetAgents[0].IsAttack());
             Vector3 targetPos = teamAnchor.transform.position;
             TBDBattleBullet battleBullet = TBDBattleBullet.Create(mountObj, this.offset, finishTime, targetPos, this.preBullet);

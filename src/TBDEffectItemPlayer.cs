@@ -28,10 +28,10 @@ public class TBDEffectItemPlayer : TBDSkillItemPlayer {
         if (!isCast) {
             agents =  skillPlayer.GetTargetAgents();
         }
-        // Only the first agent's side picks the anchor. The effect sits disWhenCenter units behind
-        // the anchor along that agent's forward; for example, forward (0,0,1) with 2 gives the
-        // anchor minus (0,0,2).
-        if (isInside) {
+        // Only the first agent's side picks the anchor, so with no agent there is no effect. The
+        // effect sits disWhenCenter units behind the anchor along that agent's forward; for
+        // example, forward (0,0,1) with 2 gives the anchor minus (0,0,2).
+        if (isInside && agents.Count > 0) {
             GameObject teamAnchor = TBViewBattleData.GetInstance().GetTeamAnchorForEffect(agents[0].IsAttack());
             var toTarget = teamAnchor.transform.position - agents[0].GetForward(true)* disWhenCenter;
             GameObject effectObj = NGUITools.AddChild(teamAnchor, preEffect);

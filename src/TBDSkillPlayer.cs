@@ -239,8 +239,9 @@ public class TBDSkillPlayer : MonoBehaviour, ISkillPlayer {
     /// <param name="isPosition">If set to <c>true</c> is position.</param>
     public Vector3 GetTargetPoint(bool isAoe = false, bool isPosition = false) {
         var targetAgents = GetTargetAgents();
-        // The first target agent's side and front flag choose the anchor, so the target list must
-        // not be empty.
+        // The first target agent's side and front flag choose the anchor; with no target agent
+        // found, the cast point is given.
+        if (targetAgents.Count == 0) return GetCastPoint(isAoe);
         TBDViewAgent targetAgent = targetAgents[0];
         // The event's own area flag or isAoe selects the team anchor; otherwise the target's
         // attack point is returned.

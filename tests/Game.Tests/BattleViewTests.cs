@@ -69,6 +69,10 @@ public class BattleViewTests : EngineTest
 		Assert.NotNull(model.GetViewAgent(101).GetMountEffectObj("body").transform.Find("HitEffect(Clone)"));
 		Assert.Equal(Vector3.zero, model.GetViewAgent(1).moveObj.transform.localPosition);
 		Assert.Equal(new Vector3(0, 0, 1), model.GetViewAgent(1).GetForward(true));
+
+		// A cast whose target is not on the field aims at the caster's own point.
+		TBDSkillPlayer away = model.GetViewAgent(1).DoAttack(Hit(TBEventType.attack, 10001000, 1, 102, -300), null);
+		Assert.Equal(model.GetViewAgent(1).GetAttackPoint(), away.GetTargetPoint());
 	}
 
 	[Fact]
@@ -152,6 +156,16 @@ public class BattleViewTests : EngineTest
 		Assert.Equal(new[] { model.GetViewAgent(101).GetModel().GetShotPoint(), model.GetViewAgent(103).GetModel().GetShotPoint() }, bursts);
 		Assert.Equal(new[] { "101:-120!", "103:-80!" }, hits_);
 		Assert.Equal(new Vector3(0, 0, 1), model.GetViewAgent(4).GetForward(true));
+
+		// From a shot point turned about y, the bullet aims at the target's offset mirrored in z.
+		GameObject bullet = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Bullet"));
+		bullet.GetComponent<TBDBattleBullet>().targetOffset = new Vector3(0, 1, 2);
+		GameObject shotPoint = NewObject("shotPoint");
+		shotPoint.transform.localEulerAngles = new Vector3(0, 180, 0);
+		TBDBattleBullet.Create(shotPoint, Vector3.zero, 0.2f, model.GetViewAgent(101), bullet);
+		FrameLoop.Run(0.5f);
+		Assert.Contains(FrameLoop.Roots, go => go.name == "HitEffect(Clone)"
+			&& go.transform.position == model.GetViewAgent(101).GetModel().GetShotPoint() + new Vector3(0, 1, -2));
 	}
 
 	[Fact]
