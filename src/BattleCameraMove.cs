@@ -37,10 +37,14 @@ public class BattleCameraMove : MonoBehaviour {
 	
 	void OnDestroy()
 	{
-		// Only the global UICamera subscription is undone here.
+		// The subscription made in Awake is undone here.
 		if(eventContainer == null)
 		{
 			UICamera.onDrag -= ScreenDraging;
+		}
+		else
+		{
+			UIEventListener.Get(eventContainer).onDrag -= ScreenDraging;
 		}
 	}
 	

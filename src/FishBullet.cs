@@ -27,6 +27,8 @@ public class FishBullet : MonoBehaviour {
     /// </summary>
     private GameObject cannonObj_;
 
+    private bool isHit_;
+
 	public static FishBullet Create(GameObject preFishCannon, GameObject cannonObj)
 	{
 		GameObject go = GameObject.Instantiate(preFishCannon);
@@ -72,9 +74,10 @@ public class FishBullet : MonoBehaviour {
 
     public void OnTriggerEnter(Collider collision)
     {
-        if (collision.gameObject.CompareTag("fish") || 
-            (collision.transform.parent != null && collision.transform.parent.gameObject.CompareTag("fish")))
+        if (!isHit_ && (collision.gameObject.CompareTag("fish") || 
+            (collision.transform.parent != null && collision.transform.parent.gameObject.CompareTag("fish"))))
         {
+            isHit_ = true;
             FishNet.Create(preFishNet, this);
             Destroy(gameObject);
         }
