@@ -114,14 +114,11 @@ namespace Base
 				rank1.text = rank.text;
 			}
 			
-			// This reset is the step that makes a row show its number again after it displayed a
-			// medal for an earlier entry.
+			// This step makes a row show its number again after it displayed a medal for an
+			// earlier entry.
 			if(rankValue > 3)
 			{ 
 				rank.gameObject.SetActive(true);
-				firstLab_.gameObject.SetActive(false);
-				secondLab_.gameObject.SetActive(false);
-				thirdLab_.gameObject.SetActive(false);
 			}
 			
 			// level heroname power

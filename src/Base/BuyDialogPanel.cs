@@ -98,7 +98,7 @@ namespace Base
             {
                 mPriceIcon.spriteName = costType_.ToString();
             }
-            mPriceNum.text = (getCostCallback != null ? getCostCallback(mBuyItemNum) : mBuyItemNum * mItemBasePrice).ToString();
+            mPriceNum.text = GetPrice().ToString();
         }
 
         protected void OnClickConfirm(GameObject obj)
@@ -106,7 +106,7 @@ namespace Base
             int _num = KnapsackManager.GetInstance().GetItem(costType).GetNum();
             // The check uses the price shown; e.g. count 5 with 3 owned shows the not-enough tip and
             // keeps the dialog open.
-            if ((getCostCallback != null ? getCostCallback(mBuyItemNum) : mBuyItemNum * mItemBasePrice) > _num)
+            if (GetPrice() > _num)
             {
                 Currency.CreateNoEnoughCurrencyTip(costType);
                 return;
@@ -184,16 +184,16 @@ namespace Base
 
 
             mNumLab.text = mBuyItemNum.ToString();
-            // The price shown comes from the callback when one is given, otherwise from base price
-            // times count.
-            if (getCostCallback!=null)
-            {
-                mPriceNum.text = getCostCallback(mBuyItemNum).ToString();
-            }
-            else
-            {
-                mPriceNum.text = (mItemBasePrice * mBuyItemNum).ToString();
-            }
+            mPriceNum.text = GetPrice().ToString();
+        }
+
+        /// <summary>
+        /// The price shown for the count: from the callback when one is given, otherwise base price
+        /// times count.
+        /// </summary>
+        private int GetPrice()
+        {
+            return getCostCallback != null ? getCostCallback(mBuyItemNum) : mItemBasePrice * mBuyItemNum;
         }
     }
 }
