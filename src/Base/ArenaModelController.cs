@@ -73,14 +73,14 @@ public class ArenaModelController{
 			//主角
 			if(mOpponentInfo == null)
 			{
-				ArenaHeroInfo mHeroArenaInfo = ArenaManager.GetInstance().GetArenaHeroInfo();
-				mRank.text = mHeroArenaInfo.GetHeroRank();
+				ArenaHeroInfo heroArenaInfo = ArenaManager.GetInstance().GetArenaHeroInfo();
+				mRank.text = heroArenaInfo.GetHeroRank();
 				
 				// Keeps the rank as an int as well as the label text; int.Parse throws if
 				// GetHeroRank does not return a plain integer.
-				mArenaRank = (int)int.Parse(mHeroArenaInfo.GetHeroRank());
-				mName.text = mHeroArenaInfo.GetHeroName();
-				mPower.text = mHeroArenaInfo.GetCombatPower().ToString();
+				mArenaRank = int.Parse(heroArenaInfo.GetHeroRank());
+				mName.text = heroArenaInfo.GetHeroName();
+				mPower.text = heroArenaInfo.GetCombatPower().ToString();
 			}
 			else
 			{
@@ -239,9 +239,9 @@ public class ArenaModelController{
 			BJUtility.ClearChild(mModelParent);
 			BJUtility.ClearChild(mEffectParent);
 			//底座
-			GameObject lobby = AssetBundleLoad.Instance.CreateGameObject(EFFECT_PATH);
-			NGUIUtility.SetParent(lobby, mModelParent);
-			WidgetRenderQueueModifier.AddIfNull(lobby, mShadowObj.gameObject.GetComponent<UIWidget>(), 2);	
+			GameObject baseEffect = AssetBundleLoad.Instance.CreateGameObject(EFFECT_PATH);
+			NGUIUtility.SetParent(baseEffect, mModelParent);
+			WidgetRenderQueueModifier.AddIfNull(baseEffect, mShadowObj.gameObject.GetComponent<UIWidget>(), 2);	
 		}
 		
 		//底座特效

@@ -56,30 +56,30 @@ namespace Base
 			
 		}
 		
-		public static DispatchEidolonListItemController Create(GameObject parent, GameObject preObj, int eidolonId, EidolonListBaseController controller, string str)
+		public static DispatchEidolonListItemController Create(GameObject parent, GameObject preObj, int eidolonId, EidolonListBaseController controller, string prefix)
 		{
 			GameObject obj = NGUITools.AddChild(parent, preObj);
 			obj.SetActive(true);
 			DispatchEidolonListItemController itemObj = BaseBehavior.GetControllerObj<DispatchEidolonListItemController>(obj);
-			itemObj.Init(eidolonId, controller, str);
+			itemObj.Init(eidolonId, controller, prefix);
 			return itemObj;
 		}
 		
-		public void Init(int eidolonId, EidolonListBaseController controller, string str)
+		public void Init(int eidolonId, EidolonListBaseController controller, string prefix)
 		{
-			// str is a prefix, such as the shrine, gold or Macrotia ones from
+			// The prefix, such as the shrine, gold or Macrotia ones from
 			// DispatchEidolonManager, that selects that building's copy of each widget.
-			iconParent_ = behavior_.GetCtrl(str + "eidolon_list_icon_parent");
-			busyicon_ = behavior_.GetSprite(str + "eidolon_busy_icon_sprite");
-			listToggle_ = behavior_.GetCtrl(str + "eidolon_list_toggle_sprite");
-			itemStarLabel_ = behavior_.GetLabel(str + "eidolon_list_star_label");
-			eidolonLevel_ = behavior_.GetLabel(str + "eidolon_list_level_label");
+			iconParent_ = behavior_.GetCtrl(prefix + "eidolon_list_icon_parent");
+			busyicon_ = behavior_.GetSprite(prefix + "eidolon_busy_icon_sprite");
+			listToggle_ = behavior_.GetCtrl(prefix + "eidolon_list_toggle_sprite");
+			itemStarLabel_ = behavior_.GetLabel(prefix + "eidolon_list_star_label");
+			eidolonLevel_ = behavior_.GetLabel(prefix + "eidolon_list_level_label");
 			
-			eidolonBusySprite_ = behavior_.GetCtrl(str + "eidolon_busy_sprite");
+			eidolonBusySprite_ = behavior_.GetCtrl(prefix + "eidolon_busy_sprite");
 			
-			itemIcon_ = behavior_.GetCtrl(str + "eidolon_list_icon_sprite");
+			itemIcon_ = behavior_.GetCtrl(prefix + "eidolon_list_icon_sprite");
 			
-			childObj_ = behavior_.GetCtrl(str + "eidolon_list_item_child_obj");
+			childObj_ = behavior_.GetCtrl(prefix + "eidolon_list_item_child_obj");
 			
 			eidolonList = EidolonManager.GetInstance().GetEidolonInfoMap();
 			// An id with no matching companion leaves a placeholder row: it is renamed "empty"
@@ -105,7 +105,7 @@ namespace Base
 			
 			// Shrine rows also get an experience slider. InitShrineText runs after JudgeState
 			// because it reads state_.
-			if (str == DispatchEidolonManager.GetInstance().GetPreShrine())
+			if (prefix == DispatchEidolonManager.GetInstance().GetPreShrine())
 			{
 				InitShrineText();
 			}
@@ -189,13 +189,13 @@ namespace Base
 		/// </summary>
 		public void JudgeState()
 		{
-			string str = eidolonInfo_.GetGuardBuildingId();
-			if (str == string.Empty)
+			string guardBuildingId = eidolonInfo_.GetGuardBuildingId();
+			if (guardBuildingId == string.Empty)
 			{
 				RefreshState(BaseEidolonState.normal);
 				behavior_.gameObject.name = "b";
 			}
-			else if (str == DispatchEidolonManager.GetInstance().GetCurUnitId())
+			else if (guardBuildingId == DispatchEidolonManager.GetInstance().GetCurUnitId())
 			{
 				RefreshState(BaseEidolonState.dispatched);
 				controller_.AddDispatchNum();
@@ -304,9 +304,9 @@ namespace Base
 			listSlider_.value = EidolonManager.GetInstance().GetCurrentEidolonExpPercent(eidolonId_);
 		}
 		
-		public void SetCurrentItemTrue(bool var)
+		public void SetCurrentItemTrue(bool isCurrent)
 		{
-			listToggle_.SetActive(var);
+			listToggle_.SetActive(isCurrent);
 		}
 		
 		/// <summary>

@@ -29,15 +29,15 @@ namespace Base
             }
         }
 
-        void FriendTip(bool arg1)
+        void FriendTip(bool isShowTip)
         {
             // isShow is set before SetActive(true), so the OnEnable that activation triggers
             // already sees the new value and starts the loop.
-            isShow = arg1;
-            if (arg1)
+            isShow = isShowTip;
+            if (isShowTip)
             {
                 if (!gameObject.activeSelf)
-                    gameObject.SetActive(arg1);
+                    gameObject.SetActive(isShowTip);
                 if (!mWeakTipPanel.GetComponent<Animation>().isPlaying && gameObject.activeInHierarchy)
                 {
                     StartCoroutine(InfoContentAnim());
@@ -45,7 +45,7 @@ namespace Base
             }
             else
             {
-                gameObject.SetActive(arg1);
+                gameObject.SetActive(isShowTip);
             }
         }
 

@@ -89,11 +89,11 @@ namespace Base
         /// promoted or has an equipment tip. An empty slot reacts to every event by showing the
         /// alert when a free creature exists, and it hides the icon background.
         /// </summary>
-        private void SetTip(int arg1, bool arg2)
+        private void SetTip(int id, bool isTip)
         {
             if (info_ != null)
             {
-                if (arg1 == info_.GetEidolonID())
+                if (id == info_.GetEidolonID())
                 {
                     tipIcon.SetActive(EidolonTipManager.GetInstance().GetIsCanPromoteById(info_.GetEidolonID()) || EidolonTipManager.GetInstance().GetEquipTipById(info_.GetEidolonID()));
                 }
@@ -137,14 +137,14 @@ namespace Base
             if (info_ != null)
             {
                 starItem_.text = string.Empty;
-                EidolonConfig config_ = EidolonManager.GetInstance().GetEidolonConfig(info_.GetEidolonID());
+                EidolonConfig config = EidolonManager.GetInstance().GetEidolonConfig(info_.GetEidolonID());
                 starItem_.text = BJUtility.CreateQualityStarMini(info_.GetStar());
                 if (iconBg)
                 {
                     iconBg.SetActive(true);
                 }
-                KnapsackIconView view_ = eidolonIconParent_.GetComponent<KnapsackIconView>();
-                Transform quality = view_.icon_.transform.Find("eidolon_list_item_quality_sprite");
+                KnapsackIconView view = eidolonIconParent_.GetComponent<KnapsackIconView>();
+                Transform quality = view.icon_.transform.Find("eidolon_list_item_quality_sprite");
                 if (quality)
                 {
                     quality.gameObject.SetActive(true);
@@ -153,20 +153,20 @@ namespace Base
                 {
                     iconId = info_.GetEidolonID();
                     runeLv = info_.GetRuneLv();
-                    view_.Refresh(info_.GetEidolonID(),runeLv, false);
+                    view.Refresh(info_.GetEidolonID(),runeLv, false);
                 }
                 
-                NatureType natureType = (NatureType)config_.GetNature();
+                NatureType natureType = (NatureType)config.GetNature();
             }
             else
             {
                 eidolonLevel_.gameObject.SetActive(false);
-                KnapsackIconView view_ = eidolonIconParent_.GetComponent<KnapsackIconView>();
+                KnapsackIconView view = eidolonIconParent_.GetComponent<KnapsackIconView>();
                 // Resetting the cache to 0 means a later filled state always differs from it and
                 // redraws.
                 iconId = 0;
                 runeLv = 0;
-                view_.Refresh(0,0, true);
+                view.Refresh(0,0, true);
                 starItem_.text = string.Empty;
             }
         }

@@ -281,7 +281,7 @@ namespace Base {
     /// </summary>
     public class RedPacketLogsCtr {
         private const string PANEL_NAME = "RedPacketLogsPanel";
-        private List<RedPacketLog> mMyGuildLogInfo = new List<RedPacketLog>();
+        private List<RedPacketLog> mLogs = new List<RedPacketLog>();
         private LSharpBehavior mBehavior;
         private GameObject mExitBg;
         private GameObject mExitBtn;
@@ -297,10 +297,10 @@ namespace Base {
         /// Builds the panel and fills it from the given list, which is kept by reference rather
         /// than copied.
         /// </summary>
-        public static RedPacketLogsCtr Create(List<RedPacketLog> guildLogInfo) {
+        public static RedPacketLogsCtr Create(List<RedPacketLog> logs) {
             GameObject obj = AssetBundleLoad.Instance.CreateGameObject(PANEL_NAME);
             RedPacketLogsCtr ctr = obj.GetControllerObj<RedPacketLogsCtr>();
-            ctr.Init(guildLogInfo);
+            ctr.Init(logs);
             return ctr;
         }
 
@@ -318,25 +318,25 @@ namespace Base {
             mTitleLab = mBehavior.GetLabel("record_title_lab");
         }
 
-        private void Init(List<RedPacketLog> guildLogInfo) {
+        private void Init(List<RedPacketLog> logs) {
             mTitleLab.text = LanguageManager.GetInstance().GetText("red_packet_get_log");
-            mMyGuildLogInfo = guildLogInfo;
+            mLogs = logs;
             ShowLog();
         }
 
         /// <summary>
-        /// Adds one row per entry whose idSend is false and writes ToLogString into the row's first
-        /// label; entries with idSend true are left out. The template is hidden afterwards, so only
+        /// Adds one row per entry whose isSend is false and writes ToLogString into the row's first
+        /// label; entries with isSend true are left out. The template is hidden afterwards, so only
         /// the clones show.
         /// </summary>
         private void ShowLog() {
-            for (int i = 0; i < mMyGuildLogInfo.Count; i++) {
-                if (mMyGuildLogInfo[i].idSend == true)
+            for (int i = 0; i < mLogs.Count; i++) {
+                if (mLogs[i].isSend == true)
                     continue;
-                var up = NGUITools.AddChild(mRecordParent, mRecordItem);
-                UILabel tmpLabel = up.GetComponentInChildren<UILabel>();
+                var row = NGUITools.AddChild(mRecordParent, mRecordItem);
+                UILabel tmpLabel = row.GetComponentInChildren<UILabel>();
                 if (tmpLabel)
-                    tmpLabel.text = mMyGuildLogInfo[i].ToLogString();
+                    tmpLabel.text = mLogs[i].ToLogString();
             }
             mRecordItem.SetActive(false);
             mRecordParent.GetComponent<UITable>().Reposition();
@@ -616,15 +616,15 @@ namespace Base {
         /// CreatePointItem does the same for the point grid.
         /// </summary>
         void CreateItem(KeyValuePair<string, string> item) {
-            BattlePropItem Item = BattlePropItem.Create(mPreItem, mNowGrid.gameObject);
-            Item.Refresh(item.Key, item.Value);
-            mLevelPropItems.Add(Item);
+            BattlePropItem propItem = BattlePropItem.Create(mPreItem, mNowGrid.gameObject);
+            propItem.Refresh(item.Key, item.Value);
+            mLevelPropItems.Add(propItem);
         }
 
         void CreatePointItem(KeyValuePair<string, string> item) {
-            BattlePropItem Item = BattlePropItem.Create(mPreItem, mPointPropGrid.gameObject);
-            Item.Refresh(item.Key, item.Value);
-            mPointPropItems.Add(Item);
+            BattlePropItem propItem = BattlePropItem.Create(mPreItem, mPointPropGrid.gameObject);
+            propItem.Refresh(item.Key, item.Value);
+            mPointPropItems.Add(propItem);
         }
 
         /// <summary>

@@ -72,7 +72,7 @@ namespace Base
 				// The toggle's Start is called by hand right after its value is set, along with
 				// showing the highlight background.
 				behavior_.GetComponent<UIToggle>().value=true;
-				behavior_.GetComponent<UIToggle>().Start();;
+				behavior_.GetComponent<UIToggle>().Start();
 				behavior_.GetCtrl ("eidolon_list_item_bg_selected").SetActive(true);
 			} else {
 				behavior_.GetCtrl ("eidolon_list_item_bg_selected").SetActive(false);
@@ -106,7 +106,7 @@ namespace Base
 			//自动选择当前正选择宝物
 			if (mId == awakeC_.GetCurEidolonId()) {
 				behavior_.GetComponent<UIToggle>().value=true;
-				behavior_.GetComponent<UIToggle>().Start();;
+				behavior_.GetComponent<UIToggle>().Start();
 				behavior_.GetCtrl ("eidolon_list_item_bg_selected").SetActive(true);
 			} else {
 				behavior_.GetCtrl ("eidolon_list_item_bg_selected").SetActive(false);
@@ -212,12 +212,12 @@ namespace Base
 				} else {
 					// An eidolon with no tip handler always gets its dot hidden, whatever istip
 					// says.
-					EidolonInfoTipHandler mTipHandler=EidolonManager.GetInstance().GetTipHandler (id);
+					EidolonInfoTipHandler tipHandler=EidolonManager.GetInstance().GetTipHandler (id);
 					// The old signature is saved before GetRuneString rebuilds it. For example,
 					// runes 10 and 11 at rune level 2 give "10112", and after a level-up "10113"
 					// differs, so the icon is refreshed.
-					string mStr = tipString;
-					if (mTipHandler != null) {
+					string oldTipString = tipString;
+					if (tipHandler != null) {
 						if (tipIcon != null) {
 							tipIcon.SetActive (istip);
 						}
@@ -225,7 +225,7 @@ namespace Base
 						// runes reflect the latest data rather than the object given to InitE.
 						info_ = EidolonManager.GetInstance ().GetEidolonInfoMapByEidolonID (info_.GetEidolonID ());
 						GetRuneString (info_);
-						if (iconView_&&mStr!=tipString) {
+						if (iconView_&&oldTipString!=tipString) {
 							iconView_.Refresh (info_.GetEidolonID (), false);
 						}
 						//用于宝物
@@ -243,12 +243,12 @@ namespace Base
 		/// Builds the signature by concatenating every rune id in the order of the rune map's
 		/// Values, then appending the rune level.
 		/// </summary>
-		private void GetRuneString(EidolonInfo mInfo){
+		private void GetRuneString(EidolonInfo eidolonInfo){
 			tipString = string.Empty;
-			foreach(EidolonRuneInfo info in mInfo.GetRuneInfo().Values){
+			foreach(EidolonRuneInfo info in eidolonInfo.GetRuneInfo().Values){
 				tipString += info.GetId ().ToString();
 			}
-			tipString += mInfo.GetRuneLv().ToString ();
+			tipString += eidolonInfo.GetRuneLv().ToString ();
 		}
 	}
 }

@@ -166,7 +166,7 @@ namespace Base
 				}
 				// When GuildManager has no guild info, the no-guild view wins even if the reply
 				// carried "societyLevel", and the level labels are hidden.
-				if (!IsHaveGuide())
+				if (!IsHaveGuild())
 				{
 					mNoGuildObj.SetActive(true);
 					mCanGuildObj.SetActive(false);
@@ -187,7 +187,7 @@ namespace Base
 		/// <summary>
 		/// Reports whether the local GuildManager currently holds guild info.
 		/// </summary>
-		private bool IsHaveGuide()
+		private bool IsHaveGuild()
 		{
 			return GuildManager.GetInstance().GetGuildInfo() != null;
 		}

@@ -7,7 +7,7 @@ namespace Base
     public class RedPacketLog
     {
         public long id;
-        public bool idSend;
+        public bool isSend;
         public string name;
         public int money;
         /// <summary>Unix seconds.</summary>
@@ -16,7 +16,7 @@ namespace Base
         public void Init(JsonValue json)
         {
             id = json.Get("id").GetLong();
-            idSend = json.Get("isSend").GetBoolean();
+            isSend = json.Get("isSend").GetBoolean();
             name = json.Get("name").GetString();
             money = json.Get("money").GetInt();
             time = json.Get("time").GetLong();

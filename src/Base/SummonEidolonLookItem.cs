@@ -3,8 +3,8 @@
  * cells, one SummonEidolonLookItemController per id. Create clones the section template and gets
  * this controller from the clone; Init then records the height, sets the title and fills the
  * grids, in that order. In extend mode the extension ids go into a second grid under their own
- * labels. Otherwise they are merged into the first grid without repeats, tracked in temp, which is
- * cleared at the end so the next refresh starts empty.
+ * labels. Otherwise they are merged into the first grid without repeats, tracked in mShownIds,
+ * which is cleared at the end so the next refresh starts empty.
  */
 using System;
 using System.Collections.Generic;
@@ -35,7 +35,7 @@ namespace Base
         /// Ids already placed in the first grid during one RefreshEidolonLook call. Used to skip
         /// repeated extension ids.
         /// </summary>
-        private List<int> temp = new List<int>();
+        private List<int> mShownIds = new List<int>();
         /// <summary>
         /// Reached through GetControllerObj on the cloned section; it looks up the named child
         /// controls of that clone.
@@ -88,9 +88,9 @@ namespace Base
             for (int i = 0; i < eidolonJsonArray.GetLength(); i++)
             {
                 // Every main id gets an icon, repeats within the main list included, and is
-                // recorded in temp.
-                SummonEidolonLookItemController controller = SummonEidolonLookItemController.Create(mEidolonLookParent, mClassEidolonIcon, eidolonJsonArray.Get(i).GetInt());
-                temp.Add(eidolonJsonArray.Get(i).GetInt());
+                // recorded in mShownIds.
+                SummonEidolonLookItemController.Create(mEidolonLookParent, mClassEidolonIcon, eidolonJsonArray.Get(i).GetInt());
+                mShownIds.Add(eidolonJsonArray.Get(i).GetInt());
             }
             // With no extension list, only the main ids are shown.
             if (extendJson != null)
@@ -102,15 +102,15 @@ namespace Base
                     {
                         // In extend mode every extension id goes to the second grid, repeats
                         // included.
-                        SummonEidolonLookItemController controller = SummonEidolonLookItemController.Create(mEidolonLookParent2, mClassEidolonIcon, extendJson.Get(i).GetInt());
+                        SummonEidolonLookItemController.Create(mEidolonLookParent2, mClassEidolonIcon, extendJson.Get(i).GetInt());
                     }
                     else
                     {
                         //精英不展示
-                        if (!temp.Contains(extendJson.Get(i).GetInt()))
+                        if (!mShownIds.Contains(extendJson.Get(i).GetInt()))
                         {
-                            SummonEidolonLookItemController controller = SummonEidolonLookItemController.Create(mEidolonLookParent, mClassEidolonIcon, extendJson.Get(i).GetInt());
-                            temp.Add(extendJson.Get(i).GetInt());
+                            SummonEidolonLookItemController.Create(mEidolonLookParent, mClassEidolonIcon, extendJson.Get(i).GetInt());
+                            mShownIds.Add(extendJson.Get(i).GetInt());
                         }
                     }
                 }
@@ -141,16 +141,16 @@ namespace Base
                 mEidolonLookParent2.SetActive(false);
             }
             // Clearing here keeps one refresh's ids from suppressing icons in the next.
-            temp.Clear();
+            mShownIds.Clear();
         }
 
         void CalculateLookItemHeight()
         {
-            UIGrid mGrid = mEidolonLookParent.GetComponent<UIGrid>();
+            UIGrid grid = mEidolonLookParent.GetComponent<UIGrid>();
             // Integer division counts only full rows, and two rows are added for the title and
             // label. Example: 10 ids with maxPerLine 8 give 1 + 2 = 3 rows, so 3 × cellHeight.
-            int line = mEidolonCount / mGrid.maxPerLine;
-            float cellHeight = mGrid.cellHeight;
+            int line = mEidolonCount / grid.maxPerLine;
+            float cellHeight = grid.cellHeight;
 
             line += 2;//title和lab
             mHeight = (int)(line * cellHeight);

@@ -119,23 +119,23 @@ namespace Base
 
         void RefreshLookObj(SummonLookType typeObj)
         {
-            foreach (var i in mSummonList)
+            foreach (var summon in mSummonList)
             {
-                if (i.GetSummonConfig().GetSummonType() != (int)typeObj)
+                if (summon.GetSummonConfig().GetSummonType() != (int)typeObj)
                 {
                     continue;
                 }
 
-                JsonValue lookJson = i.GetSummonConfig().GetEidlonListJson();//主要外观
-                JsonValue lookExtendJson = i.GetSummonConfig().GetEidolonJsonArray2();//拓展外观
+                JsonValue lookJson = summon.GetSummonConfig().GetEidlonListJson();//主要外观
+                JsonValue lookExtendJson = summon.GetSummonConfig().GetEidolonJsonArray2();//拓展外观
                 // The config stores the lists as JSON strings; parsing gives objects keyed "1" to
                 // "4".
                 lookJson = JsonUtility.ToObjectFromJS(lookJson.GetString());//json展开
                 lookExtendJson = JsonUtility.ToObjectFromJS(lookExtendJson.GetString());
 
                 int y = 0;
-                int tempCount = 0;
-                bool showTemp = false;
+                int extraHeight = 0;
+                bool hasExtraHeight = false;
 
                 // Going from j = 3 down to 0 reads keys "4" to "1", so the highest star is placed
                 // first.
@@ -158,14 +158,14 @@ namespace Base
 
                     // Extend mode applies only to the star-4 section, and only when the limit is
                     // not -1.
-                    bool isExtendMode = i.GetSummonConfig().GetExtendLevelLimit()!=-1 && j == 3;
-                    SummonEidolonLookItem item = SummonEidolonLookItem.Create(mLookParent, mLookItem, int.Parse(index), json, isExtendMode, extendJson, i.GetSummonConfig().GetExtendLevelLimit());
-                    if (showTemp)
+                    bool isExtendMode = summon.GetSummonConfig().GetExtendLevelLimit()!=-1 && j == 3;
+                    SummonEidolonLookItem item = SummonEidolonLookItem.Create(mLookParent, mLookItem, int.Parse(index), json, isExtendMode, extendJson, summon.GetSummonConfig().GetExtendLevelLimit());
+                    if (hasExtraHeight)
                     {
-                        // Once a section has more than 8 ids, later sections subtract tempCount.
+                        // Once a section has more than 8 ids, later sections subtract extraHeight.
                         // Example: 17 ids give 17 / 8 × 175 − 85 = 265, so the next section at y =
                         // 1 sits at 313 − 300 − 265 = −252.
-                        item.SetPosition(313 - 300 * y - tempCount);
+                        item.SetPosition(313 - 300 * y - extraHeight);
                     }
                     else
                     {
@@ -177,8 +177,8 @@ namespace Base
 
                     if (json.GetLength() / 8 * 175 > 0 && json.GetLength() > 8)
                     {
-                        tempCount = (json.GetLength() / 8 * 175) - 85;
-                        showTemp = true;
+                        extraHeight = (json.GetLength() / 8 * 175) - 85;
+                        hasExtraHeight = true;
                     }
                     y++;
                 }

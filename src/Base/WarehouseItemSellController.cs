@@ -2,7 +2,7 @@
  * Runs the dialog for selling some number of one item type. Create loads the panel prefab and gets
  * the controller bound to it. Init then binds the widgets and click handlers, builds the item head
  * info and calls Refresh to show the unit price with a count of 1. The subtract, add and max
- * buttons keep mBuyKnapsackItemNum between 1 and the bag count from KnapsackManager by turning
+ * buttons keep mSellItemNum between 1 and the bag count from KnapsackManager by turning
  * button colliders on and off at the ends, and RefreshSelectNum recomputes the total each time.
  * Confirm sends the sell request; both the success and the failure callback close the panel.
  */
@@ -15,9 +15,9 @@ namespace Base
     {
         private const string GUI_PATH = "WarehouseItemSellPanel";
 
-        public  KnapsackIconView mView1;
+        public  KnapsackIconView mOnePriceCurrencyView;
 
-        public  KnapsackIconView mView2;
+        public  KnapsackIconView mTotalPriceCurrencyView;
 
         public  GameObject subtractlBtnObj;
 
@@ -67,7 +67,7 @@ namespace Base
         /// The chosen quantity. It starts at 1, and the buttons keep it within 1..bag count only
         /// because their colliders are disabled at each end.
         /// </summary>
-        private int mBuyKnapsackItemNum = 1;
+        private int mSellItemNum = 1;
         private int mType = 0;
         private int mIsHeroEquipment = 0;
 
@@ -119,8 +119,8 @@ namespace Base
         public void InitModle()
         {
             mRoot = mBehavior.gameObject.GetComponent<UIComponent>();
-            mView1 = mBehavior.GetCtrl("wis_get_one_prices_currency_bg").GetComponent<KnapsackIconView>();
-            mView2 = mBehavior.GetCtrl("wis_get_total_prices_currency_bg").GetComponent<KnapsackIconView>();
+            mOnePriceCurrencyView = mBehavior.GetCtrl("wis_get_one_prices_currency_bg").GetComponent<KnapsackIconView>();
+            mTotalPriceCurrencyView = mBehavior.GetCtrl("wis_get_total_prices_currency_bg").GetComponent<KnapsackIconView>();
 
             subtractlBtnObj = mBehavior.GetCtrl("wis_subtractl_btn");
             addBtnObj = mBehavior.GetCtrl("wis_add_btn");
@@ -173,8 +173,8 @@ namespace Base
                 maxBtnObj.GetComponent<Collider>().enabled = false;
             }
 
-            mView1.Refresh(WarehouseManager.GetInstance().GetItemCurrencyType(mType), false);
-            mView2.Refresh(WarehouseManager.GetInstance().GetItemCurrencyType(mType), false);
+            mOnePriceCurrencyView.Refresh(WarehouseManager.GetInstance().GetItemCurrencyType(mType), false);
+            mTotalPriceCurrencyView.Refresh(WarehouseManager.GetInstance().GetItemCurrencyType(mType), false);
             mSellUnitPriceNum = WarehouseManager.GetInstance().GetItemPrice( mType);
             mGetTotalPricesNum = mSellUnitPriceNum;
             // N0 adds group separators and drops decimals, e.g. 12500 shows as "12,500" under a
@@ -190,9 +190,9 @@ namespace Base
         void RefreshSelectNum()
         {
             // Shows chosen/owned, e.g. "3/10" with 3 chosen out of 10.
-            selectNumLabel.text = string.Format("{0}/{1}", mBuyKnapsackItemNum, KnapsackManager.GetInstance().GetItemNum(mType));
+            selectNumLabel.text = string.Format("{0}/{1}", mSellItemNum, KnapsackManager.GetInstance().GetItemNum(mType));
             // Integer product, e.g. unit price 120 with 3 chosen gives 360.
-            mGetTotalPricesNum = mSellUnitPriceNum * mBuyKnapsackItemNum;
+            mGetTotalPricesNum = mSellUnitPriceNum * mSellItemNum;
             getTotalPricesCurrencyLabel.text = string.Format("{0:N0}", mGetTotalPricesNum);
         }
 
@@ -200,16 +200,16 @@ namespace Base
         {
             // When the count is at the maximum, it is about to drop below it, so add and max are
             // enabled again before the decrement.
-            if (mBuyKnapsackItemNum == KnapsackManager.GetInstance().GetItemNum(mType))
+            if (mSellItemNum == KnapsackManager.GetInstance().GetItemNum(mType))
             {
                 addBtnObj.GetComponent<Collider>().enabled = true;
                 maxBtnObj.GetComponent<Collider>().enabled = true;
             }
 
-            mBuyKnapsackItemNum--;
+            mSellItemNum--;
 
             // Reaching 1 disables subtract, so the buttons cannot take the count below 1.
-            if (mBuyKnapsackItemNum == 1)
+            if (mSellItemNum == 1)
             {
                 subtractlBtnObj.GetComponent<Collider>().enabled = false;
             }
@@ -219,16 +219,16 @@ namespace Base
 
         public void OnClickAddBtn(GameObject go)
         {
-            mBuyKnapsackItemNum++;
+            mSellItemNum++;
 
-            if (mBuyKnapsackItemNum > 1)
+            if (mSellItemNum > 1)
             {
                 subtractlBtnObj.GetComponent<Collider>().enabled = true;
             }
 
             // Reaching the bag count disables add and max, so the count cannot go past what is
             // owned.
-            if (mBuyKnapsackItemNum == KnapsackManager.GetInstance().GetItemNum(mType))
+            if (mSellItemNum == KnapsackManager.GetInstance().GetItemNum(mType))
             {
                 addBtnObj.GetComponent<Collider>().enabled = false;
                 maxBtnObj.GetComponent<Collider>().enabled = false;
@@ -240,7 +240,7 @@ namespace Base
         public void OnClickMaxBtn(GameObject go)
         {
             // Jumps straight to the full bag count, so only subtract stays usable.
-            mBuyKnapsackItemNum = KnapsackManager.GetInstance().GetItemNum(mType);
+            mSellItemNum = KnapsackManager.GetInstance().GetItemNum(mType);
             subtractlBtnObj.GetComponent<Collider>().enabled = true;
             addBtnObj.GetComponent<Collider>().enabled = false;
             maxBtnObj.GetComponent<Collider>().enabled = false;
@@ -257,7 +257,7 @@ namespace Base
             var command = new SocketNetCommand((short)NetType.CG_REQ_SELL_ITEM, SellItemSucceed, SellItemFail);
             command.AddField("isHeroEquipment", mIsHeroEquipment);
             command.AddField("itemId", mType);
-            command.AddField("itemNum", mBuyKnapsackItemNum);
+            command.AddField("itemNum", mSellItemNum);
             SocketManager.GetInstance().Send(command);
         }
 
@@ -268,7 +268,7 @@ namespace Base
 
             if (actSellItemSuccess != null)
             {
-                actSellItemSuccess(mType, mBuyKnapsackItemNum);
+                actSellItemSuccess(mType, mSellItemNum);
             }
 
             mRoot.End();

@@ -123,19 +123,19 @@ namespace Base
             var zoneAct = BJUtility.LoadJsonConfig(ACTION_ZONE_PATH).Get("root");
             for (int i = 0; i < zoneAct.GetLength(); i++)
             {
-                JsonValue tmp = zoneAct.Get(i);
+                JsonValue row = zoneAct.Get(i);
                 var action = new ZoneAction();
-                action.id = tmp.Get("id").GetInt();
-                action.type = tmp.Get("type").GetInt();
-                action.costMoney = tmp.Get("costMoney").GetInt();
-                action.intimacy = tmp.Get("intimacy").GetInt();
-                action.popularity = tmp.Get("popularity").GetInt();
-                action.flower = tmp.Get("flower").GetInt();
-                action.dayMaxCount = tmp.Get("dailyMaxCount").GetInt();
+                action.id = row.Get("id").GetInt();
+                action.type = row.Get("type").GetInt();
+                action.costMoney = row.Get("costMoney").GetInt();
+                action.intimacy = row.Get("intimacy").GetInt();
+                action.popularity = row.Get("popularity").GetInt();
+                action.flower = row.Get("flower").GetInt();
+                action.dayMaxCount = row.Get("dailyMaxCount").GetInt();
                 RewardInfo info = new RewardInfo();
                 // The row holds costInfo as a JSON string, so it is parsed a second time into an
                 // object.
-                info.InitCostInfo(JsonUtility.ToObjectFromJS(tmp.Get("costInfo").GetString()));
+                info.InitCostInfo(JsonUtility.ToObjectFromJS(row.Get("costInfo").GetString()));
                 action.costinfo = info;
                 // Type 1 rows go to flowerActions keyed by id. All other rows are keyed by type,
                 // so a later row of the same type overwrites an earlier one (last wins, unlike the
@@ -294,8 +294,7 @@ namespace Base
                     quality = 6;
                 }
             }
-            var color = GlobalConfig.GetInstance().GetQualityColor(quality);
-            nameLab.color = color;
+            nameLab.color = GlobalConfig.GetInstance().GetQualityColor(quality);
         }
 
 

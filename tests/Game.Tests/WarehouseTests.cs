@@ -57,7 +57,7 @@ public class WarehouseTests : EngineTest
 		sell.actSellItemSuccess = (type, n) => sold = new[] { type, n };
 		Click("wis_subtractl_btn");
 		Assert.Equal("item_1003_name", Text("item_head_name_label"));
-		Assert.Equal("1001", sell.mView1.icon_.spriteName);
+		Assert.Equal("1001", sell.mOnePriceCurrencyView.icon_.spriteName);
 		Assert.Equal("1/3", Text("wis_select_num_label"));
 		Assert.Equal("120", Text("wis_get_total_prices_currency_label"));
 		Assert.False(Enabled("wis_subtractl_btn"));
