@@ -43,8 +43,7 @@ namespace Base
             if (crit > 1)
             {
                 critNum_.gameObject.SetActive(true);
-                string str = LanguageManager.GetInstance().GetText("buy_coin_crit_label");
-                critNum_.text = string.Format(str, crit.ToString());
+                critNum_.text = string.Format(LanguageManager.GetInstance().GetText("buy_coin_crit_label"), crit.ToString());
             }
             else
             {

@@ -62,8 +62,7 @@ namespace Base
 			GameObject detailObj = AssetBundleLoad.Instance.CreateGameObject(DISPATCH_DETAIL_PATH);
 			// Places the new panel under parent with an identity local transform.
 			NGUIUtility.SetParentToIdentity(detailObj, parent);
-			DispatchEidolonDetail detail = BaseBehavior.GetControllerObj<DispatchEidolonDetail>(detailObj);
-			return detail;
+			return BaseBehavior.GetControllerObj<DispatchEidolonDetail>(detailObj);
 		}
 		
 		public void RefreshInfo(int eidolonId)
@@ -155,8 +154,7 @@ namespace Base
 		public void GoldGainDetail()
 		{
 			gainDetailPR.text = LanguageManager.GetInstance().GetText("gold_gain_rate");
-			string raterVal = string.Format(LanguageManager.GetInstance().GetText("gold_cur_get_vate_value_label"), mBLL.GetUnitInfo().GetExtraJson().Get("rate").GetInt());
-			gainDetailVal.text = raterVal;
+			gainDetailVal.text = string.Format(LanguageManager.GetInstance().GetText("gold_cur_get_vate_value_label"), mBLL.GetUnitInfo().GetExtraJson().Get("rate").GetInt());
 		}
 		
 		public void ShrineGainDetail()
@@ -164,8 +162,7 @@ namespace Base
 			gainDetailPR.text = LanguageManager.GetInstance().GetText("shrine_get_exp_text");
 			// The shrine figure is one config value shared by every companion, not read from the
 			// unit.
-			string raterVal = DispatchEidolonManager.GetInstance().GetShrineEveryUnitsExp().ToString();
-			gainDetailVal.text = raterVal;
+			gainDetailVal.text = DispatchEidolonManager.GetInstance().GetShrineEveryUnitsExp().ToString();
 		}
 		
 		public void MacrotiaGainDetail()
@@ -173,8 +170,7 @@ namespace Base
 			gainDetailPR.text = LanguageManager.GetInstance().GetText("Macrotia_cur_get_vate_label");
 			// The rate is divided using integer division, so any remainder is dropped before
 			// formatting.
-			string raterVal = string.Format(LanguageManager.GetInstance().GetText("Macrotia_cur_get_vate_value_label"), mBLL.GetUnitInfo().GetExtraJson().Get("rate").GetInt() / IntegerDefine.TEN_THOUSAND);
-			gainDetailVal.text = raterVal;
+			gainDetailVal.text = string.Format(LanguageManager.GetInstance().GetText("Macrotia_cur_get_vate_value_label"), mBLL.GetUnitInfo().GetExtraJson().Get("rate").GetInt() / IntegerDefine.TEN_THOUSAND);
 		}
 	}
 }

@@ -34,8 +34,7 @@ namespace Base
 			{
 				// The address is the localized "building_<unitType>_name" text followed by the
 				// unit's extra name; it is empty when no guarded unit is found.
-				string str = LanguageManager.GetInstance().GetText("building_" + mData.GetEidolonDispatchUnit().GetUnitType() + "_name");
-				return str + mData.GetEidolonDispatchUnit().GetExtraName();
+				return LanguageManager.GetInstance().GetText("building_" + mData.GetEidolonDispatchUnit().GetUnitType() + "_name") + mData.GetEidolonDispatchUnit().GetExtraName();
 			}
 			return string.Empty;
 		}

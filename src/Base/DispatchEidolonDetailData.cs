@@ -20,8 +20,7 @@ namespace Base
 
 		public EidolonInfo GetEidolonInfo()
 		{
-			EidolonInfo info = EidolonManager.GetInstance().GetEidolonInfoMapByEidolonID(mEidolonId);
-			return info;
+			return EidolonManager.GetInstance().GetEidolonInfoMapByEidolonID(mEidolonId);
 		}
 		
 		public UnitInfo GetEidolonDispatchUnit()

@@ -82,35 +82,29 @@ namespace Base
 		// 获取从配置文件中读取对应的Json
 		public JsonValue GetVipOpenList(string openList)
 		{
-			string str = GlobalConfig.GetInstance().GetGameValueByKey(openList);
-			JsonValue json = JsonUtility.ToObjectFromJS(str);
-			return json;
+			return JsonUtility.ToObjectFromJS(GlobalConfig.GetInstance().GetGameValueByKey(openList));
 		}
 		
 		public int GetMacrotiaMaxProduceNum()
 		{
 			// These config readers use int.Parse, which throws when the stored text is not a whole
 			// number.
-			int temp = int.Parse(GlobalConfig.GetInstance().GetGameValueByKey(MACROTIA_MAX_NUM));
-			return temp;
+			return int.Parse(GlobalConfig.GetInstance().GetGameValueByKey(MACROTIA_MAX_NUM));
 		}
 		
 		public int GetShrineEveryUnitsExp()
 		{
-			int temp = int.Parse(GlobalConfig.GetInstance().GetGameValueByKey("shrineExpPerUnit"));
-			return temp;
+			return int.Parse(GlobalConfig.GetInstance().GetGameValueByKey("shrineExpPerUnit"));
 		}
 		
 		public int GetShrineEveryTimeGetExp()
 		{
-			int temp = int.Parse(GlobalConfig.GetInstance().GetGameValueByKey("shrineUnitMin"));
-			return temp;
+			return int.Parse(GlobalConfig.GetInstance().GetGameValueByKey("shrineUnitMin"));
 		}
 		
 		public int GetShrineMaxTimeGetExp()
 		{
-			int temp = int.Parse(GlobalConfig.GetInstance().GetGameValueByKey("shrineUnitLimit"));
-			return temp;
+			return int.Parse(GlobalConfig.GetInstance().GetGameValueByKey("shrineUnitLimit"));
 		}
 		
 		public string GetPreShrine()

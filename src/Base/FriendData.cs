@@ -197,8 +197,7 @@ namespace Base
 			mGuildName = data.mGuildName;
 			if(refreshCallback != null)
 			{
-				int s = GetState();
-				refreshCallback(s);
+				refreshCallback(GetState());
 			}
 		}
 		/// <summary>
@@ -294,8 +293,7 @@ namespace Base
 			
 			if(refreshCallback != null)
 			{
-				int s = GetState();
-				refreshCallback(s);
+				refreshCallback(GetState());
 			}
 		}
 		
@@ -311,8 +309,7 @@ namespace Base
 				state |= (int)CustomInfoDataState.LastLoginTime;
 				if (refreshCallback != null)
 				{
-					int s = GetState();
-					refreshCallback(s);
+					refreshCallback(GetState());
 				}
 			}
 		}
@@ -325,8 +322,7 @@ namespace Base
 				state |= (int)CustomInfoDataState.PPvalue;
 				if (refreshCallback != null)
 				{
-					int s = GetState();
-					refreshCallback(s);
+					refreshCallback(GetState());
 				}
 			}
 		}
@@ -339,8 +335,7 @@ namespace Base
 				state |= (int)CustomInfoDataState.PPvalue;
 				if (refreshCallback != null)
 				{
-					int s = GetState();
-					refreshCallback(s);
+					refreshCallback(GetState());
 				}
 			}
 		}
@@ -354,8 +349,7 @@ namespace Base
 				state |= (int)CustomInfoDataState.IsRed;
 				if (refreshCallback != null)
 				{
-					int s = GetState();
-					refreshCallback(s);
+					refreshCallback(GetState());
 				}
 			}
 		}
@@ -407,8 +401,7 @@ namespace Base
 			}
 			json.Add("heroId",sex);
 			json.Add("coupleName",mCoupleName);
-			FriendInfo friend = new FriendInfo(json);
-			return friend;
+			return new FriendInfo(json);
 		}
 	}
 }

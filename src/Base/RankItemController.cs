@@ -157,13 +157,13 @@ namespace Base
 			if (mRankId == RankId.guild)
 			{
 				roleGuildLabel.text = lang.GetText("item_role_guild_label_other");
-				roleGuildNameLabel.text = json.Get("societyLordName").GetString().ToString();
+				roleGuildNameLabel.text = json.Get("societyLordName").GetString();
 				roleLabel.text = json.Get("name").ToString();
 			}
 			else if (mRankId == RankId.eidolon)
 			{
 				roleGuildLabel.text = lang.GetText("item_role_guild_label_other1");
-				roleGuildNameLabel.text = json.Get("name").GetString().ToString();
+				roleGuildNameLabel.text = json.Get("name").GetString();
 				// The eidolon's name comes from its config nickname key, localized; the player's
 				// name goes in the guild-name slot.
 				roleLabel.text = lang.GetText(EidolonManager.GetInstance().GetEidolonConfig(json.Get("eidolonId").GetInt()).GetNickName());
@@ -171,7 +171,7 @@ namespace Base
 			else
 			{
 				roleGuildLabel.text = lang.GetText("item_role_guild_label_1_3");
-				roleGuildNameLabel.text = json.Get("societyName").GetString().ToString();
+				roleGuildNameLabel.text = json.Get("societyName").GetString();
 				roleLabel.text = json.Get("name").ToString();
 			}
 

@@ -116,8 +116,7 @@ namespace Base
         {
             GameObject effect = AssetBundleLoad.Instance.CreateGameObject("EidolonItem_Trans_Effect");
             NGUIUtility.SetParentToIdentity(effect, parent);
-            float time = 0.4f;
-            return time;
+            return 0.4f;
         }
 
         //创建道具特效 倍抽
@@ -139,7 +138,7 @@ namespace Base
             UnityEngine.AudioClip clip = AssetBundleLoad.Instance.LoadObject<AudioClip>(EFFECT_AUDIO_PATH, ".ogg");
             if (clip != null)
             {
-                AudioSource source = AudioManager.GetInstance().PlaySound(clip);
+                AudioManager.GetInstance().PlaySound(clip);
             }
             switch (type)
             {

@@ -160,7 +160,6 @@ namespace Base
             mSpritePurple[3] = mBehavior.GetCtrl("Right_Sprite_zi1");
             mSpritePurple[4] = mBehavior.GetCtrl("Right_Sprite_zi2");
             mSpritePurple[5] = mBehavior.GetCtrl("Right_Sprite_zi3");
-            mSpritePurple[5] = mBehavior.GetCtrl("Right_Sprite_zi3");
 
             // Index i of the left and right blue arrays forms one pair; the idle loop lights a
             // single pair and moves it up and down.
@@ -200,8 +199,7 @@ namespace Base
             mHitId = new int[mRewardCount];
             for (int i = 0; i < mRewardCount; i++)
             {
-                string str = POS_NAME + i.ToString();
-                GameObject rewardPosObj = mBehavior.GetCtrl(str);
+                GameObject rewardPosObj = mBehavior.GetCtrl(POS_NAME + i.ToString());
                 int itemId = json.Get("eventJo").Get("targets").Get(i).Get("type").GetInt();
                 int itemCount = json.Get("eventJo").Get("targets").Get(i).Get("num").GetInt();
                 mHitId[i] = json.Get("eventJo").Get("targets").Get(i).Get("hitId").GetInt();
@@ -294,7 +292,7 @@ namespace Base
             EidolonManager.GetInstance().SetIsWaitLotTip(true);
             mLockCollider.SetActive(true);
             mBeginBtn.GetComponent<Animation>().Play();
-            SocketNetCommand command = new SocketNetCommand((short)23013, DrawSuccesss, Faill);
+            SocketNetCommand command = new SocketNetCommand(23013, DrawSuccesss, Faill);
             command.AddField("holidayType", 1);
             command.AddField("eventId", 3);
             SocketManager.GetInstance().Send(command);
@@ -348,30 +346,28 @@ namespace Base
                 }
             }
             float time = 0f;
-            float timeMax = TURN_TIME_MAX;
-            int circleCount = CIRCLE_COUNT;
             // Three full turns minus the slot offset, in integer arithmetic: 8 slots and slot 2
             // give 1080 - 90 = 990 degrees; 12 slots and slot 5 give 1080 - 150 = 930.
-            float turnAngle = circleCount * 360 - rewardId * 360 / mRewardCount;
+            float turnAngle = CIRCLE_COUNT * 360 - rewardId * 360 / mRewardCount;
             // Slowing at a constant rate from speed a*T to 0 over T covers a*T*T/2, so a =
             // 2*angle/T². For 990 degrees over 2 s, a is 495 deg/s² and the start speed is 990
             // deg/s.
-            float acceleration = 2 * turnAngle / (timeMax * timeMax);
+            float acceleration = 2 * turnAngle / (TURN_TIME_MAX * TURN_TIME_MAX);
             // Each spin starts from the same orientation, so where it stops depends only on the
             // slot index.
             mTurningRewardObj.transform.rotation = Quaternion.Euler(0, 0, 0);
             while (true)
             {
                 time += Time.deltaTime;
-                // The frame that crosses timeMax is not applied; speed is near zero then, so the
+                // The frame that crosses TURN_TIME_MAX is not applied; speed is near zero then, so the
                 // stopping point moves only slightly.
-                if (time >= timeMax)
+                if (time >= TURN_TIME_MAX)
                 {
                     break;
                 }
                 // The speed a*(T - s) is taken at the frame's midpoint s = t - dt/2, so speed
                 // times dt is the exact angle for that frame and the frames add up to turnAngle.
-                float speed = acceleration * (2 * timeMax - 2 * time + Time.deltaTime) / 2;
+                float speed = acceleration * (2 * TURN_TIME_MAX - 2 * time + Time.deltaTime) / 2;
                 mTurningRewardObj.transform.Rotate(-Vector3.forward * speed * Time.deltaTime, Space.Self);
                 yield return 0;
             }
