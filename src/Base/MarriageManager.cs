@@ -163,7 +163,7 @@ namespace Base {
                 WeakTipController.Create(LanguageManager.GetInstance().GetText("input_red_packet_num_max_tip"));
                 return;
             }
-            if (num > KnapsackManager.GetInstance().GetItemNum(1002)) {
+            if (num > KnapsackManager.GetInstance().GetItemNum(KnapsackManager.DIAMOND)) {
                 WeakTipController.Create(LanguageManager.GetInstance().GetText("knapsack_item_1002_not_enough_tip"));
                 return;
             }
