@@ -33,20 +33,20 @@ public class TBFindTargetStrategy
 	*	再按特定的规则查找
 	*/
 	public TBLogicAgent FindAttackTarget(TBLogicAgent agent){
-		TBLogicAgent mTarget = null;
+		TBLogicAgent found = null;
 		// Only living members of the opposing team, in team order, so an earlier list entry wins
 		// when two share a priority.
-		List<TBLogicAgent> mEnemys = FindEnemys (agent);
-		if(mEnemys == null || mEnemys.Count == 0)
+		List<TBLogicAgent> enemys = FindEnemys (agent);
+		if(enemys == null || enemys.Count == 0)
 			return null;
 
 		//先优先查找被集火的敌人
-		foreach(TBLogicAgent target in mEnemys){
+		foreach(TBLogicAgent target in enemys){
 			if(target.IsCollectFire())
 				return target;
 		}
 		//再优先查找被嘲讽的敌人
-		foreach(TBLogicAgent target in mEnemys){
+		foreach(TBLogicAgent target in enemys){
 			if(target.IsSneer())
 				return target;
 		}
@@ -55,77 +55,77 @@ public class TBFindTargetStrategy
 		// 先对面，同方位。
 
 		//上下两方是 0,3  1,4  2,5
-		int mPosIndex = agent.GetPosIndex();
+		int posIndex = agent.GetPosIndex();
 		// Positions 3–5 sit behind 0–2 in the same columns (0/3, 1/4, 2/5), so subtracting 3 turns
 		// any position into its column index 0–2.
 		if (agent.GetPosIndex () > 2) {
-			mPosIndex -= 3;
+			posIndex -= 3;
 		}
-		mTarget = FilterTargetWithPos(mEnemys, mPosIndex);
-		if (mTarget != null)
-			return mTarget;
+		found = FilterTargetWithPos(enemys, posIndex);
+		if (found != null)
+			return found;
 		// When the facing slot is empty, the attacker tries the rest of the same row, nearest
 		// first: column 0 tries 1 then 2, column 1 tries 0 then 2, column 2 tries 1 then 0.
-		switch(mPosIndex) {
+		switch(posIndex) {
 		case 0:
-			mTarget = FilterTargetWithPos(mEnemys, mPosIndex + 1);
-			if (mTarget != null)
-				return mTarget;
-			mTarget = FilterTargetWithPos(mEnemys, mPosIndex + 2);
-			if (mTarget != null)
-				return mTarget;
+			found = FilterTargetWithPos(enemys, posIndex + 1);
+			if (found != null)
+				return found;
+			found = FilterTargetWithPos(enemys, posIndex + 2);
+			if (found != null)
+				return found;
 			break;
 		case 1:
-			mTarget = FilterTargetWithPos(mEnemys, mPosIndex - 1);
-			if (mTarget != null)
-				return mTarget;
-			mTarget = FilterTargetWithPos(mEnemys, mPosIndex + 1);
-			if (mTarget != null)
-				return mTarget;
+			found = FilterTargetWithPos(enemys, posIndex - 1);
+			if (found != null)
+				return found;
+			found = FilterTargetWithPos(enemys, posIndex + 1);
+			if (found != null)
+				return found;
 			break;
 		case 2:
-			mTarget = FilterTargetWithPos(mEnemys, mPosIndex - 1);
-			if (mTarget != null)
-				return mTarget;
-			mTarget = FilterTargetWithPos(mEnemys, mPosIndex - 2);
-			if (mTarget != null)
-				return mTarget;
+			found = FilterTargetWithPos(enemys, posIndex - 1);
+			if (found != null)
+				return found;
+			found = FilterTargetWithPos(enemys, posIndex - 2);
+			if (found != null)
+				return found;
 			break;
 		}
 
 		// 在对面找不到目标， 对角线上有目标攻击目标
-		mPosIndex = mPosIndex + 3;
-		mTarget = FilterTargetWithPos(mEnemys, mPosIndex);
-		if (mTarget != null)
-			return mTarget;
-		switch(mPosIndex) {
+		posIndex = posIndex + 3;
+		found = FilterTargetWithPos(enemys, posIndex);
+		if (found != null)
+			return found;
+		switch(posIndex) {
 		case 3:
-			mTarget = FilterTargetWithPos(mEnemys, mPosIndex + 1);
-			if (mTarget != null)
-				return mTarget;
-			mTarget = FilterTargetWithPos(mEnemys, mPosIndex + 2);
-			if (mTarget != null)
-				return mTarget;
+			found = FilterTargetWithPos(enemys, posIndex + 1);
+			if (found != null)
+				return found;
+			found = FilterTargetWithPos(enemys, posIndex + 2);
+			if (found != null)
+				return found;
 			break;
 		case 4:
-			mTarget = FilterTargetWithPos(mEnemys, mPosIndex - 1);
-			if (mTarget != null)
-				return mTarget;
-			mTarget = FilterTargetWithPos(mEnemys, mPosIndex + 1);
-			if (mTarget != null)
-				return mTarget;
+			found = FilterTargetWithPos(enemys, posIndex - 1);
+			if (found != null)
+				return found;
+			found = FilterTargetWithPos(enemys, posIndex + 1);
+			if (found != null)
+				return found;
 			break;
 		case 5:
-			mTarget = FilterTargetWithPos(mEnemys, mPosIndex - 1);
-			if (mTarget != null)
-				return mTarget;
-			mTarget = FilterTargetWithPos(mEnemys, mPosIndex - 2);
-			if (mTarget != null)
-				return mTarget;
+			found = FilterTargetWithPos(enemys, posIndex - 1);
+			if (found != null)
+				return found;
+			found = FilterTargetWithPos(enemys, posIndex - 2);
+			if (found != null)
+				return found;
 			break;
 		}
-		// Reached only when none of the six positions matched, so mTarget is null here.
-		return mTarget;
+		// Reached only when none of the six positions matched, so found is null here.
+		return found;
 	}
 
 	/// <summary>
@@ -366,9 +366,9 @@ public class TBFindTargetStrategy
 	*/
 	public List<TBLogicAgent> FindEnemys(TBLogicAgent agent){
 		List<TBLogicAgent> targets = new List<TBLogicAgent>();
-		List<TBLogicAgent> mTarget = GetTeamMember(agent);
-		for (int i = 0; i < mTarget.Count; i++) {
-			TBLogicAgent target = mTarget[i];
+		List<TBLogicAgent> teamMembers = GetTeamMember(agent);
+		for (int i = 0; i < teamMembers.Count; i++) {
+			TBLogicAgent target = teamMembers[i];
 			if(target == null)
 				continue;
 			if(target.IsDead() == false){
@@ -393,13 +393,13 @@ public class TBFindTargetStrategy
 	/**
 	*	过滤目标。 列中位置
 	*/
-	protected List<TBLogicAgent> FilterTargetWithPos3(List<TBLogicAgent> allEnemys, FindTargetType findType, int PosIndex){
+	protected List<TBLogicAgent> FilterTargetWithPos3(List<TBLogicAgent> allEnemys, FindTargetType findType, int posIndex){
 		List<TBLogicAgent> filterTargets = new List<TBLogicAgent> ();
-		int index = PosIndex;
+		int index = posIndex;
 		//后排找第一个
 		if (findType == FindTargetType.enemyBehind) {
-			if(PosIndex <= 2){
-				index = PosIndex + 3;
+			if(posIndex <= 2){
+				index = posIndex + 3;
 			}
 			filterTargets = FilterTargetWithPos4(allEnemys, false, index);
 			if(filterTargets == null){
@@ -411,8 +411,8 @@ public class TBFindTargetStrategy
 			}
 			return filterTargets;
 		}else{	//前排找第一个
-			if(PosIndex > 2){
-				index = PosIndex - 3;
+			if(posIndex > 2){
+				index = posIndex - 3;
 			}
 			filterTargets = FilterTargetWithPos4(allEnemys, true, index);
 			if(filterTargets == null){
@@ -428,9 +428,9 @@ public class TBFindTargetStrategy
 	/**
 	*	过滤目标。 在列对角查找
 	*/
-	protected List<TBLogicAgent> FilterTargetWithPos4(List<TBLogicAgent> allEnemys, bool isFront, int PosIndex){
+	protected List<TBLogicAgent> FilterTargetWithPos4(List<TBLogicAgent> allEnemys, bool isFront, int posIndex){
 		List<TBLogicAgent> filterTargets = new List<TBLogicAgent> ();
-		int index = PosIndex;
+		int index = posIndex;
 		filterTargets = FilterTargetWithPos2(allEnemys, isFront, index);
 		if (filterTargets != null) {
 			return filterTargets;
@@ -536,11 +536,11 @@ public class TBFindTargetStrategy
 		{
 			// Row types return the whole row and ignore num. An empty row falls back to every
 			// living enemy.
-			List<TBLogicAgent> mEnemys = FilterTargetWithRow (allEnemys, findType);
-			if(mEnemys.Count == 0){
-				mEnemys = allEnemys;
+			List<TBLogicAgent> rowEnemys = FilterTargetWithRow (allEnemys, findType);
+			if(rowEnemys.Count == 0){
+				rowEnemys = allEnemys;
 			}
-			return mEnemys;
+			return rowEnemys;
 		}
 
         if (findType == FindTargetType.enemyLowestHp)
@@ -665,8 +665,8 @@ public class TBFindTargetStrategy
 	 */
 	protected List<TBLogicAgent> GetTeamMember(TBLogicAgent agent, bool sameTeam){
 		TBLogicBattle battle = agent.GetBattle ();
-		bool mIsAttack = sameTeam?agent.IsAttack():(!agent.IsAttack());
-		return (battle.GetTeam(mIsAttack)).GetMembers();
+		bool isAttack = sameTeam?agent.IsAttack():(!agent.IsAttack());
+		return (battle.GetTeam(isAttack)).GetMembers();
 	}
 	protected List<TBLogicAgent> GetTeamMember(TBLogicAgent agent){
 		return GetTeamMember (agent, false);
@@ -683,15 +683,15 @@ public class TBFindTargetStrategy
 	*	随机选择一个目标
 	 */
 	protected TBLogicAgent FilterTarget(List<TBLogicAgent> enemys, TBActionPlayer actionPlayer, int agentNature){
-		TBLogicAgent mTarget = null;
+		TBLogicAgent chosen = null;
 		foreach(TBLogicAgent target in enemys){
-			if(mTarget == null){
-				mTarget = target;
+			if(chosen == null){
+				chosen = target;
 			}else{
 				if(agentNature != -1){
-					if(agentNature != mTarget.GetInfo().GetNature() && mTarget.GetInfo().GetNature() != 0){
+					if(agentNature != chosen.GetInfo().GetNature() && chosen.GetInfo().GetNature() != 0){
 						if(agentNature == target.GetInfo().GetNature() || target.GetInfo().GetNature() == 0){
-							mTarget = target;
+							chosen = target;
 							continue;
 						}
 					}else if(agentNature != target.GetInfo().GetNature() && target.GetInfo().GetNature() != 0){
@@ -700,20 +700,20 @@ public class TBFindTargetStrategy
 				}
 				int randNum = BattleParam.GetInt(actionPlayer.GetRandValue() * 1f * 1000);
 				if(randNum * 2 > 1000){
-					mTarget = target;
+					chosen = target;
 				}
 			}
 
 		}
-		return mTarget;
+		return chosen;
 	}
 	protected TBLogicAgent FilterTargetWithRandom(List<TBLogicAgent> enemys, TBActionPlayer actionPlayer){
-		TBLogicAgent mTarget = null;
+		TBLogicAgent target = null;
 		// The index comes from scaling the action player's random value by the list size and
 		// passing it through BattleParam.GetInt.
 		int randNum = BattleParam.GetInt(actionPlayer.GetRandValue() * 1f * enemys.Count);
-		mTarget = enemys[randNum];
-		return mTarget;
+		target = enemys[randNum];
+		return target;
 	}
 	/// <summary>
 	/// Draws num distinct entries at random, using the battle's action player as the random source.
@@ -724,17 +724,17 @@ public class TBFindTargetStrategy
 	protected List<TBLogicAgent> FilterTargetsWithRandom(List<TBLogicAgent> enemys, int num){
 		if(enemys.Count <= 0)
 			return null;
-		List<TBLogicAgent> mList = new List<TBLogicAgent> ();
-		TBLogicAgent mTarget = null;
+		List<TBLogicAgent> picks = new List<TBLogicAgent> ();
+		TBLogicAgent target = null;
 		// The random source comes from the first entry's battle, since all entries belong to the
 		// same battle.
 		TBActionPlayer actionPlayer = (TBActionPlayer)enemys[0].GetBattle ().GetActionPlayer ();
 		for (; num > 0; num--) {
-			mTarget = FilterTargetWithRandom(enemys, actionPlayer);
-			mList.Add(mTarget);
-			enemys.Remove(mTarget);
+			target = FilterTargetWithRandom(enemys, actionPlayer);
+			picks.Add(target);
+			enemys.Remove(target);
 		}
-		return mList;
+		return picks;
 	}
 	/**
 	 * 根据前后排选择目标
@@ -745,14 +745,14 @@ public class TBFindTargetStrategy
 			return targets;
 		//敌方是前排
 		bool isFront = rowPrority == FindTargetType.enemyFront || rowPrority == FindTargetType.enemyFrontRow || rowPrority == FindTargetType.teammateFrontRow ? true : false;
-		List<TBLogicAgent> mPrority = new List<TBLogicAgent>();
+		List<TBLogicAgent> rowTargets = new List<TBLogicAgent>();
 		foreach(TBLogicAgent target in targets){
 			
 			if(target.IsFront() == isFront){
-				mPrority.Add(target);
+				rowTargets.Add(target);
 			}
 		}
-		return mPrority;
+		return rowTargets;
 	}
     /// <summary>
     /// Returns the entry with the lowest current HP, or the one with the greatest GetLossHp when
@@ -761,13 +761,13 @@ public class TBFindTargetStrategy
     /// </summary>
     protected TBLogicAgent FilterTargetWithHP(List<TBLogicAgent> list, bool isLossHp = false) {
 		TBLogicAgent target = null;
-		bool isSelf = false;
+		bool isBetter = false;
 		foreach (TBLogicAgent agent in list) {
 			if(target == null){
 				target = agent;
 			}else{
-				isSelf = isLossHp ? (target.GetLossHp() <= agent.GetLossHp()) : target.GetInfo().GetHp() >= agent.GetInfo().GetHp();
-				if(isSelf == true){
+				isBetter = isLossHp ? (target.GetLossHp() <= agent.GetLossHp()) : target.GetInfo().GetHp() >= agent.GetInfo().GetHp();
+				if(isBetter == true){
 					target = agent;
 				}
 			}
@@ -784,14 +784,14 @@ public class TBFindTargetStrategy
             return list;
         }
         
-		List<TBLogicAgent> mList = new List<TBLogicAgent> ();
-		TBLogicAgent mTarget = null;
+		List<TBLogicAgent> picks = new List<TBLogicAgent> ();
+		TBLogicAgent target = null;
 		for(; num > 0; num--){  // 循环获得num个最低血量角色
-			mTarget = FilterTargetWithHP(list, isLossHp);
-			mList.Add(mTarget);
-			list.Remove(mTarget);/// 移除当前最低血量的，再取下一个低的
+			target = FilterTargetWithHP(list, isLossHp);
+			picks.Add(target);
+			list.Remove(target);/// 移除当前最低血量的，再取下一个低的
 		}
-		return mList;
+		return picks;
     }
 
 	/**
@@ -833,10 +833,10 @@ public class TBFindTargetStrategy
 	 * 转换BuffCategory
 	 */
 	public BuffCategory ConvertBuffCategory(FilterType filterType){
-		BuffCategory mCategory = BuffCategory.NONE;
+		BuffCategory category = BuffCategory.NONE;
 		if(filterType > FilterType.none && filterType <= FilterType.fear){
-			mCategory = (BuffCategory)((int)filterType);
+			category = (BuffCategory)((int)filterType);
 		}
-		return mCategory;
+		return category;
 	}
 }
