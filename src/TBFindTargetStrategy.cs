@@ -394,7 +394,7 @@ public class TBFindTargetStrategy
 	*	过滤目标。 列中位置
 	*/
 	protected List<TBLogicAgent> FilterTargetWithPos3(List<TBLogicAgent> allEnemys, FindTargetType findType, int posIndex){
-		List<TBLogicAgent> filterTargets = new List<TBLogicAgent> ();
+		List<TBLogicAgent> filterTargets;
 		int index = posIndex;
 		//后排找第一个
 		if (findType == FindTargetType.enemyBehind) {
@@ -428,10 +428,8 @@ public class TBFindTargetStrategy
 	/**
 	*	过滤目标。 在列对角查找
 	*/
-	protected List<TBLogicAgent> FilterTargetWithPos4(List<TBLogicAgent> allEnemys, bool isFront, int posIndex){
-		List<TBLogicAgent> filterTargets = new List<TBLogicAgent> ();
-		int index = posIndex;
-		filterTargets = FilterTargetWithPos2(allEnemys, isFront, index);
+	protected List<TBLogicAgent> FilterTargetWithPos4(List<TBLogicAgent> allEnemys, bool isFront, int index){
+		List<TBLogicAgent> filterTargets = FilterTargetWithPos2(allEnemys, isFront, index);
 		if (filterTargets != null) {
 			return filterTargets;
 		}
@@ -507,13 +505,10 @@ public class TBFindTargetStrategy
 				return FindGlobalEnemys (allEnemys, num);
 			}
 			List<TBLogicAgent> teamInSamePosition = FilterTargetWithRow(allEnemys, findType);
-			List<TBLogicAgent> mEnemys = new List<TBLogicAgent> ();
 			if(num == 1){
-				int index = agent.GetPosIndex();
 				// A single target follows the caster's position, not the row list, and may be null
 				// when nothing matches.
-				mEnemys = FilterTargetWithPos3(allEnemys, findType, index);
-				return mEnemys;
+				return FilterTargetWithPos3(allEnemys, findType, agent.GetPosIndex());
 			}
 			// Example: num 3, front row holds 2 of 5 living enemies. Both front enemies are kept
 			// and 1 more is drawn at random from the 3 others. Exactly num in the row returns the
@@ -634,7 +629,7 @@ public class TBFindTargetStrategy
 			case FindTargetType.teammate6:
 				index = 5;
 				break;
-		};
+		}
 
 		if (index == -1)
 			return new List<TBLogicAgent>();
@@ -698,7 +693,7 @@ public class TBFindTargetStrategy
 						continue;
 					}
 				}
-				int randNum = BattleParam.GetInt(actionPlayer.GetRandValue() * 1f * 1000);
+				int randNum = BattleParam.GetInt(actionPlayer.GetRandValue() * 1000);
 				if(randNum * 2 > 1000){
 					chosen = target;
 				}
@@ -708,12 +703,10 @@ public class TBFindTargetStrategy
 		return chosen;
 	}
 	protected TBLogicAgent FilterTargetWithRandom(List<TBLogicAgent> enemys, TBActionPlayer actionPlayer){
-		TBLogicAgent target = null;
 		// The index comes from scaling the action player's random value by the list size and
 		// passing it through BattleParam.GetInt.
-		int randNum = BattleParam.GetInt(actionPlayer.GetRandValue() * 1f * enemys.Count);
-		target = enemys[randNum];
-		return target;
+		int randNum = BattleParam.GetInt(actionPlayer.GetRandValue() * enemys.Count);
+		return enemys[randNum];
 	}
 	/// <summary>
 	/// Draws num distinct entries at random, using the battle's action player as the random source.
@@ -728,7 +721,7 @@ public class TBFindTargetStrategy
 		TBLogicAgent target = null;
 		// The random source comes from the first entry's battle, since all entries belong to the
 		// same battle.
-		TBActionPlayer actionPlayer = (TBActionPlayer)enemys[0].GetBattle ().GetActionPlayer ();
+		TBActionPlayer actionPlayer = enemys[0].GetBattle ().GetActionPlayer ();
 		for (; num > 0; num--) {
 			target = FilterTargetWithRandom(enemys, actionPlayer);
 			picks.Add(target);
