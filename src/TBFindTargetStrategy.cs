@@ -380,7 +380,7 @@ public class TBFindTargetStrategy
 	/**
 	*	过滤目标。 列中位置
 	*/
-	protected List<TBLogicAgent> FilterTargetWithPos2(List<TBLogicAgent> targets, bool isFront, int posIndex){
+	protected List<TBLogicAgent> FilterTargetWithRowPos(List<TBLogicAgent> targets, bool isFront, int posIndex){
 		List<TBLogicAgent> filterTargets = new List<TBLogicAgent> ();
 		foreach(TBLogicAgent target in targets){
 			if(target.IsFront() == isFront && target.GetPosIndex() == posIndex){
@@ -393,7 +393,7 @@ public class TBFindTargetStrategy
 	/**
 	*	过滤目标。 列中位置
 	*/
-	protected List<TBLogicAgent> FilterTargetWithPos3(List<TBLogicAgent> allEnemys, FindTargetType findType, int posIndex){
+	protected List<TBLogicAgent> FilterTargetWithRowPriority(List<TBLogicAgent> allEnemys, FindTargetType findType, int posIndex){
 		List<TBLogicAgent> filterTargets;
 		int index = posIndex;
 		//后排找第一个
@@ -401,12 +401,12 @@ public class TBFindTargetStrategy
 			if(posIndex <= 2){
 				index = posIndex + 3;
 			}
-			filterTargets = FilterTargetWithPos4(allEnemys, false, index);
+			filterTargets = FilterTargetInRow(allEnemys, false, index);
 			if(filterTargets == null){
 				if(index > 2){
 					index = index - 3;
 				}
-				filterTargets = FilterTargetWithPos4(allEnemys, true, index);
+				filterTargets = FilterTargetInRow(allEnemys, true, index);
 				return filterTargets;
 			}
 			return filterTargets;
@@ -414,12 +414,12 @@ public class TBFindTargetStrategy
 			if(posIndex > 2){
 				index = posIndex - 3;
 			}
-			filterTargets = FilterTargetWithPos4(allEnemys, true, index);
+			filterTargets = FilterTargetInRow(allEnemys, true, index);
 			if(filterTargets == null){
 				if (index <= 2) {
 					index = index + 3;
 				}
-				filterTargets = FilterTargetWithPos4(allEnemys, false, index);
+				filterTargets = FilterTargetInRow(allEnemys, false, index);
 				return filterTargets;
 			}
 			return filterTargets;
@@ -428,59 +428,59 @@ public class TBFindTargetStrategy
 	/**
 	*	过滤目标。 在列对角查找
 	*/
-	protected List<TBLogicAgent> FilterTargetWithPos4(List<TBLogicAgent> allEnemys, bool isFront, int index){
-		List<TBLogicAgent> filterTargets = FilterTargetWithPos2(allEnemys, isFront, index);
+	protected List<TBLogicAgent> FilterTargetInRow(List<TBLogicAgent> allEnemys, bool isFront, int index){
+		List<TBLogicAgent> filterTargets = FilterTargetWithRowPos(allEnemys, isFront, index);
 		if (filterTargets != null) {
 			return filterTargets;
 		}
 		switch(index) {
 		case 0:
-			filterTargets = FilterTargetWithPos2(allEnemys, isFront, index + 1);
+			filterTargets = FilterTargetWithRowPos(allEnemys, isFront, index + 1);
 			if (filterTargets != null)
 				return filterTargets;
-			filterTargets = FilterTargetWithPos2(allEnemys, isFront, index + 2);
+			filterTargets = FilterTargetWithRowPos(allEnemys, isFront, index + 2);
 			if (filterTargets != null)
 				return filterTargets;
 			break;
 
 		case 1:
-			filterTargets = FilterTargetWithPos2(allEnemys, isFront, index - 1);
+			filterTargets = FilterTargetWithRowPos(allEnemys, isFront, index - 1);
 			if (filterTargets != null)
 				return filterTargets;
-			filterTargets = FilterTargetWithPos2(allEnemys, isFront, index + 1);
+			filterTargets = FilterTargetWithRowPos(allEnemys, isFront, index + 1);
 			if (filterTargets != null)
 				return filterTargets;
 			break;
 
 		case 2:
-			filterTargets = FilterTargetWithPos2(allEnemys, isFront, index - 1);
+			filterTargets = FilterTargetWithRowPos(allEnemys, isFront, index - 1);
 			if (filterTargets != null)
 				return filterTargets;
-			filterTargets = FilterTargetWithPos2(allEnemys, isFront, index - 2);
+			filterTargets = FilterTargetWithRowPos(allEnemys, isFront, index - 2);
 			if (filterTargets != null)
 				return filterTargets;
 			break;
 		case 3:
-			filterTargets = FilterTargetWithPos2(allEnemys, isFront, index + 1);
+			filterTargets = FilterTargetWithRowPos(allEnemys, isFront, index + 1);
 			if (filterTargets != null)
 				return filterTargets;
-			filterTargets = FilterTargetWithPos2(allEnemys, isFront, index + 2);
+			filterTargets = FilterTargetWithRowPos(allEnemys, isFront, index + 2);
 			if (filterTargets != null)
 				return filterTargets;
 			break;
 		case 4:
-			filterTargets = FilterTargetWithPos2(allEnemys, isFront, index - 1);
+			filterTargets = FilterTargetWithRowPos(allEnemys, isFront, index - 1);
 			if (filterTargets != null)
 				return filterTargets;
-			filterTargets = FilterTargetWithPos2(allEnemys, isFront, index + 1);
+			filterTargets = FilterTargetWithRowPos(allEnemys, isFront, index + 1);
 			if (filterTargets != null)
 				return filterTargets;
 			break;
 		case 5:
-			filterTargets = FilterTargetWithPos2(allEnemys, isFront, index - 1);
+			filterTargets = FilterTargetWithRowPos(allEnemys, isFront, index - 1);
 			if (filterTargets != null)
 				return filterTargets;
-			filterTargets = FilterTargetWithPos2(allEnemys, isFront, index - 2);
+			filterTargets = FilterTargetWithRowPos(allEnemys, isFront, index - 2);
 			if (filterTargets != null)
 				return filterTargets;
 			break;
@@ -508,7 +508,7 @@ public class TBFindTargetStrategy
 			if(num == 1){
 				// A single target follows the caster's position, not the row list, and may be null
 				// when nothing matches.
-				return FilterTargetWithPos3(allEnemys, findType, agent.GetPosIndex());
+				return FilterTargetWithRowPriority(allEnemys, findType, agent.GetPosIndex());
 			}
 			// Example: num 3, front row holds 2 of 5 living enemies. Both front enemies are kept
 			// and 1 more is drawn at random from the 3 others. Exactly num in the row returns the
