@@ -482,9 +482,9 @@ public class TBBattleContext
         return curBattleTurn_;
     }
 
-    public void SetBattleCurTurn(int turns_)
+    public void SetBattleCurTurn(int turn)
     {
-        curBattleTurn_ = turns_;
+        curBattleTurn_ = turn;
     }
 
     /// <summary>
@@ -516,9 +516,9 @@ public class TBBattleContext
         return curBattleCount_;
     }
 
-    public void SetIsBattleOn(bool _val)
+    public void SetIsBattleOn(bool isBattleOn)
     {
-        Is_Battle_On = _val;
+        Is_Battle_On = isBattleOn;
     }
 
     public bool GetIsBattleOn()
