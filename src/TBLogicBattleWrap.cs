@@ -3,8 +3,8 @@
  * one each time a next battle is set up. The constructor takes the shared TBBattleContext, reads
  * the recorded actions and builds the first battle from attack team 0 and defend team 0. After
  * each battle the caller reports its end with OnOneBattleEnd, asks HasNextBattle with the result
- * type, then calls InitNextBattle with the same type. A result of 2 carries the attacking team
- * forward, 3 brings in fresh teams for both sides, and any other value carries the defending team
+ * type, then calls InitNextBattle with the same type. A win carries the attacking team forward, a
+ * tie brings in fresh teams for both sides, and any other result carries the defending team
  * forward.
  */
 using UnityEngine;
@@ -120,13 +120,13 @@ public class TBLogicBattleWrap
     public bool HasNextBattle(int resultType)
     {
         bool flag = false;
-        // 3 is handled as a tie and 2 as an attacker win, the same value IsWin checks; anything
-        // else is handled as an attacker loss.
-        if (resultType == 3)
+        // A tied result is handled as a tie and a win as an attacker win, the same value IsWin
+        // checks; anything else is handled as an attacker loss.
+        if (resultType == TBBattleResult.tied)
         {
             flag = HasNextBattleByTied();
         }
-        else if (resultType == 2)
+        else if (resultType == TBBattleResult.win)
         {
             flag = HasNextBattleByAttackWin();
         }
@@ -145,11 +145,11 @@ public class TBLogicBattleWrap
     public bool InitNextBattle(int resultType)
     {
         bool flag = false;
-        if (resultType == 3)
+        if (resultType == TBBattleResult.tied)
         {
             flag = InitNextBattleByTied();
         }
-        else if (resultType == 2)
+        else if (resultType == TBBattleResult.win)
         {
             flag = InitNextBattle(true);
         }
@@ -274,7 +274,7 @@ public class TBLogicBattleWrap
     /// </summary>
     public int IsWin()
     {       
-        return (battle_.GetBattleResult() == 2) ? 1 : 0;
+        return (battle_.GetBattleResult() == TBBattleResult.win) ? 1 : 0;
     }
 
     public int GetDeadNum()

@@ -216,9 +216,9 @@ public partial class TBLogicBuff
 		// turn itself. Example: mounted at turn 5, turn 5 gives 0 cycles and is skipped, while
 		// turn 17 gives 12 % 12 == 0 and 1 cycle, so the buff settles, loses one life and sends an
 		// update.
-		if (((battle_.GetRealTurn() - mountTurn) % 12) == 0)
+		if (((battle_.GetRealTurn() - mountTurn) % TBLogicBattle.REAL_TURNS) == 0)
 		{
-			if (((battle_.GetRealTurn() - mountTurn) / 12) >= 1)
+			if (((battle_.GetRealTurn() - mountTurn) / TBLogicBattle.REAL_TURNS) >= 1)
 			{
 				//执行buff前的结算
 				flag = OnSettleBuffImpl();
@@ -275,7 +275,7 @@ public partial class TBLogicBuff
 		// Eternal buffs never expire. Others expire once life reaches zero and the elapsed 12-turn
 		// cycles reach the life read at creation. Example: life 2 mounted at turn 0 settles at
 		// turns 12 and 24, so at 24 life is 0 and 24 / 12 = 2 >= 2.
-		if (!IsEternity() && ((lifeTurn_ <= 0) && (battle_.GetRealTurn() - mountTurn) / 12 >= realLifeTurn))
+		if (!IsEternity() && ((lifeTurn_ <= 0) && (battle_.GetRealTurn() - mountTurn) / TBLogicBattle.REAL_TURNS >= realLifeTurn))
 		{
 			flag = true;
 		}
