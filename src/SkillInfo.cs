@@ -82,9 +82,9 @@ public class SkillInfo
         magicAttackRate = JsonUtility.GetInt(json, "magicAttackRate", 0);
         // Nothing has assigned castWay_ yet, so the fallback is the enum's default value.
         castWay_ = (SkillCastWay)JsonUtility.GetInt(json, "castWay", (int)castWay_);
-        int needNum = JsonUtility.GetInt(json, "castNum", 0);
+        int castNum = JsonUtility.GetInt(json, "castNum", 0);
         // Example: castNum 3 limits the skill to 3 casts, while 0 or a missing key keeps 20000000.
-        castMaxNum_ = needNum == 0 ? castMaxNum_ : needNum;
+        castMaxNum_ = castNum == 0 ? castMaxNum_ : castNum;
         powerNeed_ = json.Get("powerNeed").GetInt();
         skillType_ = (SkillType)json.Get("skillType").GetInt();
         valueData_ = json.Get("valueData");

@@ -84,14 +84,14 @@ public class SkillLevelConfig
         return SkillManager.GetInstance().GetSkillMapByID(skillId);
     }
 
-    public KnapsackItem GetCostItem(int t)
+    public KnapsackItem GetCostItem(int itemType)
     {
         KnapsackItem costItem = null;
 
-        // Returns the first cost item whose type equals t, or null when none matches.
+        // Returns the first cost item whose type equals itemType, or null when none matches.
         foreach (KnapsackItem item in costInfo)
         {
-            if (item.GetItemType() == t)
+            if (item.GetItemType() == itemType)
             {
                 costItem = item;
                 break;

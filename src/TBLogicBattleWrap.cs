@@ -206,15 +206,15 @@ public class TBLogicBattleWrap
             art = battle_.GetArtifact(isAttack);
         }
 
-        JsonValue defenTeamData = context_.GetTeamData(index, !isAttack);
+        JsonValue newTeamData = context_.GetTeamData(index, !isAttack);
         // With no team data at that index no battle is built, and battle_ keeps the finished one.
-        if (defenTeamData != null)
+        if (newTeamData != null)
         {
 
             TBLogicBattle battle = new TBLogicBattle();
             battle.SetBattleParam(context_.GetBattleParam());
 
-            battle.DoInitLogicBattle(defenTeamData, team, art, !isAttack);
+            battle.DoInitLogicBattle(newTeamData, team, art, !isAttack);
             battle.InitLogs(GetActions());
             battle_ = battle;
 

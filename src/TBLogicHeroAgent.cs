@@ -135,10 +135,10 @@ public class TBLogicHeroAgent : TBLogicAgent
 
 	protected int GetHpPercent()
 	{
-		AgentInfo sourAgent = realAgent_.GetInfo();
+		AgentInfo realInfo = realAgent_.GetInfo();
 
 		// HP share in per mille, so 300 of 1200 gives 250.
-		int curPercent = BattleParam.GetInt(sourAgent.GetHp() * 1f /(sourAgent.GetMaxHp() * 1f) * 1000f);
+		int curPercent = BattleParam.GetInt(realInfo.GetHp() * 1f /(realInfo.GetMaxHp() * 1f) * 1000f);
 
 		return curPercent;
 	} 

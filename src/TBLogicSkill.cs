@@ -97,9 +97,9 @@ public abstract class TBLogicSkill {
 	{
 		// At turn 5 in that example this gives 2, and once the cooldown has passed it is clamped
 		// to 0.
-		int num = curSkillCD_ - battle_.GetTurn();
-		num = (num <= 0) ? 0 : num;
-		return num;
+		int remain = curSkillCD_ - battle_.GetTurn();
+		remain = (remain <= 0) ? 0 : remain;
+		return remain;
 	}
 
 	/// <summary>
