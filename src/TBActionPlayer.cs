@@ -36,7 +36,6 @@ public class TBActionPlayer
 
     public void PutAction(TBSkillAction skillAction)
     {
-        TBSkillAction tbAction = null;
         // The first action stored for a turn wins; a second action for turn 5, for example, is
         // dropped silently.
         if (turnToActionMap_.ContainsKey(skillAction.GetTurn()))
@@ -44,8 +43,7 @@ public class TBActionPlayer
             return;
         }
 
-        tbAction = skillAction;
-        turnToActionMap_[skillAction.GetTurn()] = tbAction;
+        turnToActionMap_[skillAction.GetTurn()] = skillAction;
     }
 
     public TBSkillAction GetAction(int turn)

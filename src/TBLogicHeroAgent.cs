@@ -138,9 +138,7 @@ public class TBLogicHeroAgent : TBLogicAgent
 		AgentInfo realInfo = realAgent_.GetInfo();
 
 		// HP share in per mille, so 300 of 1200 gives 250.
-		int curPercent = BattleParam.GetInt(realInfo.GetHp() * 1f /(realInfo.GetMaxHp() * 1f) * 1000f);
-
-		return curPercent;
+		return BattleParam.GetInt(realInfo.GetHp() * 1f /(realInfo.GetMaxHp() * 1f) * 1000f);
 	} 
 
 	public override int GetRemainHp ()

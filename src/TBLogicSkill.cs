@@ -227,7 +227,7 @@ public abstract class TBLogicSkill {
 		
 		// The random value is scaled by 1000 and compared with the per-mille rate. Example: a rate
 		// of 300 and a roll of 0.25 give 250, so the buff is mounted.
-		int num = BattleParam.GetInt(battle_.GetActionPlayer().GetRandValue() * 1.0d * 1000d);
+		int num = BattleParam.GetInt(battle_.GetActionPlayer().GetRandValue() * 1000d);
 		
 		if (num < rate)
 		{
