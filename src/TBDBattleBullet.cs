@@ -33,7 +33,7 @@ public class TBDBattleBullet : MonoBehaviour
 
 	public static TBDBattleBullet Create(GameObject shotPointObj, Vector3 offset, float shotTime, TBDViewAgent target, GameObject preBullet)
     {
-        GameObject newBullet = GameObject.Instantiate(preBullet) as GameObject;
+        GameObject newBullet = GameObject.Instantiate(preBullet);
         TBDBattleBullet battleBullet = newBullet.GetComponent<TBDBattleBullet>();
         newBullet.AddComponent<EffectDelayActive>();
         battleBullet.Init(shotPointObj, offset, shotTime, target);
@@ -42,7 +42,7 @@ public class TBDBattleBullet : MonoBehaviour
 
     public static TBDBattleBullet Create(GameObject shotPointObj, Vector3 offset, float shotTime, Vector3 targetPoint, GameObject preBullet)
     {
-        GameObject newBullet = GameObject.Instantiate(preBullet) as GameObject;
+        GameObject newBullet = GameObject.Instantiate(preBullet);
         TBDBattleBullet battleBullet = newBullet.GetComponent<TBDBattleBullet>();
         newBullet.AddComponent<EffectDelayActive>();
         battleBullet.Init(shotPointObj, offset, shotTime, targetPoint);
@@ -150,7 +150,7 @@ public class TBDBattleBullet : MonoBehaviour
             yield return new WaitForSeconds(this.delayTime);
         }
 
-        GameObject explosion = GameObject.Instantiate(preExplosion) as GameObject;
+        GameObject explosion = GameObject.Instantiate(preExplosion);
         // The explosion appears at endPos, not at the bullet's current position, even after an
         // early hit.
         explosion.transform.position = endPos;

@@ -43,8 +43,7 @@ public class TBDPreviewPlayer : TBDBasePlayer
     {
         // Time.timeScale is global, so it also shortens the WaitForSeconds in OnBeforeTargetState.
         Time.timeScale = 1.7f;
-        SkillPreviewEvent curSkill = SkillPreviewManager.GetInstance().GetCurPSkillEvent();
-        StartBattle(curSkill);
+        StartBattle(SkillPreviewManager.GetInstance().GetCurPSkillEvent());
     }
 
     protected void StartBattle(SkillPreviewEvent pEvent)
@@ -330,8 +329,7 @@ public class TBDPreviewPlayer : TBDBasePlayer
 
     protected JsonValue ParseState(String data)
     {
-        JsonValue jsonStates = JsonUtility.ToObjectFromJS(data);
-        return jsonStates;
+        return JsonUtility.ToObjectFromJS(data);
     }
 
     /// <summary>

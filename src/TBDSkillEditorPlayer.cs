@@ -18,7 +18,6 @@ public class TBDSkillEditorPlayer: TBDBasePlayer
     public void DoReceive(TBSkillEvent tbEvent) {
         // Extra events go straight to the target's view agent instead of the coroutine replay.
         if (tbEvent.IsExtraEvent()) {
-            string extraKey = tbEvent.GetExtraKey();
             TBDViewAgent viewAgent = model_.GetViewAgent(tbEvent.GetTarget()); 
             viewAgent.DoExtraPlay(tbEvent);   
         }else{

@@ -294,7 +294,7 @@ public class TBDSkillPlayer : MonoBehaviour, ISkillPlayer {
     /// </summary>
     /// <returns>The target agents.</returns>
     public List<TBDViewAgent> GetTargetAgents() {
-        System.Collections.Generic.List<TBDViewAgent> target = new List<TBDViewAgent>();
+        List<TBDViewAgent> target = new List<TBDViewAgent>();
         // Area events list every target data entry, and other events only the main target. Agents
         // that are not found are left out, so the list can be empty.
         if (skillEvent_.IsAoe()) {
@@ -318,10 +318,9 @@ public class TBDSkillPlayer : MonoBehaviour, ISkillPlayer {
     /// </summary>
     /// <returns><c>true</c> if this instance is main skill by name; otherwise, <c>false</c>.</returns>
     public bool IsMainSkillByName() {
-        string name = gameObject.name;
         // Unity appends (Clone) to instantiated objects, so this matches clones of prefabs whose
         // name ends in 9.
-        return name.EndsWith("9(Clone)");
+        return gameObject.name.EndsWith("9(Clone)");
     }
 
     /// <summary>
@@ -354,8 +353,7 @@ public class TBDSkillPlayer : MonoBehaviour, ISkillPlayer {
     public void SetLayer(string layerName) {
         // The change is broadcast as battle_change_layer, and later-spawned effects read the new
         // value through GetLayer.
-        int layer = LayerMask.NameToLayer(layerName);
-        effectLayer_ = layer;
+        effectLayer_ = LayerMask.NameToLayer(layerName);
         EventNotificationCenter.GetInstance().Broadcast<int>("battle_change_layer", effectLayer_);
     }
 

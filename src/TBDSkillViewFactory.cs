@@ -69,7 +69,7 @@ public class TBDSkillViewFactory
 	/// </summary>
 	public IEnumerator PreLoadBuffLoopContainer(){
 		isInitFinish = false;
-		GameObject buffloopGo = AssetBundleLoad.Instance.LoadObject<GameObject>(BUFF_LOOP_CONTAINER, ".prefab");
+		AssetBundleLoad.Instance.LoadObject<GameObject>(BUFF_LOOP_CONTAINER, ".prefab");
 		AssetBundleLoad.Instance.SetObjPriority (BJABPriority.scene , BUFF_LOOP_CONTAINER);
 		isInitFinish = true;
 		yield return 1;
@@ -90,32 +90,23 @@ public class TBDSkillViewFactory
 		//suitskill ?
 		if ((skillId > 8800000 && skillId < 70000000) || (skillId > 880000000))
 		{
-			string skillStr = skillId.ToString();
-			string castStr = skillStr.Substring(0, 6);
-			return int.Parse(castStr);
+			return int.Parse(skillId.ToString().Substring(0, 6));
 		}
 		if(skillId < 10000)//Artifact
 		{
 			return int.Parse(skillId.ToString().Substring(0, 1));
 		}
-		string skillStrTen = skillId.ToString();
-		string castStrTen = skillStrTen.Substring(0, 5);
-
-		return int.Parse(castStrTen);
+		return int.Parse(skillId.ToString().Substring(0, 5));
 	}
 
 	private string GetSkillPlayerStr(int skillId)
 	{
-		int castPlayerId = GetCastPlayerId(skillId);
-
-		string skillPlayerStr = "TBDSkillSet" + castPlayerId;
-		return skillPlayerStr;
+		return "TBDSkillSet" + GetCastPlayerId(skillId);
 	}
 
 	private string GetSuitSkillStr(int skillId)
 	{
-        string suitSkillPlayerStr = "TBDSuitSet" + skillId;
-		return suitSkillPlayerStr;
+		return "TBDSuitSet" + skillId;
 	}
 
 	//---------PreLoad Skill ResObject
@@ -309,15 +300,13 @@ public class TBDSkillViewFactory
 			}
 			go = goContainer.GetPrefab(name);
 			if(go != null){
-				GameObject obj = NGUITools.AddChild(parent, go);
-				return obj;
+				return NGUITools.AddChild(parent, go);
 			}
 			return null;
 		} else {
 			GameObject skillPrefab = InitSkillObj (name);
 			if (skillPrefab != null) {
-				GameObject obj = NGUITools.AddChild (parent, skillPrefab);
-				return obj;
+				return NGUITools.AddChild (parent, skillPrefab);
 			}
 			return null;
 		}
@@ -340,7 +329,6 @@ public class TBDSkillViewFactory
 
 	protected GameObject InitSkillObj(string skillName)
     {
-		GameObject go = AssetBundleLoad.Instance.LoadObject<GameObject>(skillName, ".prefab");
-        return go;
+		return AssetBundleLoad.Instance.LoadObject<GameObject>(skillName, ".prefab");
     }
 }
