@@ -84,13 +84,13 @@ public class BattlePreLoad : MonoBehaviour
 		SetCameraController (cameraNode);
 	}
 	
-	private void SetCameraController (GameObject CameraNode)
+	private void SetCameraController (GameObject cameraNode)
 	{
-		GameObject Camera = transform.parent.GetChild (1).GetChild (0).gameObject;
-		Camera.AddComponent<GUILayer> ();
-		Camera.AddComponent<FlareLayer> ();
-		Camera.AddComponent<BattleCameraController> ();
-		Camera.GetComponent<BattleCameraController> ().InitConfig (CameraNode);	
+		GameObject camera = transform.parent.GetChild (1).GetChild (0).gameObject;
+		camera.AddComponent<GUILayer> ();
+		camera.AddComponent<FlareLayer> ();
+		camera.AddComponent<BattleCameraController> ();
+		camera.GetComponent<BattleCameraController> ().InitConfig (cameraNode);	
 	}
 
 	private void BuildNewBattle ()
@@ -141,9 +141,9 @@ public class BattlePreLoad : MonoBehaviour
 	
 	protected void ResetShaderImpl (GameObject go)
 	{
-		Renderer[] cr = go.GetComponentsInChildren<Renderer> ();
-		foreach (Renderer Material in cr) {
-			foreach (Material m in Material.materials) {
+		Renderer[] renderers = go.GetComponentsInChildren<Renderer> ();
+		foreach (Renderer renderer in renderers) {
+			foreach (Material m in renderer.materials) {
 				string shaderName = m.shader.name;
 				// Each material gets the shader looked up again by its own shader name.
 				m.shader = Shader.Find (shaderName);
