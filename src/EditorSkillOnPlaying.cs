@@ -28,7 +28,7 @@ public class EditorSkillOnPlaying : MonoBehaviour
 		mSkillStartNameGo = new GameObject("TBDSkill");
 	}
 
-	public void AddSkillObj(int[] gos, int roldid)
+	public void AddSkillObj(int[] skillIds, int roldid)
 	{
 		// Destroy is deferred to the end of the frame, so indexing children by i stays valid while
 		// this loop runs.
@@ -38,9 +38,9 @@ public class EditorSkillOnPlaying : MonoBehaviour
 		}
 		skillObjs.Clear();
 		dic.Clear();
-		for (int i = 0; i < gos.Length; i++)
+		for (int i = 0; i < skillIds.Length; i++)
 		{
-			string prefabSkillPath = SKILL_PREFAB_PATH + "TBDSkill" + gos[i] + ".prefab";
+			string prefabSkillPath = SKILL_PREFAB_PATH + "TBDSkill" + skillIds[i] + ".prefab";
 			GameObject obj = AssetBundleLoad.Instance.LoadObject<GameObject>(prefabSkillPath.Replace(".prefab", string.Empty), ".prefab");
 			if (obj == null) { continue; }
 			GameObject go = NGUITools.AddChild(this.gameObject, obj);
@@ -49,9 +49,9 @@ public class EditorSkillOnPlaying : MonoBehaviour
 			dic.Add(go.name, go);
 		}
 		
-		for (int i = 0; i < gos.Length; i++)
+		for (int i = 0; i < skillIds.Length; i++)
 		{
-			string prefabSkillPath = SKILL_PREFAB_PATH + "TBDSkill" + gos[i] + "_camera.prefab";
+			string prefabSkillPath = SKILL_PREFAB_PATH + "TBDSkill" + skillIds[i] + "_camera.prefab";
 			GameObject obj = AssetBundleLoad.Instance.LoadObject<GameObject>(prefabSkillPath.Replace(".prefab", string.Empty), ".prefab");
 			if (obj == null) { continue; }
 			GameObject go = NGUITools.AddChild(this.gameObject, obj);

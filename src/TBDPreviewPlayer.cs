@@ -245,10 +245,10 @@ public class TBDPreviewPlayer : TBDBasePlayer
                 // ResetId depends on the arrays built above, so it must run after them; the target is
                 // looked up once it has been redirected.
                 ResetId(skillEvent);
-                int targetIndex = skillEvent.GetTarget();
-                if (allAgents.ContainsKey(targetIndex))
+                int targetId = skillEvent.GetTarget();
+                if (allAgents.ContainsKey(targetId))
                 {
-                    targets.Add(allAgents[targetIndex]);
+                    targets.Add(allAgents[targetId]);
                 }
                 int hpOffset = skillEvent.GetHpOffset();
                 // A non-zero offset keeps only its sign and becomes a fixed value. A positive
@@ -265,10 +265,10 @@ public class TBDPreviewPlayer : TBDBasePlayer
                 foreach (TBSkillEvent tEvent in targetEvents)
                 {
                     ResetId(tEvent);
-                    int targetIndex = tEvent.GetTarget();
-                    if (allAgents.ContainsKey(targetIndex))
+                    int targetId = tEvent.GetTarget();
+                    if (allAgents.ContainsKey(targetId))
                     {
-                        targets.Add(allAgents[targetIndex]);
+                        targets.Add(allAgents[targetId]);
                     }
                     int hpOffset = tEvent.GetHpOffset();
                     if (hpOffset != 0)

@@ -8,9 +8,9 @@ public class TBDSkillEditorPlayer: TBDBasePlayer
 {
     public TBDSkillEditorPlayer(TBDPlayerModel model): base(model)
     {
-        JsonValue val = model_.GetBattleJson();
+        JsonValue battleJson = model_.GetBattleJson();
         EventNotificationCenter.GetInstance().AddListener<TBSkillEvent>("event_skilleditor_cast_skill", OnCastSkill);
-        StartBattle(val);
+        StartBattle(battleJson);
     }
     private void StartBattle(JsonValue json) {
         TBBattleContext.GetInstance().Create(json);    
