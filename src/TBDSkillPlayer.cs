@@ -294,23 +294,23 @@ public class TBDSkillPlayer : MonoBehaviour, ISkillPlayer {
     /// </summary>
     /// <returns>The target agents.</returns>
     public List<TBDViewAgent> GetTargetAgents() {
-        List<TBDViewAgent> target = new List<TBDViewAgent>();
+        List<TBDViewAgent> targets = new List<TBDViewAgent>();
         // Area events list every target data entry, and other events only the main target. Agents
         // that are not found are left out, so the list can be empty.
         if (skillEvent_.IsAoe()) {
             foreach (TBSkillEvent targetEvent in skillEvent_.GetTargetDatas()) {
                 TBDViewAgent targetAgent = GetViewAgent(targetEvent.GetTarget());
                 if (targetAgent != null) {
-                    target.Add(targetAgent);
+                    targets.Add(targetAgent);
                 }
             }
         } else {
             TBDViewAgent targetAgent = GetViewAgent(skillEvent_.GetTarget());
             if (targetAgent != null) {
-                target.Add(targetAgent);
+                targets.Add(targetAgent);
             }
         }
-        return target;
+        return targets;
     }
 
     /// <summary>

@@ -219,7 +219,7 @@ public class TBDSkillViewFactory
 		return skillId % 10 + 1500;
 	}
 
-	private string GetSuitSkillId(int skillId)
+	private string GetSuitSkillPath(int skillId)
 	{
 		return SUIT_SKILL_PREFIX + skillId;
 	}
@@ -240,24 +240,24 @@ public class TBDSkillViewFactory
         GameObject skillPrefab = null;
         if(EditorSkillOnPlaying.instance != null)
         {
-			skillPrefab = EditorSkillOnPlaying.instance.GetSkillObj(GetSuitSkillId(skillId) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
+			skillPrefab = EditorSkillOnPlaying.instance.GetSkillObj(GetSuitSkillPath(skillId) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
 			if (skillPrefab != null) {
 				skillPlayerPrefab = null;
 			}
         }
-		BJDebug.Log ("suit skill id " + GetSuitSkillId(skillId) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
+		BJDebug.Log ("suit skill id " + GetSuitSkillPath(skillId) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
         // Within the set, the id-specific TBDSuitSkill700013 is tried before the shared
         // TBDSuitSkill1503.
         if (skillPlayerPrefab != null)
         {
             GoContainer skillContainer = skillPlayerPrefab.GetComponent<GoContainer>();
             //it is a suit skill
-			skillPrefab = skillContainer.GetPrefab(GetSuitSkillId(skillId) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
+			skillPrefab = skillContainer.GetPrefab(GetSuitSkillPath(skillId) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
 			if (skillPrefab == null) {
-				skillPrefab = skillContainer.GetPrefab (GetSuitSkillId (GetMapSuitSkillId (skillId)) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
+				skillPrefab = skillContainer.GetPrefab (GetSuitSkillPath (GetMapSuitSkillId (skillId)) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
 			}
         }
-		BJDebug.Log ("id is " + GetSuitSkillId(skillId) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
+		BJDebug.Log ("id is " + GetSuitSkillPath(skillId) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
         // Unlike CreateSkillPlayer, this path has no standalone lookup and no TBDSkillRef
         // redirect. A missing camera variant retries without the postfix; otherwise the suit
         // default is used.
@@ -292,8 +292,8 @@ public class TBDSkillViewFactory
 		// missing, so callers must check.
 		if (PlatformMetaData.Instance.isUseAssetBundle) {
 			GameObject go = null;
-			GameObject goGameObject = AssetBundleLoad.Instance.LoadObject<GameObject>(BUFF_LOOP_CONTAINER, ".prefab");
-			GoContainer goContainer = goGameObject.GetComponent<GoContainer>();
+			GameObject containerGo = AssetBundleLoad.Instance.LoadObject<GameObject>(BUFF_LOOP_CONTAINER, ".prefab");
+			GoContainer goContainer = containerGo.GetComponent<GoContainer>();
 			if(goContainer == null){
 				BJDebug.LogError("buff loop obj container could not be found " );
 				return null;
