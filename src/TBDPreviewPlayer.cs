@@ -43,8 +43,7 @@ public class TBDPreviewPlayer : TBDBasePlayer
     {
         // Time.timeScale is global, so it also shortens the WaitForSeconds in OnBeforeTargetState.
         Time.timeScale = 1.7f;
-        SkillPreviewEvent curSkill = SkillPreviewManager.GetInstance().GetCurPSkillEvent();
-        StartBattle(curSkill);
+        StartBattle(SkillPreviewManager.GetInstance().GetCurPSkillEvent());
     }
 
     protected void StartBattle(SkillPreviewEvent pEvent)
@@ -246,10 +245,10 @@ public class TBDPreviewPlayer : TBDBasePlayer
                 // ResetId depends on the arrays built above, so it must run after them; the target is
                 // looked up once it has been redirected.
                 ResetId(skillEvent);
-                int targetIndex = skillEvent.GetTarget();
-                if (allAgents.ContainsKey(targetIndex))
+                int targetId = skillEvent.GetTarget();
+                if (allAgents.ContainsKey(targetId))
                 {
-                    targets.Add(allAgents[targetIndex]);
+                    targets.Add(allAgents[targetId]);
                 }
                 int hpOffset = skillEvent.GetHpOffset();
                 // A non-zero offset keeps only its sign and becomes a fixed value. A positive
@@ -266,10 +265,10 @@ public class TBDPreviewPlayer : TBDBasePlayer
                 foreach (TBSkillEvent tEvent in targetEvents)
                 {
                     ResetId(tEvent);
-                    int targetIndex = tEvent.GetTarget();
-                    if (allAgents.ContainsKey(targetIndex))
+                    int targetId = tEvent.GetTarget();
+                    if (allAgents.ContainsKey(targetId))
                     {
-                        targets.Add(allAgents[targetIndex]);
+                        targets.Add(allAgents[targetId]);
                     }
                     int hpOffset = tEvent.GetHpOffset();
                     if (hpOffset != 0)
@@ -330,8 +329,7 @@ public class TBDPreviewPlayer : TBDBasePlayer
 
     protected JsonValue ParseState(String data)
     {
-        JsonValue jsonStates = JsonUtility.ToObjectFromJS(data);
-        return jsonStates;
+        return JsonUtility.ToObjectFromJS(data);
     }
 
     /// <summary>

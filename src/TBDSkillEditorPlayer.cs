@@ -8,9 +8,9 @@ public class TBDSkillEditorPlayer: TBDBasePlayer
 {
     public TBDSkillEditorPlayer(TBDPlayerModel model): base(model)
     {
-        JsonValue val = model_.GetBattleJson();
+        JsonValue battleJson = model_.GetBattleJson();
         EventNotificationCenter.GetInstance().AddListener<TBSkillEvent>("event_skilleditor_cast_skill", OnCastSkill);
-        StartBattle(val);
+        StartBattle(battleJson);
     }
     private void StartBattle(JsonValue json) {
         TBBattleContext.GetInstance().Create(json);    
@@ -18,7 +18,6 @@ public class TBDSkillEditorPlayer: TBDBasePlayer
     public void DoReceive(TBSkillEvent tbEvent) {
         // Extra events go straight to the target's view agent instead of the coroutine replay.
         if (tbEvent.IsExtraEvent()) {
-            string extraKey = tbEvent.GetExtraKey();
             TBDViewAgent viewAgent = model_.GetViewAgent(tbEvent.GetTarget()); 
             viewAgent.DoExtraPlay(tbEvent);   
         }else{

@@ -69,7 +69,7 @@ public class TBDSkillViewFactory
 	/// </summary>
 	public IEnumerator PreLoadBuffLoopContainer(){
 		isInitFinish = false;
-		GameObject buffloopGo = AssetBundleLoad.Instance.LoadObject<GameObject>(BUFF_LOOP_CONTAINER, ".prefab");
+		AssetBundleLoad.Instance.LoadObject<GameObject>(BUFF_LOOP_CONTAINER, ".prefab");
 		AssetBundleLoad.Instance.SetObjPriority (BJABPriority.scene , BUFF_LOOP_CONTAINER);
 		isInitFinish = true;
 		yield return 1;
@@ -90,32 +90,23 @@ public class TBDSkillViewFactory
 		//suitskill ?
 		if ((skillId > 8800000 && skillId < 70000000) || (skillId > 880000000))
 		{
-			string skillStr = skillId.ToString();
-			string castStr = skillStr.Substring(0, 6);
-			return int.Parse(castStr);
+			return int.Parse(skillId.ToString().Substring(0, 6));
 		}
 		if(skillId < 10000)//Artifact
 		{
 			return int.Parse(skillId.ToString().Substring(0, 1));
 		}
-		string skillStrTen = skillId.ToString();
-		string castStrTen = skillStrTen.Substring(0, 5);
-
-		return int.Parse(castStrTen);
+		return int.Parse(skillId.ToString().Substring(0, 5));
 	}
 
 	private string GetSkillPlayerStr(int skillId)
 	{
-		int castPlayerId = GetCastPlayerId(skillId);
-
-		string skillPlayerStr = "TBDSkillSet" + castPlayerId;
-		return skillPlayerStr;
+		return "TBDSkillSet" + GetCastPlayerId(skillId);
 	}
 
 	private string GetSuitSkillStr(int skillId)
 	{
-        string suitSkillPlayerStr = "TBDSuitSet" + skillId;
-		return suitSkillPlayerStr;
+		return "TBDSuitSet" + skillId;
 	}
 
 	//---------PreLoad Skill ResObject
@@ -228,7 +219,7 @@ public class TBDSkillViewFactory
 		return skillId % 10 + 1500;
 	}
 
-	private string GetSuitSkillId(int skillId)
+	private string GetSuitSkillPath(int skillId)
 	{
 		return SUIT_SKILL_PREFIX + skillId;
 	}
@@ -249,24 +240,24 @@ public class TBDSkillViewFactory
         GameObject skillPrefab = null;
         if(EditorSkillOnPlaying.instance != null)
         {
-			skillPrefab = EditorSkillOnPlaying.instance.GetSkillObj(GetSuitSkillId(skillId) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
+			skillPrefab = EditorSkillOnPlaying.instance.GetSkillObj(GetSuitSkillPath(skillId) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
 			if (skillPrefab != null) {
 				skillPlayerPrefab = null;
 			}
         }
-		BJDebug.Log ("suit skill id " + GetSuitSkillId(skillId) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
+		BJDebug.Log ("suit skill id " + GetSuitSkillPath(skillId) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
         // Within the set, the id-specific TBDSuitSkill700013 is tried before the shared
         // TBDSuitSkill1503.
         if (skillPlayerPrefab != null)
         {
             GoContainer skillContainer = skillPlayerPrefab.GetComponent<GoContainer>();
             //it is a suit skill
-			skillPrefab = skillContainer.GetPrefab(GetSuitSkillId(skillId) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
+			skillPrefab = skillContainer.GetPrefab(GetSuitSkillPath(skillId) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
 			if (skillPrefab == null) {
-				skillPrefab = skillContainer.GetPrefab (GetSuitSkillId (GetMapSuitSkillId (skillId)) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
+				skillPrefab = skillContainer.GetPrefab (GetSuitSkillPath (GetMapSuitSkillId (skillId)) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
 			}
         }
-		BJDebug.Log ("id is " + GetSuitSkillId(skillId) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
+		BJDebug.Log ("id is " + GetSuitSkillPath(skillId) + (isCameraSkill ? CAMERA_POSTFIX : string.Empty));
         // Unlike CreateSkillPlayer, this path has no standalone lookup and no TBDSkillRef
         // redirect. A missing camera variant retries without the postfix; otherwise the suit
         // default is used.
@@ -301,23 +292,21 @@ public class TBDSkillViewFactory
 		// missing, so callers must check.
 		if (PlatformMetaData.Instance.isUseAssetBundle) {
 			GameObject go = null;
-			GameObject goGameObject = AssetBundleLoad.Instance.LoadObject<GameObject>(BUFF_LOOP_CONTAINER, ".prefab");
-			GoContainer goContainer = goGameObject.GetComponent<GoContainer>();
+			GameObject containerGo = AssetBundleLoad.Instance.LoadObject<GameObject>(BUFF_LOOP_CONTAINER, ".prefab");
+			GoContainer goContainer = containerGo.GetComponent<GoContainer>();
 			if(goContainer == null){
 				BJDebug.LogError("buff loop obj container could not be found " );
 				return null;
 			}
 			go = goContainer.GetPrefab(name);
 			if(go != null){
-				GameObject obj = NGUITools.AddChild(parent, go);
-				return obj;
+				return NGUITools.AddChild(parent, go);
 			}
 			return null;
 		} else {
 			GameObject skillPrefab = InitSkillObj (name);
 			if (skillPrefab != null) {
-				GameObject obj = NGUITools.AddChild (parent, skillPrefab);
-				return obj;
+				return NGUITools.AddChild (parent, skillPrefab);
 			}
 			return null;
 		}
@@ -340,7 +329,6 @@ public class TBDSkillViewFactory
 
 	protected GameObject InitSkillObj(string skillName)
     {
-		GameObject go = AssetBundleLoad.Instance.LoadObject<GameObject>(skillName, ".prefab");
-        return go;
+		return AssetBundleLoad.Instance.LoadObject<GameObject>(skillName, ".prefab");
     }
 }
