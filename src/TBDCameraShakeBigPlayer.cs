@@ -21,8 +21,8 @@ public class TBDCameraShakeBigPlayer : TBDSkillItemPlayer {
         if (cameraChangeObj == null)
         {
             // Example: a TBDskill object named Fire loads MainCameraFire.
-            string name = "MainCamera" + TBDskill.name;
-            cameraChangeObj = AssetBundleLoad.Instance.CreateGameObject(name);
+            string prefabName = "MainCamera" + TBDskill.name;
+            cameraChangeObj = AssetBundleLoad.Instance.CreateGameObject(prefabName);
         }
         NGUITools.AddChild(cameraObj.transform.parent.gameObject, cameraChangeObj);
         yield return 0;

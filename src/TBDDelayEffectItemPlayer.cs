@@ -11,12 +11,12 @@ public class TBDDelayEffectItemPlayer : TBDEffectItemPlayer {
 
     public override IEnumerator ExecuteImpl(TBDSkillPlayer skillPlayer) {
         float curDelayTime = 0;
-        float tmp = 0;
+        float frameStart = 0;
         bool setPrevent = true;
-        bool flag;
+        bool isTriggerRevive;
         while (true) {
-            flag = skillPlayer.GetCastAgent().GetModel().IsTriggerRevive(true);
-            if (flag) {
+            isTriggerRevive = skillPlayer.GetCastAgent().GetModel().IsTriggerRevive(true);
+            if (isTriggerRevive) {
                 break;
             }
             // Once more than three real seconds have passed, ReviveShow is called a single time,
@@ -28,11 +28,11 @@ public class TBDDelayEffectItemPlayer : TBDEffectItemPlayer {
             }
             // Measured with realtimeSinceStartup, so the time scale does not stretch or shrink the
             // wait.
-            tmp = Time.realtimeSinceStartup;
+            frameStart = Time.realtimeSinceStartup;
             yield return new WaitForFixedUpdate();
-            curDelayTime += (Time.realtimeSinceStartup - tmp);
+            curDelayTime += (Time.realtimeSinceStartup - frameStart);
         }
-        Debug.Log(" curDelayTime " + curDelayTime + "is flag " + flag);
+        Debug.Log(" curDelayTime " + curDelayTime + "is flag " + isTriggerRevive);
         yield return base.ExecuteImpl(skillPlayer);
     }
 }

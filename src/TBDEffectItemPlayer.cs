@@ -33,11 +33,11 @@ public class TBDEffectItemPlayer : TBDSkillItemPlayer {
         // example, forward (0,0,1) with 2 gives the anchor minus (0,0,2).
         if (isInside && agents.Count > 0) {
             GameObject teamAnchor = TBViewBattleData.GetInstance().GetTeamAnchorForEffect(agents[0].IsAttack());
-            var toTarget = teamAnchor.transform.position - agents[0].GetForward(true)* disWhenCenter;
+            var effectPos = teamAnchor.transform.position - agents[0].GetForward(true)* disWhenCenter;
             GameObject effectObj = NGUITools.AddChild(teamAnchor, preEffect);
             effectObj.SetActive(true);
             effectObj.AddComponent<EffectDelayActive>();
-            effectObj.transform.position = toTarget;
+            effectObj.transform.position = effectPos;
             SetLayer(effectObj);
             MountAnimProp(effectObj, skillPlayer);
         } else {

@@ -30,18 +30,18 @@ public class TBDPropertyItemPlayer : TBDSkillItemPlayer {
 
         foreach(TBDViewAgent agent in agents)
         {
-            Transform transform = agent.GetPlayerObj().transform;
+            Transform playerTransform = agent.GetPlayerObj().transform;
             // Scale is written only on change. Because mLastScale starts at 1, a scale left at 1
             // is never written.
             if (mLastScale != scale) {
-                transform.localScale = new Vector3(scale, scale, scale);
+                playerTransform.localScale = new Vector3(scale, scale, scale);
             }
 
             // The last color starts as the default Color, so the first update with any other color
             // repaints every child renderer. Using render.material gives each renderer its own
             // material instance.
             if (playerColor != mLastColor) {
-                Renderer[] renders = transform.gameObject.GetComponentsInChildren<Renderer>();
+                Renderer[] renders = playerTransform.gameObject.GetComponentsInChildren<Renderer>();
                 foreach(Renderer render in renders) {
                     render.material.SetColor("_Color", playerColor);
                 }

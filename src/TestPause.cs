@@ -6,7 +6,7 @@ using UnityEngine;
 public class TestPause : MonoBehaviour {
     public void Start()
     {
-        string f = "( 1 + ( ( 55 - 5.0 ) / ( 4 + 1 ) ) )";
-		Debug.Log(Formula.Compute(f));
+        string formula = "( 1 + ( ( 55 - 5.0 ) / ( 4 + 1 ) ) )";
+		Debug.Log(Formula.Compute(formula));
     }
 }
