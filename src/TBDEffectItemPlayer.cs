@@ -6,6 +6,7 @@
  * then waits finishTime.
  */
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -21,7 +22,7 @@ public class TBDEffectItemPlayer : TBDSkillItemPlayer {
     public override IEnumerator ExecuteImpl(TBDSkillPlayer skillPlayer) {
         // Stored before anything else because SetLayer reads the layer from skillPlayer_.
         skillPlayer_ = skillPlayer;
-        var agents = new System.Collections.Generic.List<TBDViewAgent>();
+        var agents = new List<TBDViewAgent>();
         agents.Add(skillPlayer.GetCastAgent());
         // Target agents come from GetTargetAgents, which leaves out targets whose view agent is
         // not found.
