@@ -35,8 +35,6 @@ public class TBDRunBackItemPlayer : TBDSkillItemPlayer {
         }
 
         cast.GetAnimAgent().Triggle(runAnimTrigger.ToString());
-        float dist = Vector3.Distance(curPoint, castObj.transform.position);
-        float time = dist / speed;
 
         // The tween is not awaited directly; waiting finishTime matches its duration before the
         // stand trigger.

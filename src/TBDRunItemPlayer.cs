@@ -34,8 +34,6 @@ public class TBDRunItemPlayer : TBDSkillItemPlayer {
         // With isTurn false, the old forward is used for the offset. For example, dis1 1 with
         // forward (1,0,0) stops at the target minus (1,0,0).
         Vector3 targetPos = targetPoint - cast.GetForward(true) * dis1;
-        float dist = Vector3.Distance(targetPos, castObj.transform.position);
-        float time = dist / speed;
         HOTween.To(castObj.transform, finishTime, new TweenParms().Prop("position", targetPos)).Play();
         yield return new WaitForSeconds(finishTime);
     }

@@ -20,8 +20,6 @@ public class TBDRunToCenterItemPlayer : TBDSkillItemPlayer {
 
         GameObject castObj = cast.moveObj;
         Vector3 targetPoint = skillPlayer.GetCastPoint(true);
-        float dist = Vector3.Distance(targetPoint, castObj.transform.position);
-        
         HOTween.To(castObj.transform, finishTime, new TweenParms().Prop("position", targetPoint)).Play();
         yield return new WaitForSeconds(finishTime);
     }
