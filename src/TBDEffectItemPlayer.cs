@@ -6,6 +6,7 @@
  * then waits finishTime.
  */
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -21,7 +22,7 @@ public class TBDEffectItemPlayer : TBDSkillItemPlayer {
     public override IEnumerator ExecuteImpl(TBDSkillPlayer skillPlayer) {
         // Stored before anything else because SetLayer reads the layer from skillPlayer_.
         skillPlayer_ = skillPlayer;
-        var agents = new System.Collections.Generic.List<TBDViewAgent>();
+        var agents = new List<TBDViewAgent>();
         agents.Add(skillPlayer.GetCastAgent());
         // Target agents come from GetTargetAgents, which leaves out targets whose view agent is
         // not found.
@@ -33,11 +34,11 @@ public class TBDEffectItemPlayer : TBDSkillItemPlayer {
         // example, forward (0,0,1) with 2 gives the anchor minus (0,0,2).
         if (isInside && agents.Count > 0) {
             GameObject teamAnchor = TBViewBattleData.GetInstance().GetTeamAnchorForEffect(agents[0].IsAttack());
-            var toTarget = teamAnchor.transform.position - agents[0].GetForward(true)* disWhenCenter;
+            var effectPos = teamAnchor.transform.position - agents[0].GetForward(true)* disWhenCenter;
             GameObject effectObj = NGUITools.AddChild(teamAnchor, preEffect);
             effectObj.SetActive(true);
             effectObj.AddComponent<EffectDelayActive>();
-            effectObj.transform.position = toTarget;
+            effectObj.transform.position = effectPos;
             SetLayer(effectObj);
             MountAnimProp(effectObj, skillPlayer);
         } else {
