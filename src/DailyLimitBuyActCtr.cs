@@ -81,8 +81,7 @@ public class DailyLimitBuyActCtr : MonoBehaviour {
 				Destroy(row.gameObject);
 		for (int i = 0; i < targetsObj.GetLength(); i++)
 		{
-			DailyLimitBuyData data = new DailyLimitBuyData(targetsObj.Get(i));
-			datas.Add (data);
+			datas.Add (new DailyLimitBuyData(targetsObj.Get(i)));
 		}
 		StartCoroutine(CreateItems());
 	}
@@ -92,7 +91,7 @@ public class DailyLimitBuyActCtr : MonoBehaviour {
 		preItem.SetActive(true);
 		for (int i = 0; i<datas.Count; i++)
 		{
-			GameObject go = GameObject.Instantiate(preItem) as GameObject;
+			GameObject go = GameObject.Instantiate(preItem);
 			NGUIUtility.SetParent(go, itemParent.gameObject);
 			DailyLimitBuyItemCtr item = go.GetComponent<DailyLimitBuyItemCtr>();
 			item.Init(datas[i], true);
@@ -131,8 +130,7 @@ public class DailyLimitBuyActCtr : MonoBehaviour {
 	public long GetLeftTime()
 	{
 		long currentTime = GameManager.GetInstance().GetCurrentTime(); 
-		long leftTime = endTime - currentTime;
-		return leftTime;
+		return endTime - currentTime;
 	}
 
 	public void Close()

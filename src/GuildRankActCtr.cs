@@ -111,8 +111,7 @@ public class GuildRankActCtr : MonoBehaviour {
 	public long GetLeftTime()
 	{
 		long currentTime = GameManager.GetInstance().GetCurrentTime(); 
-		long leftTime = endTime - currentTime;
-		return leftTime;
+		return endTime - currentTime;
 	}
 
 	private void Fail(JsonValue json)

@@ -240,8 +240,7 @@ public class TimeLimitBuyActCtr : MonoBehaviour {
 	public long GetLeftTime()
 	{
 		long currentTime = GameManager.GetInstance().GetCurrentTime(); 
-		long leftTime = endTime - currentTime;
-		return leftTime;
+		return endTime - currentTime;
 	}
 
 	public void Close()
