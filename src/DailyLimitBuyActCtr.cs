@@ -37,9 +37,9 @@ public class DailyLimitBuyActCtr : MonoBehaviour {
 
 	public static DailyLimitBuyActCtr Create(GameObject parent)
 	{
-		GameObject tmpObject = AssetBundleLoad.Instance.CreateGameObject(GUI_PATH);
-		NGUIUtility.SetParent(tmpObject, parent);
-		DailyLimitBuyActCtr controller =  tmpObject.GetComponent<DailyLimitBuyActCtr>();
+		GameObject go = AssetBundleLoad.Instance.CreateGameObject(GUI_PATH);
+		NGUIUtility.SetParent(go, parent);
+		DailyLimitBuyActCtr controller =  go.GetComponent<DailyLimitBuyActCtr>();
 		controller.RequestData();
 		return controller;
 	}

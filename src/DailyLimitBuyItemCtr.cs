@@ -160,10 +160,10 @@ public class DailyLimitBuyItemCtr : MonoBehaviour {
 		isCanClick = true;
 	}
 
-	private void RefreshBtn(bool v)
+	private void RefreshBtn(bool isUnable)
 	{
-		ableBtn.SetActive(!v);
-		unableBtn.SetActive(v);
+		ableBtn.SetActive(!isUnable);
+		unableBtn.SetActive(isUnable);
 		// The disabled label reads as bought only when hasBuy is 1. A sold-out good this player
 		// never bought gets the other label.
 		if (data_.hasBuy == 1){

@@ -33,9 +33,9 @@ public class GuildRankActCtr : MonoBehaviour {
 
 	public static GuildRankActCtr Create(GameObject parent)
 	{
-		GameObject tmpObject = AssetBundleLoad.Instance.CreateGameObject(GUI_PATH);
-		NGUIUtility.SetParent(tmpObject, parent);
-		GuildRankActCtr controller =  tmpObject.GetComponent<GuildRankActCtr>();
+		GameObject go = AssetBundleLoad.Instance.CreateGameObject(GUI_PATH);
+		NGUIUtility.SetParent(go, parent);
+		GuildRankActCtr controller =  go.GetComponent<GuildRankActCtr>();
 		controller.RequestData();
 		return controller;
 	}

@@ -36,7 +36,7 @@ public class TimeLimitBuyActCtr : MonoBehaviour {
 	/// <summary>
 	/// Day of the list currently shown. It starts at 0, so the first real day always refreshes.
 	/// </summary>
-	private int curIndex_;
+	private int curDay_;
 	/// <summary>
 	/// Event start as a DateTime shifted into the server's time zone. IsCanBuy needs it, so Success
 	/// sets it before building any tab.
@@ -50,9 +50,9 @@ public class TimeLimitBuyActCtr : MonoBehaviour {
 
 	public static TimeLimitBuyActCtr Create(GameObject parent)
 	{
-		GameObject tmpObject = AssetBundleLoad.Instance.CreateGameObject(GUI_PATH);
-		NGUIUtility.SetParent(tmpObject, parent);
-		TimeLimitBuyActCtr controller =  tmpObject.GetComponent<TimeLimitBuyActCtr>();
+		GameObject go = AssetBundleLoad.Instance.CreateGameObject(GUI_PATH);
+		NGUIUtility.SetParent(go, parent);
+		TimeLimitBuyActCtr controller =  go.GetComponent<TimeLimitBuyActCtr>();
 		controller.RequestData();
 		return controller;
 	}
@@ -100,16 +100,16 @@ public class TimeLimitBuyActCtr : MonoBehaviour {
 	private void RefreshList(int day)
 	{
 		// Clicking the current tab does nothing, and an unknown day leaves the list unchanged.
-		if(curIndex_ == day)
+		if(curDay_ == day)
 		{
 			return;
 		}
 		if(data_.ContainsKey(day))
 		{
-			curIndex_ = day;
-			if(data_[curIndex_] != null)
+			curDay_ = day;
+			if(data_[curDay_] != null)
 			{
-				for(int i = 0; i < data_[curIndex_].Count; ++i)
+				for(int i = 0; i < data_[curDay_].Count; ++i)
 				{
 					// Grows the pool on demand. With 3 rows pooled and 5 goods, two rows are added
 					// and all five are re-initialised.
@@ -120,11 +120,11 @@ public class TimeLimitBuyActCtr : MonoBehaviour {
 						items.Add(go.GetComponent<DailyLimitBuyItemCtr>());
 					}
 					items[i].gameObject.SetActive(true);
-					items[i].Init(data_[curIndex_][i], false);
+					items[i].Init(data_[curDay_][i], false);
 					// OnBuy reads this only on click, so setting it after Init is enough.
 					items[i].isCanBuy = IsCanBuy;
 				}
-				for(int i = data_[curIndex_].Count; i < items.Count; ++i)
+				for(int i = data_[curDay_].Count; i < items.Count; ++i)
 				{
 					items[i].gameObject.SetActive(false);
 				}
@@ -182,15 +182,15 @@ public class TimeLimitBuyActCtr : MonoBehaviour {
 		JsonValue targetsObj = dataObj.Get("targets");
 		for (int i = 0; i < targetsObj.GetLength(); i++)
 		{
-			JsonValue json1 = targetsObj.Get(i);
+			JsonValue target = targetsObj.Get(i);
 			// Goods for a repeated day are appended to one list, while each target still adds its
 			// own tab.
-			int day = json1.Get("day").GetInt ();
+			int day = target.Get("day").GetInt ();
 			CreateTabItem (day);
 			if (!data_.ContainsKey (day)) {
 				data_ [day] = new List<DailyLimitBuyData> ();
 			}
-			JsonValue goodsObj = json1.Get("goods");
+			JsonValue goodsObj = target.Get("goods");
 			for (int g = 0; g < goodsObj.GetLength(); g++)
 			{
 				DailyLimitBuyData data = new DailyLimitBuyData();
