@@ -30,10 +30,9 @@ public class FishCommitHelper
         if (sceneConfig.bulletMaxCount_ < fishInfo_.GetUsedBullet() + fishInfo_.GetRemainBullet() ||
             sceneConfig.maxFishTime_ < fishInfo_.GetUsedTime())
         {
-            JsonValue fishInfo = new JsonValue();
             // Writing an empty JSON object over the log and passing the path to AddMd5File leaves
             // no session on disk to resume.
-            BJUtility.WriteJsonToFile(fishInfo, GlobalConfig.GetFishLogPath(userId_, fishInfo_.GetSceneId()));
+            BJUtility.WriteJsonToFile(new JsonValue(), GlobalConfig.GetFishLogPath(userId_, fishInfo_.GetSceneId()));
             ConfigFileManager.GetInstance().AddMd5File(GlobalConfig.GetFishLogPath(userId_, fishInfo_.GetSceneId()));
 
             FishTipPanelController.Create(ReturnMainScene, 
@@ -42,7 +41,7 @@ public class FishCommitHelper
             return;
         }
 
-		SocketNetCommand command = new SocketNetCommand((short)29111, OnCommitFish, OnCommitFishFail);
+		SocketNetCommand command = new SocketNetCommand(29111, OnCommitFish, OnCommitFishFail);
         JsonValue fishInfoJson = fishInfo_.Save();
 
 		command.AddField("scenId", fishInfo_.GetSceneId());
@@ -57,8 +56,7 @@ public class FishCommitHelper
     private void OnCommitFish(JsonValue json)
     {
         BJDebug.Log(" success commit the score is " + json.Get("score").GetInt());
-        JsonValue fishInfo = new JsonValue();
-        BJUtility.WriteJsonToFile(fishInfo, GlobalConfig.GetFishLogPath(userId_, fishInfo_.GetSceneId()));
+        BJUtility.WriteJsonToFile(new JsonValue(), GlobalConfig.GetFishLogPath(userId_, fishInfo_.GetSceneId()));
         ConfigFileManager.GetInstance().AddMd5File(GlobalConfig.GetFishLogPath(userId_, fishInfo_.GetSceneId()));
 
 		json_ = json;
@@ -72,8 +70,7 @@ public class FishCommitHelper
         // code shows nothing and is only logged.
         if (id == 8628 || id == 8629)
         {
-            JsonValue fishInfo = new JsonValue();
-            BJUtility.WriteJsonToFile(fishInfo, GlobalConfig.GetFishLogPath(userId_, fishInfo_.GetSceneId()));
+            BJUtility.WriteJsonToFile(new JsonValue(), GlobalConfig.GetFishLogPath(userId_, fishInfo_.GetSceneId()));
             ConfigFileManager.GetInstance().AddMd5File(GlobalConfig.GetFishLogPath(userId_, fishInfo_.GetSceneId()));
             FishTipPanelController.Create(ReturnMainScene,
                 LanguageManager.GetInstance().GetText("fish_commit_faill_tip"));
