@@ -29,9 +29,9 @@ public class FishBullet : MonoBehaviour {
 
     private bool isHit_;
 
-	public static FishBullet Create(GameObject preFishCannon, GameObject cannonObj)
+	public static FishBullet Create(GameObject preBullet, GameObject cannonObj)
 	{
-		GameObject go = GameObject.Instantiate(preFishCannon);
+		GameObject go = GameObject.Instantiate(preBullet);
 		FishBullet fishBullet = go.GetComponent<FishBullet>();
         fishBullet.Init(cannonObj);
 		return fishBullet;

@@ -65,24 +65,24 @@ public class FishCommitHelper
 
     private void OnCommitFishFail(JsonValue json)
     {
-        int id = NetUtility.GetStatusCode(json);
+        int code = NetUtility.GetStatusCode(json);
         // Codes 8628 and 8629 also clear the log; -4, -3 and -1 only show a message; any other
         // code shows nothing and is only logged.
-        if (id == 8628 || id == 8629)
+        if (code == 8628 || code == 8629)
         {
             BJUtility.WriteJsonToFile(new JsonValue(), GlobalConfig.GetFishLogPath(userId_, fishInfo_.GetSceneId()));
             ConfigFileManager.GetInstance().AddMd5File(GlobalConfig.GetFishLogPath(userId_, fishInfo_.GetSceneId()));
             FishTipPanelController.Create(ReturnMainScene,
                 LanguageManager.GetInstance().GetText("fish_commit_faill_tip"));
-        } else if (id == -4)
+        } else if (code == -4)
         {
             FishTipPanelController.Create(ReturnMainScene,
                 LanguageManager.GetInstance().GetText(LanguageErrorKey.error_state.ToString()));
-        } else if (id == -3)
+        } else if (code == -3)
         {
             FishTipPanelController.Create(ReturnMainScene,
                 LanguageManager.GetInstance().GetText(LanguageErrorKey.login_in_other_place.ToString()));
-        } else if (id == -1)
+        } else if (code == -1)
         {
             FishTipPanelController.Create(ReturnMainScene,
                 LanguageManager.GetInstance().GetText(LanguageErrorKey.net_unknow_error.ToString()));

@@ -17,7 +17,7 @@ public class FishGroup : MonoBehaviour {
 	public virtual void StartSwim(FishPathParam pathParam, float depth, float sceneSpeedRate)
 	{
 		// 获取路径
-		FishPathParam specialPath = pathParam;
+		FishPathParam chosenPath = pathParam;
 		if (specialPaths != null)
 		{
 			FishPathParam[] totalPaths = new FishPathParam[1 + specialPaths.Length];
@@ -26,9 +26,9 @@ public class FishGroup : MonoBehaviour {
 
 			// The given path is one more candidate next to the special ones, chosen uniformly:
 			// with two special paths, each of the three has a one-in-three chance.
-			specialPath = totalPaths[Random.Range(0, totalPaths.Length)];
+			chosenPath = totalPaths[Random.Range(0, totalPaths.Length)];
 		}
-		Vector3[] path = specialPath.GetPath(depth);
+		Vector3[] path = chosenPath.GetPath(depth);
 		transform.position = path[0];
 
 		// 分配速度
