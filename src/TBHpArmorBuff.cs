@@ -25,7 +25,7 @@ public class TBHpArmorBuff : TBLogicBuff
 
 	public override void MergeBuff(TBLogicBuff buff)
 	{
-		SetValue(buff.GetValue());
+		AddValue(buff.GetValue());
 		base.MergeBuff(buff);
 	}
 

@@ -112,9 +112,8 @@ public partial class TBLogicBuff
         return value_;
     }
 
-    public void SetValue(int v)
+    public void AddValue(int v)
     {
-        // Adds to the stored value instead of replacing it.
         value_ = value_ + v;
     }
 
