@@ -103,10 +103,10 @@ namespace Base
 
         protected void OnClickConfirm(GameObject obj)
         {
-            int ownedNum = KnapsackManager.GetInstance().GetItem(costType).GetNum();
+            int _num = KnapsackManager.GetInstance().GetItem(costType).GetNum();
             // The check uses the price shown; e.g. count 5 with 3 owned shows the not-enough tip and
             // keeps the dialog open.
-            if (GetPrice() > ownedNum)
+            if (GetPrice() > _num)
             {
                 Currency.CreateNoEnoughCurrencyTip(costType);
                 return;
